@@ -4,7 +4,7 @@ namespace 上位机控制程序1.MyTool
     /// Wraps the localized tip and confirm prompts. Each text is read from the first merged
     /// resource dictionary, so the language dictionary must stay at index 0.
     /// </summary>
-    class TipTools
+    partial class TipTools
     {
         public static void showFirmwareVersionTip()
         {

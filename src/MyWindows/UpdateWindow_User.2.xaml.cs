@@ -15,30 +15,13 @@ namespace 上位机控制程序1.MyWindows
     /// </summary>
     public partial class UpdateWindow_User : Window
     {
-        private byte[] bs;
-
-        private String name = "";
-
-        private String Device_names = "";
-        
-        private Variable.Device_Info UpdatedDevice;
-
-        public UpdateWindow_User()
-        {
-            InitializeComponent();
-            this.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-        }
-
-        private void Button_Click(object sender, RoutedEventArgs e)
-        {
-            this.Close();
-        }
-
-        private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
-        {
-            this.DragMove();
-        }
-
+        // The BIN/WEB choice, the .bin sending and the WEB upload; the rest of the window stands in
+        // UpdateWindow_User.xaml.cs.
+        /// <summary>
+        /// 打开文件按钮
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
             // bs and webBs1 are cleared, but webBs2..4 keep their old data. A later web file with
@@ -58,9 +41,11 @@ namespace 上位机控制程序1.MyWindows
                     break;
             }
         }
-
-        
-
+        /// <summary>
+        /// 升级按键
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
         private void Button_Click_4(object sender, RoutedEventArgs e)
         {
             // Both senders start their own threads and return at once. sendWebCode does nothing
@@ -68,49 +53,6 @@ namespace 上位机控制程序1.MyWindows
             // clears the other kind, so only one of them runs.
             sendWebCode();
             sendUpdate();
-        }
-
-        private void Window_Loaded(object sender, RoutedEventArgs e)
-        {
-            device_name.Content = Device_names;
-        }
-
-        public void openFile()
-        {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = "(*.bin)|*.bin";
-            if (openFileDialog.ShowDialog() == true)
-            {
-                try
-                {
-                    using (StreamReader sr = new StreamReader(openFileDialog.FileName, System.Text.Encoding.Default))
-                    {
-                        BinaryReader binaryReader = new BinaryReader(sr.BaseStream);
-                        bs = binaryReader.ReadBytes((int)sr.BaseStream.Length);
-
-                        binaryReader.Close();
-                        sr.Close();
-                        file_name.Content = openFileDialog.SafeFileName;                        
-                        Bt_update.IsEnabled = true;
-                    }
-                }
-                catch
-                {
-                    bs = null;
-                }  
-            }
-          
-        }    
-        /// <summary>
-        /// 查询版本，发送，切割
-        /// </summary>
-        private void questVersion()
-        {
-            Struct_test.structHeader sh = new Struct_test.structHeader();
-            sh.Status_code = 2;
-            sh.Function_code = 28;
-            UDP.Version = "";
-            UDP.send(sh, null);
         }
         /// <summary>
         /// 进行设备更新操作
@@ -233,23 +175,7 @@ namespace 上位机控制程序1.MyWindows
             });
             thread.Start();
         }
-        /// <summary>
-        /// 发送二进制包的长度
-        /// </summary>
-        /// <param name="maxPack_Count"> 最大包数</param>
-        /// <param name="LastPack_lenth">最后一包长度</param>
-        public void sendLenth(int maxPack_Count, int LastPack_lenth)
-        {
-            Struct_test.structHeader sh = new Struct_test.structHeader();
-            Struct_test.Receive_zhenma re_zhenma = new Struct_test.Receive_zhenma();
-            re_zhenma.re_zhenma_lastbyt_lenth = (short)LastPack_lenth;
-            re_zhenma.re_zhenma_max_length = (short)maxPack_Count;
-            sh.Status_code = 1;
-            sh.Function_code = 29;
-            UDP.send(sh, re_zhenma);
-
-        }
-
+        //发送DRV名
         private void sendName()
         {
             byte[] bufName = Clipboard.getBytes4Str(name, 32);
@@ -258,191 +184,6 @@ namespace 上位机控制程序1.MyWindows
             sh.Function_code = 28;
             UDP.send(sh, bufName);
         }
-
-        private bool sendOldName()
-        {
-            if (UpdatedDevice == null)
-                return false;
-            if (Uesr.IsIAG_Software() && UpdatedDevice.FlowNum == "B" && UpdatedDevice.V_num != 118)
-            { 
-                return false; 
-            }
-            return false;
-        }
-        /// <summary>
-        /// 根据Type 再重复读取几次，防止机型读取不正确的情况
-        /// </summary>
-        private void ResendName()
-        {
-            // The name needs more than 15 characters so that both substrings below fit.
-            if (name.Length > 15)
-            {
-                string Type = name.Substring(5, 1);
-                string board = name.Substring(12, 3);
-                int int32 = 0;
-                int.TryParse(board, out int32);
-                // A board number above 116, or type "D" or "h", makes the code ask for the version
-                // again, up to 15 times at 1 s each. The name is sent again only if an answer came
-                // back.
-                if (int32 > 116 || Type.Equals("D") || Type.Equals("h"))
-                {
-                    int resend = 0;
-                    Application.Current.Dispatcher.Invoke(new System.Action(() =>
-                    {
-                        la_tip.Content = this.FindResource("Restarting");
-                        la_tip.Visibility = Visibility.Visible;
-                    }));
-                    do
-                    {
-                        resend++;
-                        questVersion();
-                        System.Threading.Thread.Sleep(1000);
-                    } while (UDP.Version == "" && resend < 15);
-                    Application.Current.Dispatcher.Invoke(new System.Action(() =>
-                    {
-                        la_tip.Content = "";
-                        la_tip.Visibility = Visibility.Collapsed;
-                    }));
-                    // When resend is 15, the last query got no answer and the name is not sent
-                    // again.
-                    if (resend < 15)
-                        sendName();//重读后再重发一次名字
-                }
-            }
-        }
-        /// <summary>
-        ///  获取设备的软件版本号
-        /// </summary>
-        private bool setVersion()
-        {
-            name = "";
-            questVersion();
-            
-            // The code waits up to 100 × 10 ms for the UDP layer to fill UDP.Version.
-            for (int i = 0; i < 100; i++)
-            {
-                MainWindow.Sleep(10);
-                if (UDP.Version != "")
-                {
-                    name = UDP.Version;
-                    break;
-                }
-            }
-            // A version string of 15 characters or fewer, including an empty reply, counts as
-            // failure.
-            if (name.Length > 15)
-            {
-                // The displayed file name is used as the file's version string, so the chosen file
-                // must be named in this pattern.
-                string fileVN = file_name.Content.ToString();
-                return VN_change(fileVN);
-            }
-            return false;
-        }
-        /// <summary>
-        /// 将身为A0的机型的版本号对应修改成B0
-        /// </summary>
-        /// <param name="fileVN">文件的版本号</param>
-        private bool VN_change(string fileVN)
-        {
-            // The file name must have at least 16 characters, with '-' at index 8.
-            if (fileVN.Length < 16 || fileVN.Substring(8, 1).Equals("-") == false)//不符合 U5-100001
-                return false;
-            // This is the code point of the character at index 5. The value 57 is the character
-            // '9', so "value <= 57" means a digit.
-            int value = char.ConvertToUtf32(name, 5);
-            bool change = name.Substring(8, 1).Equals("-");
-            // If the device version already has '-' at index 8, only the type characters (indexes
-            // 3 and 5) are checked. The file number must not be older than the device number. Then
-            // the six characters after the dash are replaced.
-            if (change)
-            {
-                //判断机种代码
-                if (name.Substring(3, 1) != fileVN.Substring(3, 1) || name.Substring(5, 1) != fileVN.Substring(5, 1))
-                {
-                    return false;
-                }
-                string serialNumber = name.Substring(9, 3);
-                string fileNumber = fileVN.Substring(9, 3);
-                int iserialNumber;
-                int ifileNumber;
-                if (int.TryParse(serialNumber, out iserialNumber) && int.TryParse(fileNumber, out ifileNumber))
-                {
-                    // Only the three digits at 9..11 are compared, so a file with the same number
-                    // passes.
-                    if (ifileNumber < iserialNumber)
-                    {
-                        return false;
-                    }
-                }
-                else
-                {
-                    return false;
-                }
-                // Replace swaps every occurrence of that substring, not only the one at index 9.
-                name = name.Replace(name.Substring(9, 6), fileVN.Substring(9, 6));
-            }
-            else
-            {
-                // Otherwise the device version is reshaped in place into the file's pattern. The
-                // index shifts depend on the order of these Remove and Insert calls.
-                if (value <= 57)//如果 不为C 则是A 程序
-                {
-                    name = name.Remove(5, 1);     // 去除 D0-xxxxxx 的 D  A0及C0
-                    name = name.Remove(2, 1);     // 去除 D0-xxxxxx 的0
-                    name = name.Insert(5, "B0"); //A0-->B0
-                }
-                name = name.Remove(6, 2);         // 去除 D0-xxxxxxRM 的 RMS C0-->A0
-                name = name.Insert(8, "-0");      // 插入 D0-xxxxxx
-                name = name.Replace(name.Substring(9, 6), fileVN.Substring(9, 6));     // 将 xxxxxx 替换为文件版本号
-            }
-
-            return true;
-        }
-
-        private void SendTip(int pack_step, int maxPack_Count)
-        {
-            // The strings come from the first merged resource dictionary, so that dictionary must
-            // hold these keys.
-            ResourceDictionary res = Application.Current.Resources.MergedDictionaries[0];
-            //进行恢复
-            la_tip.Visibility = Visibility.Visible;
-            
-            String tip = (String)res["export_successful"];
-            if (UDP.retryStep == -1)
-            {
-                tip = (String)res["Its_the_latest_version"];
-                la_tip.Content = tip;
-                MainWindow.TipMessage(0, tip);
-            }
-            else if (pack_step >= maxPack_Count)
-            {
-                tip = (String)res["Update_successfully"];
-                la_tip.Content = tip;
-                MainWindow.TipMessage(0, tip);
-            }
-            else
-            {
-                tip = (String)res["Update_failed"];
-                la_tip.Content = tip;
-                MainWindow.TipMessage(1, tip);
-            }
-            gd_update.RowDefinitions[0].Height = new GridLength(1, GridUnitType.Star);
-            gd_update.RowDefinitions[1].Height = new GridLength(1, GridUnitType.Star);
-            gd_update.RowDefinitions[2].Height = new GridLength(0);
-            this.IsEnabled = true;
-
-            // The window closes in every case, so the layout restore above only matters if Close
-            // is cancelled.
-            this.Close();
-        }
-
-        public void init(String ip , String Name)
-        {
-            UDP.setSendIP(ip);
-            Device_names = Name;
-        }
-
         public void init(Variable.Device_Info di)
         {
             UDP.setSendIP(di.IP);

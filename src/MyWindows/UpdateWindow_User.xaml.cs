@@ -18,6 +18,8 @@ namespace 上位机控制程序1.MyWindows
     /// </summary>
     public partial class UpdateWindow_User : Window
     {
+        // Button_Click_1, Button_Click_4, sendUpdate, sendName, init(Device_Info) and the WEB upload
+        // stand in UpdateWindow_User.2.xaml.cs.
         /// <summary>
         /// Raw bytes of the chosen .bin file. It is null until a file has been read, and sendUpdate
         /// does nothing while it is null.
@@ -55,29 +57,6 @@ namespace 上位机控制程序1.MyWindows
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             DragMove();
-        }
-        /// <summary>
-        /// 打开文件按钮
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void Button_Click_1(object sender, RoutedEventArgs e)
-        {
-            // Cleared before the dialog opens, so a cancelled or unreadable selection leaves
-            // Update disabled rather than pointing at an earlier file.
-            bs = null;
-            file_name.Content = "Null";
-            Bt_update.IsEnabled = false;
-            openFile();
-        }
-        /// <summary>
-        /// 升级按键
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void Button_Click_4(object sender, RoutedEventArgs e)
-        {
-            sendUpdate();
         }
         /// <summary>
         /// 绑定设备名称
@@ -132,152 +111,6 @@ namespace 上位机控制程序1.MyWindows
             UDP.send(strh, null);           //获取版本
         }
 
-        /// <summary>
-        /// 设备升级
-        /// </summary>
-        public void sendUpdate()
-        {
-            if (bs == null)
-                return;
-            //上位机计算包数
-            int maxPack_Count = bs.Length / 2048;
-            // Packet count rounds up. 5000 bytes give 2 full packets plus 904, so 3 packets. 4096
-            // bytes give exactly 2 with a remainder of 0.
-            int LastPack_lenth = bs.Length % 2048;
-            if (LastPack_lenth != 0)
-                maxPack_Count++;
-
-            la_tip.Visibility = Visibility.Hidden;
-            la_maxCount.Content = maxPack_Count;
-            la_step.Content = 0;
-            sl_Pr.Maximum = maxPack_Count;
-
-            // Only the progress row is shown while sending. SendTip restores the first two rows.
-            gd_update.RowDefinitions[0x2].Height = new GridLength(2, GridUnitType.Star);
-            gd_update.RowDefinitions[0x1].Height = new GridLength(0);
-            gd_update.RowDefinitions[0x0].Height = new GridLength(0);
-            // Stays disabled until SendTip re-enables the window and closes it.
-            this.IsEnabled = false;
-
-            // SendTip with step 0 shows the failure text whenever maxPack_Count is above zero and
-            // UDP.retryStep is not -1.
-            if (setVersion() == false)
-            {
-                SendTip(0, maxPack_Count);
-                return;
-            }
-
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    //记录上位机发送的包数
-                    int pack_step = 0;
-                    // sendOldName returns false on every path, so the name is always sent here.
-                    if (!sendOldName())
-                        this.sendName();
-
-                    // Can block this thread for about 15 seconds while the device restarts.
-                    ResendName();
-                    UDP.isUpdateSend = false;
-                    UDP.retryStep = 0;
-                    pack_step = 0;
-                    int sendLastCount = 2048;
-                    // Counts 10 ms waits with no matching reply. More than 500 in a row (about 5
-                    // seconds) ends the transfer. A retryStep of -1 also ends it, and SendTip
-                    // reports that as the latest version.
-                    int time = 0;
-                    //循环包
-                    while (true)
-                    {
-                        //超时或错误帧
-                        if (time > 500 || UDP.retryStep == -1)
-                            break;
-
-                        //下位机通告重传
-                        if (UDP.isRetry)
-                        {
-                            // The device asked for a resend, so jump back to the step it named.
-                            pack_step = UDP.retryStep;
-                            UDP.isRetry = false;
-                        }
-                        //回复帧
-                        if (UDP.isUpdateSend && (pack_step == UDP.retryStep))
-                        {
-                            // A reply whose retryStep equals the step about to be sent resets the
-                            // timeout.
-                            time = 0;
-                        }
-                        else
-                        {
-                            //无回复帧
-                            time++;
-                            Thread.Sleep(10);
-                            continue;
-                        }
-
-                        // Consumed here, so the next packet waits for a fresh reply.
-                        UDP.isUpdateSend = false;
-                        // Step 0 is the length command, not data. Data steps run from 1 to
-                        // maxPack_Count.
-                        if (pack_step == 0)
-                        {
-                            pack_step++;
-                            // retryStep is moved to 1 so the next wait matches the first data
-                            // step.
-                            UDP.retryStep = pack_step;
-                            sendLenth(maxPack_Count, LastPack_lenth);
-                            Thread.Sleep(10);
-                            continue;
-                        }
-
-                        // Only the final packet is shortened. With a remainder of 0 the last
-                        // packet stays 2048 bytes.
-                        if (pack_step == maxPack_Count && LastPack_lenth != 0)
-                            sendLastCount = LastPack_lenth;
-
-
-                        // Step n starts at byte (n-1)*2048. With 5000 bytes, step 3 starts at 4096
-                        // and takes 904.
-                        byte[] sendBytes = UDP_tool.byteCut(bs, (pack_step - 1) * 2048, sendLastCount);
-
-                        UDP.isSendSuccess=false;
-
-                        //发送bin文件
-                        UDP.SendBinFile(sendBytes, pack_step);
-
-
-                        // Controls belong to the UI thread, so this worker updates them through
-                        // the dispatcher.
-                        Application.Current.Dispatcher.Invoke((Action)(() =>
-                        {
-                            la_step.Content = pack_step;
-                            sl_Pr.Value = pack_step;
-                            // Example: step 2 of 3 gives 66.
-                            la_percent.Content = (int)((sl_Pr.Value / sl_Pr.Maximum) * 100);
-                        }), DispatcherPriority.Send);
-
-
-                        pack_step++;
-                        // After the last data step pack_step is maxPack_Count + 1, which SendTip
-                        // treats as success.
-                        if (pack_step > maxPack_Count)
-                            break;
-                    }
-                    Application.Current.Dispatcher.Invoke((Action)(() =>
-                    {
-                        SendTip(pack_step, maxPack_Count);
-                    }), DispatcherPriority.Send);
-                }
-                catch (Exception ex)
-                {
-                    // Exceptions on the worker thread are reported here instead of ending the
-                    // process.
-                    MainWindow.TipMessage(1, ex.Message);
-                }
-            });
-            thread.Start();
-        }
         //发送升级指令（长度和总数）
         public void sendLenth(int maxPack_Count, int LastPack_lenth)
         {
@@ -289,16 +122,6 @@ namespace 上位机控制程序1.MyWindows
             head.Status_code = (byte)0x1;
             head.Function_code = (byte)0x1D;
             UDP.send(head, zhenma);
-        }
-        //发送DRV名
-        private void sendName()
-        {
-            // Sent in the machine's default ANSI code page.
-            byte[] bs = Encoding.Default.GetBytes(name);
-            Struct_test.structHeader h = new Struct_test.structHeader();
-            h.Status_code = (byte)0x1;
-            h.Function_code = (byte)0x1C;
-            UDP.send(h, bs);
         }
         private bool sendOldName()
         {
@@ -479,12 +302,6 @@ namespace 上位机控制程序1.MyWindows
         {
          UDP.setSendIP(ip);           
             Device_names = Name;
-        }
-        public void init(Device_Info di)
-        {
-            UDP.setSendIP(di.IP);
-            Device_names = di.AutoName;
-            UpdatedDevice = di;
         }
     }
 }
