@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using 上位机控制程序1.FlowChart;
-using 上位机控制程序1.FlowChart.APF;
 using 上位机控制程序1.FlowChart.Dalralor;
 using 上位机控制程序1.FlowChart.Flow114;
 using 上位机控制程序1.FlowChart.Flow116;

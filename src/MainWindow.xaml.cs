@@ -45,7 +45,6 @@ using 上位机控制程序1.MyWindows2;
 using 上位机控制程序1.Designer_Page;
 using WinForms = System.Windows.Forms;
 using System.IO;
-using 上位机控制程序1.FileTools1;
 
 namespace 上位机控制程序1
 {

@@ -729,6 +729,22 @@ namespace 上位机控制程序1
             return false;
         }
 
+        //判断是否MIDARA的用户ID
+        public static bool IsMIDARA_Software()
+        {
+            if (UesrID == 35)
+                return true;
+            return false;
+        }
+
+        //判断是否DRALAVIO的用户ID
+        public static bool IsDRALAVIO_Software()
+        {
+            if (UesrID == 36)
+                return true;
+            return false;
+        }
+
         public static bool IsFentetro_Software()
         {
             if (UesrID == 10)

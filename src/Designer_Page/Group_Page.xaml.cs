@@ -17,7 +17,7 @@ namespace 上位机控制程序1.Designer_Page
     /// <summary>
     /// Group_Page.xaml 的交互逻辑
     /// </summary>
-    public partial class Group_Page : Page
+    public partial class Group_Page : System.Windows.Controls.Page
     {
         private Designer.DesignerWindow DesiW;
         private ObservableCollection<Designer.PageItem> PageItems;

@@ -12,8 +12,7 @@ using 上位机控制程序1.Page;
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;
 using 上位机控制程序1.Virtuals;
-using 上位机控制程序1.Windows;
-using static 上位机控制程序1.Variable.QuanJu;
+using static 上位机控制程序1.QuanJu;
 
 namespace 上位机控制程序1.Designer_Page
 {

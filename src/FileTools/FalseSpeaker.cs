@@ -5,8 +5,6 @@ using 上位机控制程序1.Mypages;
 using System.Windows;
 using Microsoft.Win32;
 using 上位机控制程序1.Variable;
-using QuanJu.MyClass.SpController;
-using QuanJu.DevicePreset.DeviceModels;
 namespace 上位机控制程序1.FileTools
 {
     class FalseSpeaker
@@ -34,7 +32,7 @@ namespace 上位机控制程序1.FileTools
             // names before it is stored.
             SetCurrentFName(CH_ItemDatas);
             SpeakeFNames.Add(CurrentFName);
-            FileTools.Clipboard.WriteData_DefaultPath(FileName, SpeakeFNames);
+            Clipboard.WriteData_DefaultPath(FileName, SpeakeFNames);
 
         }
         public static void SaveDeviceFNames()
@@ -49,10 +47,10 @@ namespace 上位机控制程序1.FileTools
 
             if (fNames == null)
             {
-                byte[] temp = FileTools.Clipboard.ReadData_DefaultPath(FileName);
+                byte[] temp = Clipboard.ReadData_DefaultPath(FileName);
                 if (temp != null)
                 {
-                    fNames = FileTools.Clipboard.DeserializeWithByte<List<SaveSpeakerDevice_Info>>(temp);
+                    fNames = Clipboard.DeserializeWithByte<List<SaveSpeakerDevice_Info>>(temp);
                 }
             }
             if (fNames != null)
@@ -83,7 +81,7 @@ namespace 上位机控制程序1.FileTools
                 fNames = new List<SaveSpeakerDevice_Info>();
             }
             fNames.Add(CurrentFName);
-            FileTools.Clipboard.WriteData_DefaultPath(FileName, fNames);
+            Clipboard.WriteData_DefaultPath(FileName, fNames);
 
         }
         public static void ReadDeviceFNames()
@@ -94,12 +92,12 @@ namespace 上位机控制程序1.FileTools
             QuanJu.OutNames.resetOutName();
             CurrentFName = null;
 
-            byte[] temp = FileTools.Clipboard.ReadData_DefaultPath(FileName);
+            byte[] temp = Clipboard.ReadData_DefaultPath(FileName);
             if (temp != null)
             {
                 // This cached list is reused by the save methods. If deserialization yields null,
                 // the save methods fall back to a new list.
-                SpeakeFNames = FileTools.Clipboard.DeserializeWithByte<List<SaveSpeakerDevice_Info>>(temp);
+                SpeakeFNames = Clipboard.DeserializeWithByte<List<SaveSpeakerDevice_Info>>(temp);
                 if (SpeakeFNames != null)
                 {
                     foreach (SaveSpeakerDevice_Info item in SpeakeFNames)

@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using 上位机控制程序1.Udp;
 using System.Management; 
-using QuanJu;
 using System.Windows.Input;
 
 namespace 上位机控制程序1.FileTools

@@ -1,4 +1,3 @@
-using QuanJu;
 using System;
 using System.Windows.Controls;
 

@@ -5,7 +5,6 @@ using 上位机控制程序1.Mypages;
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;
 using 上位机控制程序1.Virtuals;
-using QuanJu = 上位机控制程序1.Variable.QuanJu;
 namespace 上位机控制程序1.FileTools
 {
     /// <summary>

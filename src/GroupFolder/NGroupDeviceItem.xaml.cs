@@ -1,4 +1,3 @@
-using DNet;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
-using NORRATEC.Mix.LibDevice;
 
 namespace 上位机控制程序1.GroupFolder
 {

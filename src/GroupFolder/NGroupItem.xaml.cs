@@ -1,4 +1,3 @@
-using DNet;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using 上位机控制程序1.Udp;
 using Struct_test;
-using Config;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.FileTools;
 

@@ -1,5 +1,4 @@
 using 上位机控制程序1.FileTools;
-using 上位机控制程序1.Models;
 using 上位机控制程序1.MyControls1;
 using 上位机控制程序1.MyControls2;
 using 上位机控制程序1.MyWindows;

@@ -16,6 +16,10 @@ namespace 上位机控制程序1.MyControls1
     public partial class InfoBar_main1 : UserControl
     {
         private QuanJu quanju = new QuanJu();
+        /// <summary>
+        /// 所在窗口 (ControlWindow.xaml sets "ContrlWindow")
+        /// </summary>
+        public string CurrentPage { get; set; }
         public InfoBar_main1()
         {
             InitializeComponent();

@@ -1,4 +1,4 @@
-using QuanJu;
+using static 上位机控制程序1.QuanJu;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using 上位机控制程序1.MyControls;
 
 namespace 上位机控制程序1.MyControls1
 {

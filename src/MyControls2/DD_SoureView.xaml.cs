@@ -44,7 +44,7 @@ namespace 上位机控制程序1.MyControls2
          // The title shows the channel number counting from 1, so ch = 0 shows 1.
          this.la_title.Tag = ch + 1;
 
-         上位机控制程序1.Variable.Channels channel = 上位机控制程序1.Variable.Clipboard.getCHInput(ch);
+         上位机控制程序1.Variable.Channels channel = 上位机控制程序1.Clipboard.getCHInput(ch);
          Binding bandIsShow = new Binding("SignalType") { Source = channel };
          bandIsShow.Mode = BindingMode.TwoWay;
          bandIsShow.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
@@ -78,7 +78,7 @@ namespace 上位机控制程序1.MyControls2
  
          // A new FrameWindow is created on every click. It gets the same channel object that
          // ViewLoaded bound to.
-         new 上位机控制程序1.MyWindows1.FrameWindow().showDD_SourePage(上位机控制程序1.Variable.Clipboard.getCHInput(ch), p);
+         new 上位机控制程序1.MyWindows1.FrameWindow().showDD_SourePage(上位机控制程序1.Clipboard.getCHInput(ch), p);
       }
 
       public int CH

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 
 using 上位机控制程序1.Variable;
-using 上位机控制程序1.TCP_Mul_C_;
-using 上位机控制程序1.PlotFiles;
 using System.Numerics;
 using System.Windows.Interop;
 using System.Windows;

@@ -9,7 +9,6 @@ using 上位机控制程序1.Variable;
 using 上位机控制程序1.Page;
 using 上位机控制程序1.MyTool;
 using 上位机控制程序1.Udp;
-using 上位机控制程序1.MyJson;
 using 上位机控制程序1.ReceiveDatas;
 using 上位机控制程序1.FileTools;
 using System.Collections.Generic;

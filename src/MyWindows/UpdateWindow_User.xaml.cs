@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using System.IO;
 using System.Windows.Threading;
 using 上位机控制程序1.Variable;
-using 上位机控制程序1.MyAdmin;
 namespace 上位机控制程序1.MyWindows
 {
     /// <summary>

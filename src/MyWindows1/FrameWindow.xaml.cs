@@ -16,7 +16,7 @@ namespace 上位机控制程序1.MyWindows1
         /// Set by exactly one show method before the window is displayed. A closed WPF window
         /// cannot be shown again, so each instance hosts one page for its whole life.
         /// </summary>
-        Page disPlay_Page;
+        System.Windows.Controls.Page disPlay_Page;
         
         public FrameWindow()
         {

@@ -1,6 +1,5 @@
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;
-using 上位机控制程序1.json;
 
 using Newtonsoft.Json;
 using System.Media;
@@ -17,7 +16,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
-using 上位机控制程序1.Methods.Help;
 using Microsoft.Win32; 
 
 namespace 上位机控制程序1.MyWindows1

@@ -13,7 +13,6 @@ using 上位机控制程序1.MyTool;
 using 上位机控制程序1.Page;
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;
-using 上位机控制程序1.Variable.Bk;
 using static Struct_test.input_filter_data;
 
 namespace 上位机控制程序1.MyWindows1

@@ -11,14 +11,13 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using 上位机控制程序1.FileTools;
 using 上位机控制程序1.Udp;
-using 上位机控制程序1.WindowDigital;
 
 namespace 上位机控制程序1.Mypages
 {
     /// <summary>
     /// FIRPage.xaml 的交互逻辑
     /// </summary>
-    public partial class FIRPage : Page
+    public partial class FIRPage : System.Windows.Controls.Page
     {
         #region 数据定义
 

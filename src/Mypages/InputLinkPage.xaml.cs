@@ -1,14 +1,13 @@
 using 上位机控制程序1.Variable;
-using QuanJu;
+using static 上位机控制程序1.QuanJu;
 using System.Windows.Controls;
-using 上位机控制程序1.Basal;
 
 namespace 上位机控制程序1.Mypages
 {
     /// <summary>
     /// InputLinkPage.xaml 的交互逻辑
     /// </summary>
-    public partial class InputLinkPage : Page
+    public partial class InputLinkPage : System.Windows.Controls.Page
     {
         DeviceLinkData dlinkData;
         public InputLinkPage()

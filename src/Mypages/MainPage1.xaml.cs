@@ -19,7 +19,7 @@ namespace 上位机控制程序1.Mypages
     /// <summary>
     /// Interaction logic for MainPage1.xaml
     /// </summary>
-    public partial class MainPage1 : Page
+    public partial class MainPage1 : System.Windows.Controls.Page
     {
         private Main_Table main_Table;
         private Device_Info deviceInfo;

@@ -12,7 +12,7 @@ namespace 上位机控制程序1.Mypages
     /// <summary>
     /// ManuallyAddDevicePage.xaml 的交互逻辑
     /// </summary>
-    public partial class ManuallyAddDevicePage : Page
+    public partial class ManuallyAddDevicePage : System.Windows.Controls.Page
     {
         /// <summary>
         /// Left and Up move focus to the previous octet box; Right and Down move it to the next

@@ -7,7 +7,7 @@ namespace 上位机控制程序1.Mypages
     /// <summary>
     /// OutputLinkPage.xaml 的交互逻辑
     /// </summary>
-    public partial class OutputLinkPage : Page
+    public partial class OutputLinkPage : System.Windows.Controls.Page
     {
         DeviceLinkData dlinkData;
         public OutputLinkPage()

@@ -2,15 +2,13 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using 上位机控制程序1.FileTools;
-using 上位机控制程序1.MyPages;
 using 上位机控制程序1.Udp;
-using 上位机控制程序1.util;
 namespace 上位机控制程序1.Mypages
 {
     /// <summary>
     /// PreSpeakerPage.xaml 的交互逻辑
     /// </summary>
-    public partial class PreSpeakerPage : Page
+    public partial class PreSpeakerPage : System.Windows.Controls.Page
     {
         public PreSpeakerPage()
         {

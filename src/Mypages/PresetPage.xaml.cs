@@ -15,7 +15,7 @@ namespace 上位机控制程序1.Mypages
     /// <summary>
     /// PresetPage.xaml 的交互逻辑
     /// </summary>
-    public partial class PresetPage : Page
+    public partial class PresetPage : System.Windows.Controls.Page
     {
         QuanJu quan = new QuanJu();
         bool IsFixed = true;

@@ -12,7 +12,7 @@ using 上位机控制程序1.ReceiveDatas;
 namespace 上位机控制程序1.Mypages
 {
     ///<summary> 扬声器通道设置界面 </summary>
-    public partial class SpeakerFlowPage : Page
+    public partial class SpeakerFlowPage : System.Windows.Controls.Page
     {
         int SpeakerSize = QuanJu.Speakerlenth_Fentetro;
 

@@ -5,7 +5,7 @@ using System.Windows.Data;
 
 namespace 上位机控制程序1.Mypages
 {
-    public partial class UniversalControlPage : Page
+    public partial class UniversalControlPage : System.Windows.Controls.Page
     {
         /// <summary>
         /// Flipping this flag is the signal to pull the latest pushed value from

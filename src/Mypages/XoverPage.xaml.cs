@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using 上位机控制程序1.Class;
 using 上位机控制程序1.Page;
 using 上位机控制程序1.Variable;
 

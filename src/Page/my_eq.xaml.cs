@@ -1,4 +1,3 @@
-using QuanJu;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
-using 上位机控制程序1.Tool;
 using Struct_test;
 using 上位机控制程序1.Variable;
 using 上位机控制程序1.Udp;

@@ -4,9 +4,6 @@ using 上位机控制程序1.Page;
 using System.Runtime.InteropServices;
 using 上位机控制程序1.Udp;
 using System.Windows.Controls;
-using 上位机控制程序1.F400plus;
-using 上位机控制程序1.F200;
-using 上位机控制程序1.F200_100;
 using 上位机控制程序1.F400_100;
 
 namespace 上位机控制程序1.ReceiveDatas

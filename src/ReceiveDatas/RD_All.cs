@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
-using 上位机控制程序1.Enum;
 using 上位机控制程序1.FileTools;
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;

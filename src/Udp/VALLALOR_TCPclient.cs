@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Net.NetworkInformation;
-using 上位机控制程序1.SabreAPI;
 using 上位机控制程序1.Variable;
 using System.IO;
 using System.Runtime.Serialization;

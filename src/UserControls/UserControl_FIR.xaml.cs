@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using 上位机控制程序1.Class;
 using 上位机控制程序1.Udp;
 using 上位机控制程序1.Variable;
 using 上位机控制程序1.MyWindows;

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using 上位机控制程序1.Resources;
-using 上位机控制程序1.Socket;
 using 上位机控制程序1.Udp;
 using static 上位机控制程序1.LinkFunction;
 using static 上位机控制程序1.MainWindow;

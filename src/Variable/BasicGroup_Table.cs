@@ -1,6 +1,4 @@
-using 上位机控制程序1.TablePage;
 using 上位机控制程序1.Udp;
-using 上位机控制程序1.ViewPage;
 using 上位机控制程序1.XamlData;
 using System;
 using System.Windows;
@@ -9,7 +7,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Security.Cryptography;
 using System.Windows.Controls.Primitives;
-using 上位机控制程序1.Control;
 
 namespace 上位机控制程序1.Variable
 {

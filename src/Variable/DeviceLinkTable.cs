@@ -1,4 +1,3 @@
-using MyTool.Param;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,8 +6,6 @@ using System.Windows;
 using System.Net;
 using Struct_test;
 using System.Xaml;
-using MyTool.Util;
-using UserLanguageTool;
 
 namespace 上位机控制程序1.Variable {
     /// <summary>

@@ -1,8 +1,5 @@
-using 上位机控制程序1.Language;
 using 上位机控制程序1.MyTool;
-using 上位机控制程序1.TablePage;
 using 上位机控制程序1.Udp;
-using 上位机控制程序1.ViewPage;
 using 上位机控制程序1.XamlData;
 using System;
 using System.Text;
@@ -15,9 +12,7 @@ using System.Data;
 using System.Windows.Controls;
 using System.Security.Cryptography;
 using System.Windows.Controls.Primitives;
-using AMP_Controller.page;
 using Newtonsoft.Json;
-using 上位机控制程序1.Control;
 
 namespace 上位机控制程序1.Variable
 {

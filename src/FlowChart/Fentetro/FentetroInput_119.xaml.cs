@@ -10,7 +10,6 @@ using 上位机控制程序1.FileTools;
 using 上位机控制程序1.MyTool;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.MyWindows1;
-using 上位机控制程序1.Algorithm;
 
 namespace 上位机控制程序1.FlowChart.Fentetro
 {

@@ -8,7 +8,6 @@ using 上位机控制程序1.MyControls1;
 using 上位机控制程序1.MyControls2;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.MyWindows1;
-using 上位机控制程序1.MyWindows.MyWindowsIn;
 using 上位机控制程序1.MyTool;
 
 namespace 上位机控制程序1.FlowChart.IXRATRA

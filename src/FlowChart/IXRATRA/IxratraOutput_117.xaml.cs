@@ -9,7 +9,6 @@ using 上位机控制程序1.Page;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.FileTools;
 using Newtonsoft.Json.Linq;
-using 上位机控制程序1.Device;
 using 上位机控制程序1.MyWindows1;
 using 上位机控制程序1.MyControls1;
 using System.Windows.Input;

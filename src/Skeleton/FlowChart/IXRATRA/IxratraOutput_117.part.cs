@@ -1,0 +1,102 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.FlowChart.IXRATRA
+{
+    partial class IxratraOutput_117
+    {
+        public void InitializeComponent() { throw new NotImplementedException(); }
+        public UIElement border_in2;
+        public UIElement border_in3;
+        public UIElement border_in4;
+        public CheckBox bridge12;
+        public CheckBox bridge34;
+        public Grid bridge_SP;
+        public Button bt_out1;
+        public Button bt_out2;
+        public Button bt_out3;
+        public Button bt_out4;
+        public Button bt_speaker2;
+        public Button bt_speaker3;
+        public Button bt_speaker4;
+        public CheckBox CB_showLink;
+        public CheckBox cpcr1_RB1;
+        public Label cpcr1_RB2;
+        public Label cpcr1_RB3;
+        public CheckBox cpcr2_RB1;
+        public Label cpcr2_RB2;
+        public Label cpcr2_RB3;
+        public CheckBox cpcr3_RB1;
+        public Label cpcr3_RB2;
+        public Label cpcr3_RB3;
+        public CheckBox cpcr4_RB1;
+        public Label cpcr4_RB2;
+        public Label cpcr4_RB3;
+        public Label flow_SP2;
+        public Label flow_SP3;
+        public Label flow_SP4;
+        public Grid grid_arrow1;
+        public Grid inLable_SP;
+        public Label input1_FIR;
+        public Label input2_FIR;
+        public Label input3_FIR;
+        public Label input4_FIR;
+        public global::上位机控制程序1.Page.NumericBox nb_Nouse1;
+        public global::上位机控制程序1.Page.NumericBox nb_Nouse2;
+        public global::上位机控制程序1.Page.NumericBox nb_Nouse3;
+        public global::上位机控制程序1.Page.NumericBox nb_Nouse4;
+        public CheckBox out1_CPCR;
+        public CheckBox out1_delay;
+        public global::上位机控制程序1.MyControls1.DelayControl out1_delayControl;
+        public Label out1_EQ;
+        public CheckBox out1_Gain;
+        public Label out1_limiter;
+        public CheckBox out1_noise;
+        public CheckBox out2_CPCR;
+        public CheckBox out2_delay;
+        public global::上位机控制程序1.MyControls1.DelayControl out2_delayControl;
+        public Label out2_EQ;
+        public CheckBox out2_Gain;
+        public Label out2_limiter;
+        public CheckBox out2_noise;
+        public CheckBox out3_CPCR;
+        public CheckBox out3_delay;
+        public global::上位机控制程序1.MyControls1.DelayControl out3_delayControl;
+        public Label out3_EQ;
+        public CheckBox out3_Gain;
+        public Label out3_limiter;
+        public CheckBox out3_noise;
+        public CheckBox out4_CPCR;
+        public CheckBox out4_delay;
+        public global::上位机控制程序1.MyControls1.DelayControl out4_delayControl;
+        public Label out4_EQ;
+        public CheckBox out4_Gain;
+        public Label out4_limiter;
+        public CheckBox out4_noise;
+        public dynamic out_flow;
+        public Grid outLable_SP;
+        public Label outline1;
+        public Label outline2;
+        public Label outline3;
+        public Label outline4;
+        public Popup Popup_Noise1;
+        public Popup Popup_Noise2;
+        public Popup Popup_Noise3;
+        public Popup Popup_Noise4;
+        public Label SP_Speaker;
+    }
+}

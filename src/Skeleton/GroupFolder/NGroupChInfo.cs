@@ -1,0 +1,37 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.GroupFolder
+{
+    public class NGroupChInfo
+    {
+        public int ControlIndex;
+        public float Delay;
+        public bool EQEnable;
+        public int Index;
+        public string IP;
+        public bool IsInput;
+        public bool IsSelect;
+        public string MAC;
+        public bool Mute;
+        public string Name;
+        public bool Polarity;
+        public double SigdB;
+        public float Vol;
+        public void OnPropertyChanged(string p0) { throw new NotImplementedException(); }
+    }
+}

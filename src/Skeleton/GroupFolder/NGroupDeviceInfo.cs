@@ -1,0 +1,34 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.GroupFolder
+{
+    public class NGroupDeviceInfo
+    {
+        public object ID;
+        public List<dynamic> InInfoLs;
+        public object IP;
+        public double Local_X;
+        public double Local_Y;
+        public string MAC;
+        public object Name;
+        public List<global::上位机控制程序1.GroupFolder.NGroupChInfo> OutInfoLs;
+        public string VirtualMAC;
+        public bool IsMatchVirtual() { throw new NotImplementedException(); }
+        public bool IsVirtual() { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,30 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.Page
+{
+    partial class DAP_EQDuan
+    {
+        public void InitializeComponent() { throw new NotImplementedException(); }
+        public global::上位机控制程序1.Page.NumericBox Boost;
+        public CheckBox bypass;
+        public ComboBox EQ_Type;
+        public global::上位机控制程序1.Page.NumericBox Fre;
+        public Grid Main_Grid;
+        public global::上位机控制程序1.Page.NumericBox Q;
+    }
+}

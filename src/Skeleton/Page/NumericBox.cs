@@ -1,0 +1,33 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.Page
+{
+    public partial class NumericBox : System.Windows.Controls.UserControl
+    {
+        public static readonly DependencyProperty numberProperty = DependencyProperty.Register("number_", typeof(object), typeof(NumericBox));
+        public double change { get; set; }
+        public string danwei { get; set; }
+        public double max { get; set; }
+        public double min { get; set; }
+        public double number { get; set; }
+        public event RoutedEventHandler NumberChanged;
+        public Button but;
+        public Button down;
+        public dynamic text { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1
+{
+    public struct SynData_DD
+    {
+        public double[] Ana_gains;
+        public int[] AnalogMatrix;
+        public int AutoStandby;
+        public byte AutoStandbyTime;
+        public global::Struct_test.Bridge_data[] bridges;
+        public double[] Dante_gains;
+        public int[] DanteMatrix;
+        public global::Struct_test.Rotary_encoder_to_lock encoder_to_lock;
+        public int[] link_input;
+        public int[] link_output;
+        public dynamic[] peak_datas;
+        public dynamic[] Prioritys;
+        public byte[] Scene_mode_name;
+        public int[] SourceAutoType;
+        public int[] SourceType;
+        public global::Struct_test.Standby_data Standbys;
+        public Synch_DD[] Syncs;
+    }
+}

@@ -1,0 +1,33 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1
+{
+    public struct SynData_Flow_R4
+    {
+        public int[] BridgeModes;
+        public byte[] DzDyModes;
+        public double[] KnobVols;
+        public int[] MuteAutoS;
+        public int Rotary_lock;
+        public byte[] Scene_mode_name;
+        public int StandbyNum;
+        public int[] SteroModes;
+        public Synch_FlowIn_R[] Synch_ins;
+        public Synch_FlowOut_R[] Synch_outs;
+    }
+}

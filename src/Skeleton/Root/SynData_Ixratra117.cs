@@ -1,0 +1,34 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1
+{
+    public struct SynData_Ixratra117
+    {
+        public int[] AnalogMatrix;
+        public global::Struct_test.Bridge_data[] bridges;
+        public global::Struct_test.Rotary_encoder_to_lock encoder_to_lock;
+        public int[] link_input;
+        public int[] link_output;
+        public byte[] Machine_Dname;
+        public int[] Mutes_in;
+        public byte[] Padding_Data;
+        public byte[] Scene_mode_name;
+        public global::Struct_test.Standby_data Standbys;
+        public Synch_Ixratra117[] Syncs;
+    }
+}

@@ -1,0 +1,39 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace Struct_test
+{
+    public struct Syncdata_ch
+    {
+        public dynamic delay_in;
+        public dynamic delay_out;
+        public dynamic Dynamics_Processors_compressor;
+        public dynamic dzdy;
+        public global::Struct_test.input_filter_data filter_in;
+        public global::Struct_test.out_filter_data filter_out;
+        public global::Struct_test.FIR_Bypass fir_bypass;
+        public dynamic gain_out;
+        public dynamic Inverted_data_out;
+        public dynamic mute_in;
+        public dynamic mute_out;
+        public global::Struct_test.peak_Limiter_data peak_data_out;
+        public global::Struct_test.RMS_Limiter_data RMS_Limiter_out;
+        public dynamic signal_routing;
+        public dynamic Source;
+        public dynamic vol_in;
+    }
+}

@@ -1,0 +1,30 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace Struct_test
+{
+    public struct T_V_I_C_F_information
+    {
+        public int Machine_state1;
+        public int Machine_state2;
+        public dynamic s_Current1;
+        public dynamic s_Current2;
+        public dynamic s_Type_Temperature;
+        public dynamic s_Voltage1;
+        public dynamic s_Voltage2;
+    }
+}

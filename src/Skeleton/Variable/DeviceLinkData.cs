@@ -1,0 +1,35 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.Variable
+{
+    public class DeviceLinkData
+    {
+        public DeviceLinkData() { throw new NotImplementedException(); }
+        public DeviceLinkData(global::上位机控制程序1.Variable.Device_Info p0) { throw new NotImplementedException(); }
+        public object InLinkEnables;
+        public dynamic[] InLinkLs;
+        public int InTD;
+        public bool IsHintPopup;
+        public string MAC;
+        public object OutLinkEnables;
+        public dynamic[] OutLinkLs;
+        public int OutTD;
+        public int[] getIndexs_In(global::上位机控制程序1.Variable.LinkDataName p0, int p1) { throw new NotImplementedException(); }
+        public int[] getIndexs_Out(global::上位机控制程序1.Variable.LinkDataName p0, int p1) { throw new NotImplementedException(); }
+    }
+}
