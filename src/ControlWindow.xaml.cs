@@ -852,11 +852,10 @@ namespace 上位机控制程序1
             NGroupTool.InitCachedGroupVolume();
             QuanJu.ResetInputGroupVol();
             // Every other open window, such as EQ or dialog windows opened from here, is closed,
-            // but windows titled MainWindow or DesignerWindow are kept. A change to those titles
-            // would close them as well.
+            // but the main window and the window titled DesignerWindow are kept.
             foreach (Window window in System.Windows.Application.Current.Windows)
             {
-                if (window != this && !"MainWindow".Equals(window.Title) && !"DesignerWindow".Equals(window.Title))
+                if (window != this && !(window is MainWindow) && !"DesignerWindow".Equals(window.Title))
                     window.Close();
             }
             this.Hide();

@@ -77,6 +77,7 @@ namespace 上位机控制程序1
             TipLoading1();
             UDP.initUDP();
             Uesr.read_PWD();
+            RankConfig.InitData();
             QuanJu.InitData();
             MyTool.NotifyIconTool.InitNotifyIcon(this);
             // Clear first so the table's collection is bound fresh.
