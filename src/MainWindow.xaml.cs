@@ -412,6 +412,14 @@ namespace 上位机控制程序1
         /// <summary>
         /// 设置demo
         /// </summary>
+        /// <summary>
+        /// 刷新网络: 重新广播搜索设备
+        /// </summary>
+        public void refrashNetwork()
+        {
+            UDP.refrash();
+        }
+
         public static void setDemo()
         {
             if (QuanJu.TestFalge)

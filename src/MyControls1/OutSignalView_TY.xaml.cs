@@ -13,6 +13,8 @@ namespace 上位机控制程序1.MyControls1
     /// </summary>
     public partial class OutSignalView_TY : UserControl
     {
+        // 静音联动 (Main_GainView binds link{n}.out_mute)
+        public static readonly DependencyProperty IsMuteLinkProperty = DependencyProperty.Register("IsMuteLink", typeof(bool), typeof(OutSignalView_TY), new PropertyMetadata(false));
         public static readonly DependencyProperty isMuteProperty = DependencyProperty.Register("isMute", typeof(bool), typeof(OutSignalView_TY),
                         new UIPropertyMetadata(false));
         public static readonly DependencyProperty MuteEnabledProperty = DependencyProperty.Register("MuteEnabled", typeof(bool), typeof(OutSignalView_TY),
