@@ -17,13 +17,8 @@ using System.Windows.Shapes;
 
 namespace 上位机控制程序1.Page
 {
-    partial class MatrixUserControl1
+    public partial class DanteOutBox : System.Windows.Controls.UserControl
     {
-        public void InitializeComponent() { throw new NotImplementedException(); }
-        public dynamic DanteOutBox;
-        public Label DanteOutBox1;
-        public Label DanteOutBox2;
-        public Label DanteOutBox3;
-        public Label DanteOutBox4;
+        public static readonly DependencyProperty SourceNumProperty = DependencyProperty.Register("SourceNum_", typeof(object), typeof(DanteOutBox));
     }
 }
