@@ -63,6 +63,13 @@ namespace 上位机控制程序1.MyWindows1
             ShowDialog();
         }
         /// <summary>
+        /// MIDARA 输入通道的 DEQ (same multiband compressor page as ShowDEQ_IAG)
+        /// </summary>
+        public void ShowDEQ_MIDARA(int TD)
+        {
+            ShowDEQ_IAG(TD);
+        }
+        /// <summary>
         /// 展示应用设置界面
         /// </summary>
         public void showAppSetPage()
