@@ -45,7 +45,6 @@ using 上位机控制程序1.MyWindows2;
 using 上位机控制程序1.Designer_Page;
 using WinForms = System.Windows.Forms;
 using System.IO;
-using 上位机控制程序1.FileTools1;
 
 namespace 上位机控制程序1
 {
@@ -78,6 +77,7 @@ namespace 上位机控制程序1
             TipLoading1();
             UDP.initUDP();
             Uesr.read_PWD();
+            RankConfig.InitData();
             QuanJu.InitData();
             MyTool.NotifyIconTool.InitNotifyIcon(this);
             // Clear first so the table's collection is bound fresh.
@@ -412,6 +412,14 @@ namespace 上位机控制程序1
         /// <summary>
         /// 设置demo
         /// </summary>
+        /// <summary>
+        /// 刷新网络: 重新广播搜索设备
+        /// </summary>
+        public void refrashNetwork()
+        {
+            UDP.refrash();
+        }
+
         public static void setDemo()
         {
             if (QuanJu.TestFalge)

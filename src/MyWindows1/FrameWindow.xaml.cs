@@ -16,7 +16,7 @@ namespace 上位机控制程序1.MyWindows1
         /// Set by exactly one show method before the window is displayed. A closed WPF window
         /// cannot be shown again, so each instance hosts one page for its whole life.
         /// </summary>
-        Page disPlay_Page;
+        System.Windows.Controls.Page disPlay_Page;
         
         public FrameWindow()
         {
@@ -61,6 +61,13 @@ namespace 上位机控制程序1.MyWindows1
             border_bg.CornerRadius = new CornerRadius(5);
             MainWindow.setOwner(this);
             ShowDialog();
+        }
+        /// <summary>
+        /// MIDARA 输入通道的 DEQ (same multiband compressor page as ShowDEQ_IAG)
+        /// </summary>
+        public void ShowDEQ_MIDARA(int TD)
+        {
+            ShowDEQ_IAG(TD);
         }
         /// <summary>
         /// 展示应用设置界面
