@@ -1,4 +1,4 @@
-// Stand-ins: the channel EQ test windows are the present input and output EQ windows.
+// Joined views: the channel EQ test windows are the present input and output EQ windows.
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.MyWindows1;
 

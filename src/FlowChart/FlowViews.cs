@@ -1,4 +1,4 @@
-// Stand-ins: each flow below is the present flow whose channel layout fits it. GL212A lays out
+// Joined views: each flow below is the present flow whose channel layout fits it. GL212A lays out
 // 1 to 4 channels (including 2 in with 3 or 4 out) for the non-whole devices; the Ixratra flows
 // lay out the 4 channels of the whole devices.
 using 上位机控制程序1.FlowChart.Flow118;

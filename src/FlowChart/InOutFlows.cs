@@ -1,4 +1,4 @@
-// Stand-ins: flows K, k and o have no output tab (ControlWindow.Rank_set hides it), so their one
+// Joined views: flows K, k and o have no output tab (ControlWindow.Rank_set hides it), so their one
 // view shows the present input flow above the present output flow of the fitting layout.
 using System.Windows;
 using System.Windows.Controls;

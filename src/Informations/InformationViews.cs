@@ -1,4 +1,4 @@
-// Stand-ins: each overview below is the present Main_GainView, which lays out 1 to 4 inputs and
+// Joined views: each overview below is the present Main_GainView, which lays out 1 to 4 inputs and
 // 1 to 4 outputs from the device's channel counts.
 using 上位机控制程序1.MainViews;
 

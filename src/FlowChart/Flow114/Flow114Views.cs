@@ -1,4 +1,4 @@
-// Stand-ins: the 4-in/4-out flows of this version are the present whole-device flows.
+// Joined views: the 4-in/4-out flows of this version are the present whole-device flows.
 using 上位机控制程序1.FlowChart.IXRATRA;
 
 namespace 上位机控制程序1.FlowChart.Flow114

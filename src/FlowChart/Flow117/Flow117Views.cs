@@ -1,4 +1,4 @@
-// Stand-ins: each flow below is the present flow whose channel layout fits it (GL212A lays out
+// Joined views: each flow below is the present flow whose channel layout fits it (GL212A lays out
 // 1 to 4 channels for the non-whole devices, Ixratra 4 for the whole ones).
 using 上位机控制程序1.FlowChart.Flow118;
 using 上位机控制程序1.FlowChart.IXRATRA;

@@ -1,4 +1,4 @@
-// Stand-in: the one-input flow is the present GL212A input flow, which lays out 1 to 4 inputs.
+// Joined view: the one-input flow is the present GL212A input flow, which lays out 1 to 4 inputs.
 using 上位机控制程序1.FlowChart.Flow118;
 
 namespace 上位机控制程序1.FlowChart.HS

@@ -1,4 +1,4 @@
-// Stand-ins: the 4-channel whole-device flows below are the present Ixratra flows.
+// Joined views: the 4-channel whole-device flows below are the present Ixratra flows.
 namespace 上位机控制程序1.FlowChart.IXRATRA
 {
     public class Ixratra44Input : IxratraInput_117 { }
