@@ -181,6 +181,8 @@ namespace 上位机控制程序1
             infoBar.cb_power.IsEnabled = true;
             TI_5.Visibility = Visibility.Collapsed;
             DanteOut.Visibility = Visibility.Collapsed;
+            Matrix_grid.Children.Clear();
+            Matrix_grid.Children.Add(new MatrixUserControl1());
             quanju1.Basic.IsGroupLock = true; //编组锁
             // Devices without a flow code are chosen by ModeNumber. Devices with a flow code are
             // chosen by FlowNum.
