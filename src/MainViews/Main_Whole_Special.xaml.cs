@@ -98,18 +98,17 @@ namespace 上位机控制程序1.MainViews
             OSV_4.setMaxV(quan.ch_out4.RMS_max);
             
             // OSV_2 and OSV_4 also get the CPCR of their pair partner (outputs 1 and 3) so they
-            // can reflect the bridged channel's mode. This is bound directly to the CPCR object,
-            // not through a path on quan.
+            // can reflect the bridged channel's mode.
             Binding bindingCh1_CPCR = new Binding("CPCR")
             {
-                Source = quan.ch_out1.CPCR,
+                Source = quan.ch_out1,
                 Mode = BindingMode.OneWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged //默认是lostfoucs也就是文本框失去焦点后才更新
             };
             OSV_2.SetBinding(OutSignalView.CPCR_BridgeProperty, bindingCh1_CPCR);
             Binding bindingCh2_CPCR = new Binding("CPCR")
             {
-                Source = quan.ch_out3.CPCR,
+                Source = quan.ch_out3,
                 Mode = BindingMode.OneWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged //默认是lostfoucs也就是文本框失去焦点后才更新
             };
