@@ -21,7 +21,7 @@ namespace 上位机控制程序1
     {
         public dynamic delay_out;
         public global::Struct_test.out_filter_data filter_out;
-        public global::Struct_test.FIR_DATA512 fir512_data;
+        public FIR_DATA fir512_data;
         public global::Struct_test.FIR_Bypass fir_bypass;
         public dynamic Inverted_data_out;
         public double load_data;

@@ -21,7 +21,7 @@ namespace 上位机控制程序1
     {
         public double delay_out;
         public global::Struct_test.input_filter_data filter_out;
-        public global::Struct_test.FIR_DATA512 fir512_data;
+        public FIR_DATA fir512_data;
         public byte fir_bypass;
         public int Inverted_data_out;
         public double load_data;
