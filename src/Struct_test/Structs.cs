@@ -481,7 +481,8 @@ namespace Struct_test
 
     /// <summary>
     /// Heartbeat of the two-channel models: power temperature, then current, voltage and state
-    /// of each channel.
+    /// of each channel. The int states keep it apart from the 22-byte T_V_information_g that
+    /// the same models send.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct T_V_I_C_F_information
@@ -489,15 +490,16 @@ namespace Struct_test
         public Temperature_information s_Type_Temperature;
         public Current_information s_Current1;
         public Voltage_information s_Voltage1;
-        public byte Machine_state1;
+        public int Machine_state1;
         public Current_information s_Current2;
         public Voltage_information s_Voltage2;
-        public byte Machine_state2;
+        public int Machine_state2;
     }
 
     /// <summary>
-    /// Heartbeat of the four-channel models: four channel temperatures and the power temperature
-    /// last, then current, voltage and state per channel.
+    /// Heartbeat of the four-channel models, 56 bytes: four channel temperatures and the power
+    /// temperature last, then voltage, current and state per channel; the first 56 bytes of
+    /// Heart_Inf_Whole117.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct T_V_I_C_F_information_44
@@ -505,9 +507,9 @@ namespace Struct_test
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public Temperature_information[] Ts;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-        public Current_information[] As;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public Voltage_information[] Vs;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+        public Current_information[] As;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public byte[] States;
     }
