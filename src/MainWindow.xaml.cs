@@ -471,7 +471,7 @@ namespace 上位机控制程序1
                     return;
                 }
                 UDP.setIsBroadcast(false);
-                UpdateWindow window = new UpdateWindow();
+                UpdateWindow_User window = new UpdateWindow_User();
                 setOwner(window);
                 window.ShowDialog();
                 UDP.setIsBroadcast(true);

@@ -70,8 +70,8 @@ namespace 上位机控制程序1.MyControls1
                 }
                 else
                 {
-                    MyWindows1.ChangeIP_Window change = new MyWindows1.ChangeIP_Window();
-                    change.showWindow(la_IP.Content.ToString());
+                    MyWindows1.NetworkconfigWindow change = new MyWindows1.NetworkconfigWindow();
+                    change.showWindow(quanju.Basic.BasicDevice);
                 }
                 // This is re-read after either window so the label shows the current UDP.ClientIP.
                 la_IP.Content = UDP.ClientIP;

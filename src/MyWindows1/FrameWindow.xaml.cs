@@ -49,7 +49,7 @@ namespace 上位机控制程序1.MyWindows1
         /// </summary>
         public void ShowDEQ_IAG(int TD)
         {
-            DEQPage_IAG page = new Mypages.DEQPage_IAG();
+            DEQPage page = new Mypages.DEQPage();
             page.TD = TD;//传数据
             disPlay_Page = page;
             la_title.Content = this.FindResource("Multiband_Compressor");

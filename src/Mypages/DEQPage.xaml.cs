@@ -138,6 +138,19 @@ namespace 上位机控制程序1.Mypages
             gainMid2 = data.DEQ_Band3.P4Value - 21;
             gainHigh = data.DEQ_Band4.P4Value - 21;
         }
+        int td;
+        /// <summary>
+        /// 通道号 (1 起): FrameWindow.ShowDEQ_IAG 用它取该通道的 DEQ 数据
+        /// </summary>
+        public int TD
+        {
+            get { return td; }
+            set
+            {
+                td = value;
+                setDEQData(Clipboard.getCHOutput(td - 1).DEQData);
+            }
+        }
         #region 坐标轴及图形绘制
         double height;//canvas对象的高度
         double width = 800;//canvas对象的宽度

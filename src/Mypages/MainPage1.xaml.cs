@@ -368,7 +368,7 @@ namespace 上位机控制程序1.Mypages
             }
             else
             {
-                ChangeIP_Window changeWin = new ChangeIP_Window();
+                NetworkconfigWindow changeWin = new NetworkconfigWindow();
                 changeWin.showWindow(deviceInfo);
                 displaySelectionInfo();
             }
