@@ -395,9 +395,9 @@ namespace 上位机控制程序1
                     {
 
                         UDP.setIsBroadcast(false);
-                         RemoteDeviceWindow rWindow = new RemoteDeviceWindow();
+                         FrameWindow rWindow = new FrameWindow();
                         setOwner(rWindow);
-                        rWindow.ShowDialog();
+                        rWindow.showAddDeciePage();
                         UDP.setIsBroadcast(true);
                         break;
                     }
@@ -1592,9 +1592,9 @@ namespace 上位机控制程序1
                     {
                         //批量非广播查找参数
                         UDP.setIsBroadcast(false);
-                        RemoteDeviceWindow rWindow = new RemoteDeviceWindow();
+                        FrameWindow rWindow = new FrameWindow();
                         setOwner(rWindow);
-                        rWindow.ShowDialog();
+                        rWindow.showAddDeciePage();
                         UDP.setIsBroadcast(true);
                         break;
                     }
