@@ -35,7 +35,7 @@ namespace 上位机控制程序1
     public partial class ControlWindow : Window
     {
         #region 变量
-        private Save_Recall_Window srw;//场景弹出窗口。       
+        private PresetPage srw;//场景弹出窗口。       
         private Grid allInputgrid = new Grid();
         private Grid Out_grid = new Grid();
         private TabItem alltabitem = new TabItem();

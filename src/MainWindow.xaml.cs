@@ -1561,7 +1561,7 @@ namespace 上位机控制程序1
                         }
                         else
                         {
-                            window = new GroupWindow_AMP();
+                            window = new Designer.DesignerWindow();
                         }
                         Hide();
                         window.ShowDialog();

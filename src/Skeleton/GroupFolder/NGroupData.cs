@@ -22,5 +22,9 @@ namespace 上位机控制程序1.GroupFolder
         public object DeleteNGDInfo(global::上位机控制程序1.GroupFolder.NGroupDeviceInfo p0) { throw new NotImplementedException(); }
         public object DeleteNGroupInfo(global::上位机控制程序1.GroupFolder.NGroupInfo p0) { throw new NotImplementedException(); }
         public object RefreshCanvasNDID() { throw new NotImplementedException(); }
+        public List<global::上位机控制程序1.GroupFolder.NGroupDeviceInfo> ListBoxNGDInfos;
+        public void SeparateVirtual_RealInfo(global::上位机控制程序1.GroupFolder.NGroupDeviceInfo p0) { throw new NotImplementedException(); }
+        public void MergeVirtual_RealInfo(string p0, string p1) { throw new NotImplementedException(); }
+        public void MergeVir2RealData(string p0, string p1) { throw new NotImplementedException(); }
     }
 }
