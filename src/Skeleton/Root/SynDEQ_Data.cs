@@ -24,7 +24,7 @@ namespace 上位机控制程序1
         public byte bypass;
         public dynamic[] Frequencys;
         public dynamic[] Hold_Times;
-        public object[] Knees;
+        public byte[] Knees;
         public dynamic[] Release_Times;
     }
 }

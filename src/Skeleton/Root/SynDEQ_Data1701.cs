@@ -20,7 +20,7 @@ namespace 上位机控制程序1
     public struct SynDEQ_Data1701
     {
         public byte bypass;
-        public object Knee;
+        public byte Knee;
         public int[] Points;
     }
 }
