@@ -32,5 +32,50 @@ namespace Tests
                 Directory.Delete(dir, true);
             }
         }
+    
+        [Fact]
+        public void Byte_arrays_compare_by_content()
+        {
+            Assert.True(Clipboard.compare_byteArr(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }));
+            Assert.False(Clipboard.compare_byteArr(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }));
+            Assert.False(Clipboard.compare_byteArr(new byte[] { 1, 2 }, new byte[] { 1, 2, 0 }));
+        }
+
+        [Fact]
+        public void Name_is_packed_into_a_fixed_field_and_read_back()
+        {
+            byte[] field = Clipboard.getBytes4Str("AMP-1", 16);
+            Assert.Equal(16, field.Length);
+            Assert.Equal((byte)'P', field[2]);
+            Assert.Equal(0, field[5]);
+            Assert.Equal("AMP-1", Clipboard.BytestoString(field));
+            Assert.Equal("AMP", Clipboard.BytestoString(Clipboard.getBytes4Str("AMP-1", 3)));
+        }
+
+        [System.Serializable]
+        public class Saved
+        {
+            public string Name;
+            public int[] Values;
+        }
+
+        [Fact]
+        public void Object_bytes_deserialize_to_the_same_data()
+        {
+            Saved saved = new Saved { Name = "rank", Values = new[] { 1, 2 } };
+            byte[] bytes = Clipboard.ObjectToBytes(saved);
+            Saved back = Clipboard.DeserializeWithByte<Saved>(bytes);
+            Assert.Equal("rank", back.Name);
+            Assert.Equal(new[] { 1, 2 }, back.Values);
+            Assert.Null(Clipboard.DeserializeWithByte<Saved>(new byte[] { 1, 2, 3 }));
+            Assert.Null(Clipboard.DeserializeWithByte<string>(bytes));
+        }
+
+        [Fact]
+        public void Pinyin_initials_of_a_Chinese_name()
+        {
+            Assert.Equal("GFKZ-1", Clipboard.GetPYString("功放控制-1"));
+            Assert.Equal("ZGsh", Clipboard.GetPYString("中国sh"));
+        }
     }
 }
