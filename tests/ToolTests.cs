@@ -32,7 +32,7 @@ namespace Tests
                 Directory.Delete(dir, true);
             }
         }
-    
+
         [Fact]
         public void Byte_arrays_compare_by_content()
         {
