@@ -77,5 +77,18 @@ namespace Tests
             Assert.Equal("GFKZ-1", Clipboard.GetPYString("功放控制-1"));
             Assert.Equal("ZGsh", Clipboard.GetPYString("中国sh"));
         }
-    }
+    
+        [Fact]
+        public void Software_rules_of_this_build()
+        {
+            // The build writes and accepts only same-model data files.
+            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsOnlySameModelData());
+            // Not a specific device: no file flag is recognised, so an FIR length label is kept.
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.VerifyDFlag(上位机控制程序1.MyTool.SoftwareTool.getDataFlag()));
+            // A flow the control window has pages for opens; an unknown one does not.
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("B", 117));
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("0", 110));
+            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("L", 118));
+        }
+}
 }
