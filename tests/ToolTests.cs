@@ -77,7 +77,7 @@ namespace Tests
             Assert.Equal("GFKZ-1", Clipboard.GetPYString("功放控制-1"));
             Assert.Equal("ZGsh", Clipboard.GetPYString("中国sh"));
         }
-    
+
         [Fact]
         public void Software_rules_of_this_build()
         {
