@@ -60,4 +60,29 @@ namespace Tests
             Assert.False(VirtualTool.IsExceedDelayRange(Name006, Name006, bs));
         }
     }
+
+    public class DemoDataTests
+    {
+        [Fact]
+        public void Demo_EQ_is_handed_out_as_a_copy()
+        {
+            Struct_test.input_filter_data eq = DemoData.getOutput10_eq(1);
+            eq.input[3].f_boost.boost_datas = 6;
+            Assert.Equal(0f, DemoData.getOutput10_eq(1).input[3].f_boost.boost_datas);
+            Assert.Equal(7, DemoData.getOutput_eq(1).output.Length);
+        }
+
+        [Fact]
+        public void Demo_FIR_is_kept_per_channel()
+        {
+            Assert.Equal(1f, DemoData.getDemo_FIR(2)[0]);
+            float[] fir = new float[512];
+            fir[5] = 0.5f;
+            DemoData.setDemo_FIR(3, fir);
+            DemoData.setDemo_FIRName(3, new byte[] { 65, 66 });
+            Assert.Equal(0.5f, DemoData.getDemo_FIR(3)[5]);
+            Assert.Equal(1f, DemoData.getDemo_FIR(2)[0]);
+            Assert.Equal(65, DemoData.getDemo_FIRName(3)[0]);
+        }
+    }
 }

@@ -40,7 +40,7 @@ namespace 上位机控制程序1
         public static dynamic GetPYString(string p0) { throw new NotImplementedException(); }
         public static Thickness getTaskbarThickness() { throw new NotImplementedException(); }
         public static global::上位机控制程序1.Page.Page_Output_Tongdao_one_10 getXC44CHOutput_EQ(byte p0) { throw new NotImplementedException(); }
-        public static byte[] ObjectToBytes(global::上位机控制程序1.Variable.VirtualDevice_Table p0) { throw new NotImplementedException(); }
+        public static byte[] ObjectToBytes(object p0) { throw new NotImplementedException(); }
         public static byte[] Opendata_Stream(string p0) { throw new NotImplementedException(); }
         public static byte[] ReadData_DefaultPath(string p0) { throw new NotImplementedException(); }
         public static void refrashDependencyProperty(global::上位机控制程序1.Variable.Channels p0, DependencyProperty p1) { throw new NotImplementedException(); }
