@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Threading;
 using 上位机控制程序1.FileTools;
 using 上位机控制程序1.ReceiveDatas;
 using 上位机控制程序1.Udp;
@@ -97,7 +99,9 @@ namespace 上位机控制程序1.Virtuals
                 return;
             CurrentVGData = getVGData(di);
             QuanJu.Basic1.ConnectionState = true;
-            LoadSynData(CurrentVGData.SynData);
+            // Like a device's sync reply, the data arrives once the control window is open.
+            byte[] bs = CurrentVGData.SynData;
+            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => LoadSynData(bs)));
         }
 
         /// <summary>
