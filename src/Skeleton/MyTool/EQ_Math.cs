@@ -21,6 +21,7 @@ namespace 上位机控制程序1.MyTool
     {
         public EQ_Math(int p0) { throw new NotImplementedException(); }
         public double canvas_ActualHeight;
+        public bool CH_bypass;
         public double canvas_ActualWidth;
         public dynamic[] EQ_duan_list;
         public Color LineColor;

@@ -22,6 +22,7 @@ namespace 上位机控制程序1.Page
         public Canvas canvas1 { get; set; }
         public dynamic EqMath_H { get; set; }
         public dynamic H { get; set; }
+        public dynamic L { get; set; }
         public int senddata_flag { get; set; }
         public dynamic[] thumbs_H { get; set; }
         public void Init_TypeH() { throw new NotImplementedException(); }

@@ -20,6 +20,6 @@ namespace 上位机控制程序1
     public struct RTA_StruData
     {
         public object heartInfo;
-        public object rta_data;
+        public float[] rta_data;
     }
 }

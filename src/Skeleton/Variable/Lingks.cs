@@ -22,5 +22,21 @@ namespace 上位机控制程序1.Variable
         public bool input_All;
         public bool isSend;
         public bool out_All;
+        public bool input_DEQ;
+        public bool input_Delay;
+        public bool input_EQ;
+        public bool input_FIR;
+        public bool input_Gain;
+        public bool input_Vol;
+        public bool input_mute;
+        public bool input_value;
+        public bool out_CPCR;
+        public bool out_Delay;
+        public bool out_Gain;
+        public bool out_OEQ;
+        public bool out_Peak;
+        public bool out_Polarity;
+        public bool out_RMS;
+        public bool out_mute;
     }
 }

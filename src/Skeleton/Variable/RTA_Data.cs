@@ -20,5 +20,6 @@ namespace 上位机控制程序1.Variable
     public class RTA_Data
     {
         public double[] RTANums;
+        public void setRTANums(float[] p0) { throw new NotImplementedException(); }
     }
 }

@@ -1,0 +1,27 @@
+// Compile-only declaration of a type still to be written (see shared/PLAN.md: src/Skeleton).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Shapes;
+
+namespace 上位机控制程序1.F400_100
+{
+    public partial class EQWindow_LND : System.Windows.Window
+    {
+        public global::上位机控制程序1.F400_100.Page_Tongdao_7 input_tongdao1 { get; set; }
+        public global::上位机控制程序1.F400_100.Page_Tongdao_7 input_tongdao2 { get; set; }
+        public global::上位机控制程序1.F400_100.Page_Tongdao_7 input_tongdao3 { get; set; }
+        public global::上位机控制程序1.F400_100.Page_Tongdao_7 input_tongdao4 { get; set; }
+    }
+}
