@@ -181,6 +181,8 @@ namespace 上位机控制程序1
             infoBar.cb_power.IsEnabled = true;
             TI_5.Visibility = Visibility.Collapsed;
             DanteOut.Visibility = Visibility.Collapsed;
+            Matrix_grid.Children.Clear();
+            Matrix_grid.Children.Add(new MatrixUserControl1());
             quanju1.Basic.IsGroupLock = true; //编组锁
             // Devices without a flow code are chosen by ModeNumber. Devices with a flow code are
             // chosen by FlowNum.
@@ -852,11 +854,10 @@ namespace 上位机控制程序1
             NGroupTool.InitCachedGroupVolume();
             QuanJu.ResetInputGroupVol();
             // Every other open window, such as EQ or dialog windows opened from here, is closed,
-            // but windows titled MainWindow or DesignerWindow are kept. A change to those titles
-            // would close them as well.
+            // but the main window and the window titled DesignerWindow are kept.
             foreach (Window window in System.Windows.Application.Current.Windows)
             {
-                if (window != this && !"MainWindow".Equals(window.Title) && !"DesignerWindow".Equals(window.Title))
+                if (window != this && !(window is MainWindow) && !"DesignerWindow".Equals(window.Title))
                     window.Close();
             }
             this.Hide();

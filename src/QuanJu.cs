@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Windows;
-using 上位机控制程序1.FileTools;
 using 上位机控制程序1.MyTool;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.MyWindows1;
@@ -13,9 +12,10 @@ using 上位机控制程序1.Variable;
 namespace 上位机控制程序1
 {
     /// <summary>
-    /// The state of the device that is open and the windows that edit it. The models are made once,
-    /// when the class is first used, so views that bind to them (through a QuanJu instance) always
-    /// find the same objects; the EQ windows are made by InitEQData on the UI thread.
+    /// The state of the device that is open and the windows that edit it. Basic1 and the channel
+    /// models are made when the class is first used, InitData (program start) makes the other data
+    /// and InitEQData (project load, UI thread) the EQ windows; each is made once, so the instance
+    /// members that views bind to always give the same objects as the statics.
     /// </summary>
     class QuanJu
     {
@@ -55,25 +55,25 @@ namespace 上位机控制程序1
         /// <summary>
         /// 旧1分2机型的单一通道数据
         /// </summary>
-        public static Channels_1To2 CH1To2s = new Channels_1To2();
+        public static Channels_1To2 CH1To2s;
 
         /// <summary>
         /// T430 机型的数据
         /// </summary>
-        public static Channels_400_100 CH400_100s = new Channels_400_100();
+        public static Channels_400_100 CH400_100s;
 
-        public static SourceNames SourceNames = new SourceNames();
-        public static OutNames OutNames = new OutNames();
-        public static SaveNames SaveNames = new SaveNames();
+        public static SourceNames SourceNames;
+        public static OutNames OutNames;
+        public static SaveNames SaveNames;
 
         /// <summary>
         /// 通道联动，下标为通道
         /// </summary>
-        public static Lingks[] LinkArray = { new Lingks(), new Lingks(), new Lingks(), new Lingks(), new Lingks(), new Lingks(), new Lingks(), new Lingks() };
+        public static Lingks[] LinkArray;
 
-        public static SerialNumber_Table SNumber_table = new SerialNumber_Table();
-        public static RTA_Data rtaData = new RTA_Data();
-        public static receive_Info ReInfo = new receive_Info();
+        public static SerialNumber_Table SNumber_table;
+        public static RTA_Data rtaData;
+        public static receive_Info ReInfo;
 
         /// <summary>
         /// 按权限的界面开关，绑定源（由 FileTools.MyRankS 填写）
@@ -83,7 +83,7 @@ namespace 上位机控制程序1
         /// <summary>
         /// 有 TCP 客户端连接时，部分命令要求设备回复
         /// </summary>
-        public static VALLALOR_TCPserver VALLALOR_tcpSever = new VALLALOR_TCPserver();
+        public static VALLALOR_TCPserver VALLALOR_tcpSever;
         public static Dictionary<string, TcpClient> dic_clients
         {
             get { return VALLALOR_tcpSever.dic_clients; }
@@ -97,24 +97,24 @@ namespace 上位机控制程序1
         public static OutEQ10Window outputWindow10;
         public static F400_100.EQWindow_LND EQW_LND;
         public static Page.Page_Input_Tongdao_one allInput_tongdao_one;
-        public static Page.Page_Output_Tongdao_one Output_tongdao;
+        public static Page.Output_Tongdao_HL Output_tongdao;
         public static EQ_Math EqMath_H;
         public static EQ_Math EqMath_L;
         public static EQ_Math[] All_eq_math_input;
         public static EQ_Math[] All_eq_math_output;
 
-        public static List<Struct_test.input_filter_data> input_Data = new List<Struct_test.input_filter_data>();
-        public static List<Struct_test.out_filter_data> output_Data = new List<Struct_test.out_filter_data>();
-        public static List<Struct_test.input_filter_data> output10_Data = new List<Struct_test.input_filter_data>();
+        public static List<Struct_test.input_filter_data> input_Data;
+        public static List<Struct_test.out_filter_data> output_Data;
+        public static List<Struct_test.input_filter_data> output10_Data;
         #endregion
 
         #region 复制粘贴
-        public static Struct_test.input_filter_data inEQ_Copydata = new Struct_test.input_filter_data();
-        public static Struct_test.out_filter_data outEQ_Copydata = new Struct_test.out_filter_data();
-        public static Struct_test.Dynamics_Processors_filter_compressor DEQ_Copydata = new Struct_test.Dynamics_Processors_filter_compressor();
-        public static Struct_test.peak_Limiter_data Peak_Copydata = new Struct_test.peak_Limiter_data();
-        public static Struct_test.RMS_Limiter_data RMS_Copydata = new Struct_test.RMS_Limiter_data();
-        public static Struct_test.Syncdata_ch synch_Copydata = new Struct_test.Syncdata_ch();
+        public static Struct_test.input_filter_data inEQ_Copydata;
+        public static Struct_test.out_filter_data outEQ_Copydata;
+        public static Struct_test.Dynamics_Processors_filter_compressor DEQ_Copydata;
+        public static Struct_test.peak_Limiter_data Peak_Copydata;
+        public static Struct_test.RMS_Limiter_data RMS_Copydata;
+        public static Struct_test.Syncdata_ch synch_Copydata;
         public static byte[] synch_Copydata_bs;
         public static byte[] ChOut_Copydata;
         public static byte[] SpeakerFlowCopydata;
@@ -137,7 +137,7 @@ namespace 上位机控制程序1
         /// </summary>
         public static byte[] Last_Sync;
 
-        public static List<byte> BsTongbu = new List<byte>();
+        public static List<byte> BsTongbu;
         public static byte[] IOS_Data;
         public static int IOS_Step;
         public static double IOS_MaxStep;
@@ -224,11 +224,30 @@ namespace 上位机控制程序1
 
         #region 方法
         /// <summary>
-        /// 程序启动时：读取各权限的界面开关
+        /// 程序启动时建立其余的全局数据：名称表、通道联动、同步与 EQ 数据表等。
+        /// Basic1 和各通道在类加载时已建立，因为控制窗口和配置读取在此之前就用到它们。
         /// </summary>
         public static void InitData()
         {
-            RankConfig.InitData();
+            CH1To2s = new Channels_1To2();
+            CH400_100s = new Channels_400_100();
+            SourceNames = new SourceNames();
+            OutNames = new OutNames();
+            SaveNames = new SaveNames();
+            LinkArray = new Lingks[8];
+            for (int i = 0; i < LinkArray.Length; i++)
+            {
+                LinkArray[i] = new Lingks();
+            }
+            SNumber_table = new SerialNumber_Table();
+            rtaData = new RTA_Data();
+            ReInfo = new receive_Info();
+            VALLALOR_tcpSever = new VALLALOR_TCPserver();
+
+            input_Data = new List<Struct_test.input_filter_data>();
+            output_Data = new List<Struct_test.out_filter_data>();
+            output10_Data = new List<Struct_test.input_filter_data>();
+            BsTongbu = new List<byte>();
         }
 
         /// <summary>
@@ -243,7 +262,7 @@ namespace 上位机控制程序1
             outputWindow10 = new OutEQ10Window();
             EQW_LND = new F400_100.EQWindow_LND();
             allInput_tongdao_one = new Page.Page_Input_Tongdao_one();
-            Output_tongdao = new Page.Page_Output_Tongdao_one();
+            Output_tongdao = new Page.Output_Tongdao_HL();
             EqMath_H = new EQ_Math(7);
             EqMath_L = new EQ_Math(7);
             All_eq_math_input = new EQ_Math[8];
