@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using System.Windows;
 using 上位机控制程序1.MyTool;
 using 上位机控制程序1.MyWindows;
 using 上位机控制程序1.MyWindows1;
