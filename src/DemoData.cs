@@ -52,6 +52,23 @@ namespace 上位机控制程序1
                 setDemoInput(Clipboard.getCHInput(i), i);
                 setDemoOutput(Clipboard.getCHOutput(i), i);
             }
+            showEQs();
+        }
+
+        /// <summary>
+        /// The input and ten-band output EQ pages of the device's channels show the demo EQ, as
+        /// they show a device's after its sync.
+        /// </summary>
+        static void showEQs()
+        {
+            for (int i = 0; i < QuanJu.Basic1.InputTDNum && i < CHs; i++)
+            {
+                RD_All.Input_eq(getInput_eq(i), (byte)i);
+            }
+            for (int i = 0; i < QuanJu.Basic1.OutTDNum && i < CHs; i++)
+            {
+                RD_All.Output10_eq(getOutput10_eq(i), (byte)i);
+            }
         }
 
         static void setDemoInput(Channels chn, int i)
@@ -397,6 +414,7 @@ namespace 上位机控制程序1
                 setDemo_FIR(i, c.FIR);
                 setDemo_FIRName(i, c.FIRName);
             }
+            showEQs();
             UDP_tool.showTip(TipIndex.tip, true);
         }
         #endregion

@@ -89,8 +89,9 @@ namespace 上位机控制程序1.Virtuals
 
         #region 打开与关闭
         /// <summary>
-        /// A virtual device (MAC containing "MAC") is connected offline and its data is loaded
-        /// into the models; any other device clears the current virtual data.
+        /// A virtual device (MAC containing "MAC"; QuanJu.setBasicDevice opens it as connected)
+        /// gets its data loaded into the models; any other device clears the current virtual
+        /// data.
         /// </summary>
         public static void InitVirtualDevice(Device_Info di)
         {
@@ -98,7 +99,6 @@ namespace 上位机控制程序1.Virtuals
             if (di == null || di.MAC == null || !di.MAC.Contains("MAC"))
                 return;
             CurrentVGData = getVGData(di);
-            QuanJu.Basic1.ConnectionState = true;
             // Like a device's sync reply, the data arrives once the control window is open.
             byte[] bs = CurrentVGData.SynData;
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Loaded, new Action(() => LoadSynData(bs)));
