@@ -40,9 +40,8 @@ namespace 上位机控制程序1
             FIRs = newFIRs();
             FIRNames = newFIRNames();
 
+            // Only the readings of Basic1: its settings send to the device when they change.
             Basic basic = QuanJu.Basic1;
-            basic.RunState = false;
-            basic.RotaryLock = false;
             basic.PowrT = 38;
             basic.MAX_T = 40;
             basic.FanPercent = 30;
