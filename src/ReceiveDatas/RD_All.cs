@@ -3040,14 +3040,14 @@ namespace 上位机控制程序1.ReceiveDatas
         /// <param name="index"></param>
         public static void setDemoSpeakerData(byte[] body, int index)
         {
-            // Only speaker blocks of the 117 or Fentetro length are accepted. The 117 form also
-            // carries 105 bytes of DEQ data right after the speaker struct; this is decoded first
+            // Only speaker blocks of the 117 or Fentetro length are accepted. The Fentetro form
+            // carries 105 bytes of DEQ data right after the 117 speaker struct; this is decoded first
             // and then cut off before the speaker struct is cast.
             if (QuanJu.Speakerlenth_117 != body.Length && QuanJu.Speakerlenth_Fentetro != body.Length)
             {
                 return;
             }
-            if (QuanJu.Speakerlenth_Fentetro != body.Length)
+            if (QuanJu.Speakerlenth_Fentetro == body.Length)
             {
                 byte[] bs_deqData = UDP_tool.byteCut(body, QuanJu.Speakerlenth_117, 105);
                 SynDEQ_Data bsDEQ = (SynDEQ_Data)UDP_tool.BytesToStuct(bs_deqData, typeof(SynDEQ_Data));
