@@ -21,7 +21,7 @@ namespace 上位机控制程序1
         /// <summary>
         /// 通道某功能是否联调
         /// </summary>
-        private static bool getFlag(dynamic link, LinkName name)
+        private static bool getFlag(Variable.Lingks link, LinkName name)
         {
             if (link == null) return false;
             switch (name)
@@ -45,7 +45,7 @@ namespace 上位机控制程序1
             return false;
         }
 
-        private static void setFlag(dynamic link, LinkName name, bool value)
+        private static void setFlag(Variable.Lingks link, LinkName name, bool value)
         {
             if (link == null) return;
             switch (name)
@@ -121,7 +121,7 @@ namespace 上位机控制程序1
         {
             for (int i = 0; i < linkCount(); i++)
             {
-                dynamic link = QuanJu.LinkArray[i];
+                Variable.Lingks link = QuanJu.LinkArray[i];
                 if (link != null)
                 {
                     link.isSend = isSend;
@@ -145,7 +145,7 @@ namespace 上位机控制程序1
             isSendLinks(false);
             for (int i = 0; i < linkCount(); i++)
             {
-                dynamic link = QuanJu.LinkArray[i];
+                Variable.Lingks link = QuanJu.LinkArray[i];
                 if (link == null) continue;
                 foreach (LinkName name in inputNames) setFlag(link, name, false);
                 foreach (LinkName name in outNames) setFlag(link, name, false);
