@@ -1,0 +1,850 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading;
+using System.Windows;
+using 上位机控制程序1.ReceiveDatas;
+using 上位机控制程序1.Variable;
+
+namespace 上位机控制程序1.Udp
+{
+    /// <summary>
+    /// The network layer. One socket (UDP_Receive, bound to LocalPort) sends commands to the
+    /// device port 45455 and receives the replies. A packet is structHeader + body +
+    /// UDP_tool.getCheckCode(header + body), cut into parts of 450 bytes, each part led by its
+    /// own networkData. Rows whose IP starts "RS485-" are reached over the serial port (Rs485).
+    /// Replies are handed on by function code; model updates go through the UI dispatcher.
+    /// </summary>
+    public static partial class UDP
+    {
+        public const int DevicePort = 45455;
+        /// <summary>
+        /// 本机端口：墙屏的回复与本机的墙屏广播都到这里（WallUdp 丢弃本机发出的包）
+        /// </summary>
+        public static int LocalPort = 45454;
+        const int PartSize = 450;
+        const int DataFlag = 55555;
+
+        public static UdpClient UDP_Receive;
+        public static IPEndPoint BROADCAST_IP = new IPEndPoint(IPAddress.Broadcast, DevicePort);
+        /// <summary>
+        /// 当前设备的地址（端口 45455）
+        /// </summary>
+        public static IPEndPoint SEND_IP = new IPEndPoint(IPAddress.Any, DevicePort);
+        /// <summary>
+        /// 当前打开的设备的 IP（信息栏显示）
+        /// </summary>
+        public static string ClientIP = "";
+        /// <summary>
+        /// 升级时设备回复的版本名
+        /// </summary>
+        public static string Version = "";
+        public static bool Is_Remote = false;
+        /// <summary>
+        /// 控制窗口打开时周期查询设备状态
+        /// </summary>
+        public static bool isRefresh = false;
+        public static bool IsResponse = false;
+        public static bool isSendSuccess = false;
+        public static bool isUpdateSend = false;
+        public static bool isRetry = false;
+        public static int retryStep = 0;
+        /// <summary>
+        /// 回复了搜索的设备 IP
+        /// </summary>
+        public static List<string> refresh_IP_List = new List<string>();
+
+        static string localIP = null;
+        static bool isBroadcast = true;
+        static bool isInCW = false;
+        static string sendIP = "";
+        static byte lastSendCode = 0;
+        static int lastBinStep = 0;
+        static Dictionary<string, DateTime> lastSeen = new Dictionary<string, DateTime>();
+        static Dictionary<string, byte[][]> partsOf = new Dictionary<string, byte[][]>();
+
+        #region 启动与状态
+        /// <summary>
+        /// 打开端口，启动接收线程、文本命令线程和周期搜索
+        /// </summary>
+        public static void initUDP()
+        {
+            open();
+            VALLALOR_Server.init();
+            Thread thread = new Thread(BroadcastLoop);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
+        /// Opens UDP_Receive on LocalPort and starts the receive loop; no packet is sent.
+        /// </summary>
+        internal static void open()
+        {
+            if (UDP_Receive != null)
+            {
+                return;
+            }
+            IPAddress bind = IPAddress.Any;
+            getUDPIp();
+            if (UDP_tool.IsFixedIP)
+            {
+                bind = IPAddress.Parse(localIP);
+            }
+            UdpClient client = new UdpClient();
+            client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            client.Client.Bind(new IPEndPoint(bind, LocalPort));
+            client.EnableBroadcast = true;
+            UDP_Receive = client;
+            Thread thread = new Thread(ReceiveLoop);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public static void setIsBroadcast(bool yn)
+        {
+            isBroadcast = yn;
+        }
+
+        /// <summary>
+        /// 重新搜索：设备 1.5 s 内未回复的行变为离线
+        /// </summary>
+        public static void refrash()
+        {
+            DateTime start = DateTime.Now;
+            Sendrefrash();
+            Thread thread = new Thread(() =>
+            {
+                Thread.Sleep(1500);
+                toUI(() => setOffline(start));
+            });
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        static void setOffline(DateTime start)
+        {
+            foreach (Device_Info di in MainWindow.main_Table.Main_DeivesData)
+            {
+                if (!di.Online || di.MAC.Contains("MAC") || di.MAC.Contains("mac") || di.IP.StartsWith("RS485-"))
+                {
+                    continue;
+                }
+                DateTime seen;
+                lock (lastSeen)
+                {
+                    if (lastSeen.TryGetValue(di.MAC, out seen) && seen >= start)
+                    {
+                        continue;
+                    }
+                }
+                di.Online = false;
+            }
+        }
+
+        /// <summary>
+        /// 立即广播一次搜索
+        /// </summary>
+        public static void Sendrefrash()
+        {
+            refresh_IP_List.Clear();
+            SendData4AnyIP(UDP_tool.SearchDeviceCode, BROADCAST_IP.Address.ToString(), DevicePort);
+        }
+
+        /// <summary>
+        /// 进入（true）或离开（false）一台设备的控制窗口
+        /// </summary>
+        public static void intoCW(bool yn, string ip)
+        {
+            isInCW = yn;
+            if (yn)
+            {
+                setSendIP(ip);
+                ClientIP = ip;
+                Rs485.isUse = ip.StartsWith("RS485-");
+                QuanJu.Initial_Sync = null;
+                isRefresh = true;
+                sendSync();
+            }
+            else
+            {
+                isRefresh = false;
+                Rs485.isUse = false;
+            }
+        }
+
+        public static void setSendIP(string ip)
+        {
+            if (ip == null)
+            {
+                return;
+            }
+            sendIP = ip;
+            IPAddress address;
+            if (IPAddress.TryParse(ip, out address))
+            {
+                SEND_IP = new IPEndPoint(address, DevicePort);
+            }
+        }
+
+        /// <summary>
+        /// 本机 IPv4 地址
+        /// </summary>
+        public static string getUDPIp()
+        {
+            if (localIP == null)
+            {
+                try
+                {
+                    localIP = UDP_tool.getIPAddress();
+                }
+                catch (SocketException)
+                {
+                    localIP = "";
+                }
+                if (localIP == "")
+                {
+                    localIP = IPAddress.Loopback.ToString();
+                }
+            }
+            return localIP;
+        }
+
+        public static IPEndPoint getLocalIp()
+        {
+            return new IPEndPoint(IPAddress.Parse(getUDPIp()), LocalPort);
+        }
+
+        /// <summary>
+        /// 每秒一次：控制窗口外广播搜索（每 3 s），控制窗口内查询设备状态；RS485 同样
+        /// </summary>
+        static void BroadcastLoop()
+        {
+            int tick = 0;
+            while (true)
+            {
+                try
+                {
+                    if (isInCW)
+                    {
+                        if (isRefresh && (!Rs485.isUse || Rs485.isLoopSend))
+                        {
+                            send(new Struct_test.structHeader
+                            {
+                                Function_code = (byte)ProtocolFramework_.Request_,
+                                Status_code = (byte)ProtocolSortDefinition_.System_Status
+                            }, null);
+                        }
+                    }
+                    else if (isBroadcast && tick % 3 == 0)
+                    {
+                        SendData4AnyIP(UDP_tool.SearchDeviceCode, BROADCAST_IP.Address.ToString(), DevicePort);
+                        UDP_tool.RequestDeviceInfo_Manually();
+                        if (Rs485.isLoopSend)
+                        {
+                            Rs485.Sendrefrash_RS485();
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+                tick++;
+                Thread.Sleep(1000);
+            }
+        }
+        #endregion
+
+        #region 发送
+        /// <summary>
+        /// Frames header + body: the check code is added and the whole is cut into 450-byte parts,
+        /// each led by a networkData (count, length of the last part, 1-based step).
+        /// </summary>
+        internal static List<byte[]> pack(Struct_test.structHeader h, object body)
+        {
+            h.Head = 85;
+            byte[] bs = UDP_tool.byteMerger(UDP_tool.StructToBytes(h), UDP_tool.StructToBytes(body));
+            bs = UDP_tool.byteMerger(bs, UDP_tool.getCheckCode(bs));
+            int count = bs.Length / PartSize + 1;
+            List<byte[]> parts = new List<byte[]>();
+            for (int step = 1; step <= count; step++)
+            {
+                Struct_test.networkData nd = new Struct_test.networkData
+                {
+                    data_flag = DataFlag,
+                    machine_mode = 0,
+                    packets_count = (byte)count,
+                    packets_lastlenth = (short)(bs.Length % PartSize),
+                    packets_stepcount = (byte)step,
+                    data_state = 0
+                };
+                int len = step < count ? PartSize : bs.Length % PartSize;
+                parts.Add(UDP_tool.byteMerger(UDP_tool.StructToBytes(nd), UDP_tool.byteCut(bs, (step - 1) * PartSize, len)));
+            }
+            return parts;
+        }
+
+        /// <summary>
+        /// The reply with this function code acknowledges the send; the periodic state query
+        /// does not count.
+        /// </summary>
+        static void remember(byte code)
+        {
+            if (code != (byte)ProtocolFramework_.Request_)
+            {
+                lastSendCode = code;
+            }
+        }
+
+        static bool sameDevice(string ip)
+        {
+            if (sendIP.StartsWith("RS485-"))
+            {
+                return ip.StartsWith("RS485-") && UDP_tool.getRS485IP(ip) == UDP_tool.getRS485IP(sendIP);
+            }
+            return ip == sendIP;
+        }
+
+        static void sendTo(Struct_test.structHeader h, object body, IPEndPoint point)
+        {
+            remember(h.Function_code);
+            if (UDP_Receive == null)
+            {
+                return;
+            }
+            try
+            {
+                foreach (byte[] part in pack(h, body))
+                {
+                    UDP_Receive.Send(part, part.Length, point);
+                }
+            }
+            catch (SocketException e)
+            {
+                Console.WriteLine(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 发送到当前设备（网络或 RS485）
+        /// </summary>
+        public static void send(Struct_test.structHeader h, object body)
+        {
+            if (sendIP.StartsWith("RS485-"))
+            {
+                remember(h.Function_code);
+                Rs485.SendSpecifyIP(h, body, UDP_tool.getRS485IP(sendIP));
+                return;
+            }
+            sendTo(h, body, SEND_IP);
+        }
+
+        static Struct_test.structHeader header(Struct_test.Gongneng code, Struct_test.Responsed res, int ch, int flag, int link)
+        {
+            return new Struct_test.structHeader
+            {
+                Function_code = (byte)code,
+                Status_code = (byte)res,
+                chx = (byte)ch,
+                in_out_flag = (byte)flag,
+                Link = link
+            };
+        }
+
+        public static void SendStruct(Struct_test.Gongneng code, int ch, object body)
+        {
+            send(header(code, Struct_test.Responsed.Default, ch, 0, 0), body);
+        }
+
+        public static void SendStruct(Struct_test.Gongneng code, int ch, Struct_test.in_out_flag flag, object body)
+        {
+            send(header(code, Struct_test.Responsed.Default, ch, (int)flag, 0), body);
+        }
+
+        /// <summary>
+        /// in_out_flag given as its number
+        /// </summary>
+        public static void SendStruct(Struct_test.Gongneng code, int ch, byte flag, object body)
+        {
+            send(header(code, Struct_test.Responsed.Default, ch, flag, 0), body);
+        }
+
+        /// <summary>
+        /// 无数据的请求
+        /// </summary>
+        public static void SendStruct(Struct_test.Gongneng code, Struct_test.Responsed res, int ch, Struct_test.in_out_flag flag)
+        {
+            send(header(code, res, ch, (int)flag, 0), null);
+        }
+
+        public static void SendStruct(Struct_test.Gongneng code, int ch, Struct_test.in_out_flag flag, int link, object body)
+        {
+            send(header(code, Struct_test.Responsed.Default, ch, (int)flag, link), body);
+        }
+
+        public static void SendStruct(Struct_test.Gongneng code, Struct_test.Responsed res, int ch, Struct_test.in_out_flag flag, int link, object body)
+        {
+            send(header(code, res, ch, (int)flag, link), body);
+        }
+
+        /// <summary>
+        /// 发送到指定地址（不改变当前设备）
+        /// </summary>
+        public static void sendSpecifyIP(Struct_test.Gongneng code, Struct_test.Responsed res, int ch, Struct_test.in_out_flag flag, object body, IPEndPoint point)
+        {
+            sendTo(header(code, res, ch, (int)flag, 0), body, point);
+        }
+
+        public static void sendSpecifyIP(Struct_test.structHeader h, object body, string ip)
+        {
+            if (ip.StartsWith("RS485-"))
+            {
+                Rs485.SendSpecifyIP(h, body, UDP_tool.getRS485IP(ip));
+                return;
+            }
+            sendTo(h, body, new IPEndPoint(IPAddress.Parse(ip), DevicePort));
+        }
+
+        /// <summary>
+        /// 原样发送已组好的数据
+        /// </summary>
+        public static void SendData4AnyIP(byte[] data, string ip, int port)
+        {
+            if (UDP_Receive == null)
+            {
+                return;
+            }
+            try
+            {
+                UDP_Receive.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(ip), port));
+            }
+            catch (SocketException e)
+            {
+                Console.WriteLine(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 请求当前设备的同步数据
+        /// </summary>
+        public static void sendSync()
+        {
+            SendStruct(Struct_test.Gongneng.setSync, Struct_test.Responsed.询问, 0, Struct_test.in_out_flag.input);
+        }
+
+        /// <summary>
+        /// 同步之后请求当前场景名（Save/Recall 模式 4）
+        /// </summary>
+        public static void sendSync_1()
+        {
+            Struct_test.Save_Recall_data recallD = new Struct_test.Save_Recall_data();
+            recallD.mode = 4;
+            recallD.buffers = new byte[32];
+            SendStruct(Struct_test.Gongneng.Save_or_Recall_function, Struct_test.Responsed.询问, 0, 0, 0, recallD);
+        }
+
+        /// <summary>
+        /// Dante 模块的网络设置：DHCP 或静态地址
+        /// </summary>
+        public static void sendUpdateDanteIP(string ip, bool isDHCP, string ipaddress, string netmask, string gateway)
+        {
+            NetworkConfig_stru nc = new NetworkConfig_stru();
+            nc.MACaddress = new byte[6];
+            nc.IPmode = (byte)(isDHCP ? 1 : 2);
+            nc.IPaddress = IPAddress.Parse(ipaddress).GetAddressBytes();
+            nc.Netmask = IPAddress.Parse(netmask).GetAddressBytes();
+            nc.Gateway = IPAddress.Parse(gateway).GetAddressBytes();
+            sendSpecifyIP(Struct_test.Gongneng.网络设置, Struct_test.Responsed.主机写, 0, Struct_test.in_out_flag.output, nc, new IPEndPoint(IPAddress.Parse(ip), DevicePort));
+        }
+
+        /// <summary>
+        /// 升级包：步号（short）+ 数据
+        /// </summary>
+        public static void SendBinFile(byte[] bs, int step)
+        {
+            sendBin(UDP_CommunitionId.UpdateBin, bs, step);
+        }
+
+        public static void SendWifiBinFile(byte[] bs, int step)
+        {
+            sendBin(UDP_CommunitionId.WifiCODE_Bin, bs, step);
+        }
+
+        static void sendBin(UDP_CommunitionId code, byte[] bs, int step)
+        {
+            lastBinStep = step;
+            Struct_test.structHeader h = new Struct_test.structHeader();
+            h.Function_code = (byte)code;
+            h.Status_code = (byte)Struct_test.Responsed.主机写;
+            send(h, UDP_tool.byteMerger(BitConverter.GetBytes((short)step), bs));
+        }
+        #endregion
+
+        #region 接收
+        static void ReceiveLoop()
+        {
+            while (true)
+            {
+                IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                byte[] data;
+                try
+                {
+                    data = UDP_Receive.Receive(ref from);
+                }
+                catch (SocketException)
+                {
+                    continue;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
+                try
+                {
+                    Receive(data, from);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// One datagram: a device part (led by networkData) is reassembled; anything else is a
+        /// wall-screen reply or a text command.
+        /// </summary>
+        internal static void Receive(byte[] data, IPEndPoint from)
+        {
+            string ip = from.Address.ToString();
+            if (data.Length < 10 || BitConverter.ToInt32(data, 0) != DataFlag)
+            {
+                if (!WallUdp.ReceiveData(data, ip))
+                {
+                    VALLALOR_Server.VALLALOR_Receive_Str(data, from);
+                }
+                return;
+            }
+            receivePart(UDP_tool.byteCut(data, 0, 10), UDP_tool.byteCut(data, 10, data.Length - 10), ip);
+        }
+
+        /// <summary>
+        /// Collects the parts of one packet from one address; the last part completes it.
+        /// </summary>
+        internal static void receivePart(byte[] nd_bs, byte[] part, string ip)
+        {
+            Struct_test.networkData nd = (Struct_test.networkData)UDP_tool.BytesToStuct(nd_bs, typeof(Struct_test.networkData));
+            byte[] whole = part;
+            if (nd.packets_count > 1)
+            {
+                byte[][] parts;
+                if (nd.packets_stepcount == 1 || !partsOf.TryGetValue(ip, out parts) || parts.Length != nd.packets_count)
+                {
+                    parts = new byte[nd.packets_count][];
+                    partsOf[ip] = parts;
+                }
+                if (nd.packets_stepcount < 1 || nd.packets_stepcount > parts.Length)
+                {
+                    return;
+                }
+                parts[nd.packets_stepcount - 1] = part ?? new byte[0];
+                if (nd.packets_stepcount != nd.packets_count || parts.Any(p => p == null))
+                {
+                    return;
+                }
+                partsOf.Remove(ip);
+                whole = parts.SelectMany(p => p).ToArray();
+            }
+            if (whole == null || whole.Length < 13)
+            {
+                return;
+            }
+            byte[] content = UDP_tool.byteCut(whole, 0, whole.Length - 3);
+            byte[] code = UDP_tool.getCheckCode(content);
+            for (int i = 0; i < 3; i++)
+            {
+                if (code[i] != whole[content.Length + i])
+                {
+                    return;
+                }
+            }
+            Struct_test.structHeader h = (Struct_test.structHeader)UDP_tool.BytesToStuct(content, typeof(Struct_test.structHeader));
+            byte[] body = content.Length > 10 ? UDP_tool.byteCut(content, 10, content.Length - 10) : new byte[0];
+            Handle(h, body, ip);
+        }
+
+        /// <summary>
+        /// Answers and flags are set here; discovery replies and device data go on to the UI
+        /// thread (onDevice).
+        /// </summary>
+        static void Handle(Struct_test.structHeader h, byte[] body, string ip)
+        {
+            bool fromDevice = sameDevice(ip);
+            if (h.Function_code == 0 && h.Status_code == (byte)Struct_test.Responsed.询问)
+            {
+                if (body.Length < System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.Basic_information)))
+                {
+                    return;
+                }
+                Struct_test.Basic_information basic = (Struct_test.Basic_information)UDP_tool.BytesToStuct(body, typeof(Struct_test.Basic_information));
+                string mac = UDP_tool.MACbyteToHexStr(basic.Local_mac_address);
+                lock (lastSeen)
+                {
+                    lastSeen[mac] = DateTime.Now;
+                }
+                if (!refresh_IP_List.Contains(ip))
+                {
+                    refresh_IP_List.Add(ip);
+                }
+                if (ip.StartsWith("RS485-"))
+                {
+                    Rs485.RS485_Pdata[mac] = UDP_tool.getRS485IP(ip);
+                }
+            }
+            else if (fromDevice)
+            {
+                if (h.Function_code == lastSendCode)
+                {
+                    isSendSuccess = true;
+                }
+                switch (h.Function_code)
+                {
+                    case (byte)Struct_test.Gongneng.Save_or_Recall_function:
+                        IsResponse = true;
+                        break;
+                    case (byte)UDP_CommunitionId.UpdateName:
+                        if (h.Status_code == (byte)Struct_test.Responsed.询问)
+                        {
+                            Version = Encoding.Default.GetString(body).TrimEnd('\0');
+                            return;
+                        }
+                        updateStep(body, 0);
+                        return;
+                    case (byte)UDP_CommunitionId.WifiCODE_Name:
+                        updateStep(body, 0);
+                        return;
+                    case (byte)UDP_CommunitionId.UpdateLength:
+                    case (byte)UDP_CommunitionId.WifiCODE_Length:
+                        updateStep(body, 1);
+                        return;
+                    case (byte)UDP_CommunitionId.UpdateBin:
+                    case (byte)UDP_CommunitionId.WifiCODE_Bin:
+                        updateStep(body, lastBinStep + 1);
+                        return;
+                    case (byte)UDP_CommunitionId.WEBCODE:
+                        return;
+                }
+            }
+            if (!hasDataHandler(h) && !(h.Function_code == 0 && h.Status_code == (byte)Struct_test.Responsed.询问))
+            {
+                return;
+            }
+            toUI(() => onDevice(h, body, ip));
+        }
+
+        /// <summary>
+        /// The update reply names the step the device wants next (a short at the front of the
+        /// body, or `want` when there is none); -1 ends the update, an earlier step asks a resend.
+        /// </summary>
+        static void updateStep(byte[] body, int want)
+        {
+            if (body.Length >= 2)
+            {
+                want = BitConverter.ToInt16(body, 0);
+            }
+            if (want < 0)
+            {
+                retryStep = -1;
+                return;
+            }
+            if (want >= 1 && want <= lastBinStep)
+            {
+                isRetry = true;
+            }
+            retryStep = want;
+            isUpdateSend = true;
+        }
+
+        static bool hasDataHandler(Struct_test.structHeader h)
+        {
+            switch (h.Function_code)
+            {
+                case (byte)ProtocolFramework_.Request_:
+                case (byte)UDP_CommunitionId.EQData:
+                case (byte)UDP_CommunitionId.Mirror:
+                case (byte)Struct_test.Gongneng.STANDBY:
+                case (byte)Struct_test.Gongneng.setSync:
+                case (byte)Struct_test.Gongneng.Save_or_Recall_function:
+                case (byte)Struct_test.Gongneng.gainSt:
+                case (byte)Struct_test.Gongneng.这是FIR滤波器部分:
+                case (byte)Struct_test.Gongneng.Write_FIR:
+                case (byte)Struct_test.Gongneng.setChOutput:
+                case (byte)Struct_test.Gongneng.Limiter:
+                case (byte)Struct_test.Gongneng.StatusPriority:
+                case (byte)Struct_test.Gongneng.Gain_matching:
+                case (byte)Struct_test.Gongneng.FM_HZ:
+                case (byte)Struct_test.Gongneng.网络设置:
+                case (byte)Struct_test.Gongneng.disp_to_data_serial_number:
+                case (byte)Struct_test.Gongneng.DEQParame:
+                case (byte)Struct_test.Gongneng.静音:
+                case (byte)Struct_test.Gongneng.调音量:
+                case (byte)Struct_test.Gongneng.延时:
+                case (byte)Struct_test.Gongneng.倒相:
+                    return true;
+            }
+            return false;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static void toUI(Action action)
+        {
+            if (Application.Current != null)
+            {
+                Application.Current.Dispatcher.BeginInvoke(action);
+            }
+        }
+
+        /// <summary>
+        /// On the UI thread: a discovery reply adds or updates the row; data of the open device
+        /// goes to its RD_* setter.
+        /// </summary>
+        static void onDevice(Struct_test.structHeader h, byte[] body, string ip)
+        {
+            Device_Info di = MainWindow.main_Table.getDeiveInfo_IP(ip);
+            short modeNum = di == null ? (short)0 : (short)di.ModeNumber;
+            VALLALOR_Server.VALLALOR_Receive_Device(h.Function_code, body, ip, modeNum, h.Link);
+            if (h.Function_code == 0)
+            {
+                Struct_test.Basic_information basic = (Struct_test.Basic_information)UDP_tool.BytesToStuct(body, typeof(Struct_test.Basic_information));
+                MainWindow.main_Table.addDeives(basic, ip, UDP_tool.MACbyteToHexStr(basic.Local_mac_address));
+                return;
+            }
+            if (h.Function_code == (byte)ProtocolFramework_.Request_ && VALLALOR_TCPclient.Nware_IPsContainsIP(ip))
+            {
+                VALLALOR_TCPclient.Nware_ChState_Monitor(ip, body);
+            }
+            if (!isInCW || !sameDevice(ip))
+            {
+                return;
+            }
+            modeNum = (short)QuanJu.Basic1.ModeNumber;
+            switch (h.Function_code)
+            {
+                case (byte)ProtocolFramework_.Request_:
+                    if (isRefresh)
+                    {
+                        RD_All.setBasc(body, modeNum);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.setSync:
+                    RD_All.setSync(body, modeNum);
+                    break;
+                case (byte)Struct_test.Gongneng.STANDBY:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setRunState(body[0] == 1);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Save_or_Recall_function:
+                    RD_All.setSave_Recall(body);
+                    break;
+                case (byte)UDP_CommunitionId.Mirror:
+                    if (body.Length == System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.IOS_send_data)))
+                    {
+                        RD_All.setIOS_data(body);
+                    }
+                    break;
+                case (byte)UDP_CommunitionId.EQData:
+                    setEQ(h, body);
+                    break;
+                case (byte)Struct_test.Gongneng.gainSt:
+                case (byte)Struct_test.Gongneng.这是FIR滤波器部分:
+                case (byte)Struct_test.Gongneng.Write_FIR:
+                    if (body.Length >= 2048)
+                    {
+                        RD_All.setFirData(body);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.setChOutput:
+                    RD_All.setSpeakerData(body);
+                    break;
+                case (byte)Struct_test.Gongneng.Limiter:
+                    RD_All.setLimiterData(h.chx, body);
+                    break;
+                case (byte)Struct_test.Gongneng.StatusPriority:
+                    RD_All.setInputPriority(h, body);
+                    break;
+                case (byte)Struct_test.Gongneng.Gain_matching:
+                    RD_All.setSource_Delay_Gain(h, body);
+                    break;
+                case (byte)Struct_test.Gongneng.FM_HZ:
+                    RD_All.setFm_Hz(body);
+                    break;
+                case (byte)Struct_test.Gongneng.网络设置:
+                    RD_All.setNetConfig(h, body);
+                    break;
+                case (byte)Struct_test.Gongneng.disp_to_data_serial_number:
+                    RD_All.setSN_table(body);
+                    break;
+                case (byte)Struct_test.Gongneng.DEQParame:
+                    if (body.Length == System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.Dynamics_Processors_filter_compressor)))
+                    {
+                        RD_All.setDEQ((Struct_test.Dynamics_Processors_filter_compressor)UDP_tool.BytesToStuct(body, typeof(Struct_test.Dynamics_Processors_filter_compressor)), h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.静音:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setMute(body[0], h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.调音量:
+                    if (body.Length >= 4)
+                    {
+                        RD_All.setVol(BitConverter.ToSingle(body, 0), h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.延时:
+                    if (body.Length >= 4)
+                    {
+                        RD_All.setDealy(BitConverter.ToSingle(body, 0), h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.倒相:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setPhase(body[0] == 1, h.chx, h.in_out_flag);
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// EQ of one channel (fn 52): inputs as input_filter_data, outputs as out_filter_data or,
+        /// for the ten-band outputs, input_filter_data.
+        /// </summary>
+        static void setEQ(Struct_test.structHeader h, byte[] body)
+        {
+            int inLen = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.input_filter_data));
+            int outLen = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.out_filter_data));
+            if (h.in_out_flag == 0 && body.Length == inLen)
+            {
+                RD_All.Input_eq((Struct_test.input_filter_data)UDP_tool.BytesToStuct(body, typeof(Struct_test.input_filter_data)), h.chx);
+            }
+            else if (h.in_out_flag == 1 && body.Length == outLen)
+            {
+                RD_All.Output_eq((Struct_test.out_filter_data)UDP_tool.BytesToStuct(body, typeof(Struct_test.out_filter_data)), h.chx);
+            }
+            else if (h.in_out_flag == 1 && body.Length == inLen)
+            {
+                RD_All.Output10_eq((Struct_test.input_filter_data)UDP_tool.BytesToStuct(body, typeof(Struct_test.input_filter_data)), h.chx);
+            }
+        }
+        #endregion
+    }
+}
