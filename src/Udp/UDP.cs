@@ -542,23 +542,27 @@ namespace 上位机控制程序1.Udp
             byte[] whole = part;
             if (nd.packets_count > 1)
             {
-                byte[][] parts;
-                if (nd.packets_stepcount == 1 || !partsOf.TryGetValue(ip, out parts) || parts.Length != nd.packets_count)
+                // The socket and the serial port deliver on their own threads.
+                lock (partsOf)
                 {
-                    parts = new byte[nd.packets_count][];
-                    partsOf[ip] = parts;
+                    byte[][] parts;
+                    if (nd.packets_stepcount == 1 || !partsOf.TryGetValue(ip, out parts) || parts.Length != nd.packets_count)
+                    {
+                        parts = new byte[nd.packets_count][];
+                        partsOf[ip] = parts;
+                    }
+                    if (nd.packets_stepcount < 1 || nd.packets_stepcount > parts.Length)
+                    {
+                        return;
+                    }
+                    parts[nd.packets_stepcount - 1] = part ?? new byte[0];
+                    if (nd.packets_stepcount != nd.packets_count || parts.Any(p => p == null))
+                    {
+                        return;
+                    }
+                    partsOf.Remove(ip);
+                    whole = parts.SelectMany(p => p).ToArray();
                 }
-                if (nd.packets_stepcount < 1 || nd.packets_stepcount > parts.Length)
-                {
-                    return;
-                }
-                parts[nd.packets_stepcount - 1] = part ?? new byte[0];
-                if (nd.packets_stepcount != nd.packets_count || parts.Any(p => p == null))
-                {
-                    return;
-                }
-                partsOf.Remove(ip);
-                whole = parts.SelectMany(p => p).ToArray();
             }
             if (whole == null || whole.Length < 13)
             {
