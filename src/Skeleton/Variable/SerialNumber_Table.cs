@@ -15,10 +15,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Shapes;
 
-namespace 上位机控制程序1.GroupFolder
+namespace 上位机控制程序1.Variable
 {
-    public partial class NTipIsOkView : System.Windows.Controls.UserControl
+    public class SerialNumber_Table
     {
-        public void setMessage(string p0, Action<bool> p1) { throw new NotImplementedException(); }
+        public global::上位机控制程序1.Variable.SerialNumber_Info getItemData(global::上位机控制程序1.Variable.Device_Info p0) { throw new NotImplementedException(); }
+        public global::上位机控制程序1.Variable.SerialNumber_Info getItemData(string p0) { throw new NotImplementedException(); }
+        public void setItemData(global::上位机控制程序1.Remote_server_struct p0) { throw new NotImplementedException(); }
     }
 }
