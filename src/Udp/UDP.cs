@@ -166,7 +166,6 @@ namespace 上位机控制程序1.Udp
                 setSendIP(ip);
                 ClientIP = ip;
                 Rs485.isUse = ip.StartsWith("RS485-");
-                QuanJu.Initial_Sync = null;
                 isRefresh = true;
                 sendSync();
             }
