@@ -111,12 +111,13 @@ namespace 上位机控制程序1.Udp
         }
 
         /// <summary>
-        /// 重新搜索：设备 1.5 s 内未回复的行变为离线
+        /// 重新搜索（广播与手动添加的地址）：1.5 s 内未回复的行变为离线
         /// </summary>
         public static void refrash()
         {
             DateTime start = DateTime.Now;
             Sendrefrash();
+            UDP_tool.RequestDeviceInfo_Manually();
             Thread thread = new Thread(() =>
             {
                 Thread.Sleep(1500);
@@ -587,8 +588,8 @@ namespace 上位机控制程序1.Udp
         /// </summary>
         static void Handle(Struct_test.structHeader h, byte[] body, string ip)
         {
-            bool fromDevice = sameDevice(ip);
-            if (h.Function_code == 0 && h.Status_code == (byte)Struct_test.Responsed.询问)
+            bool isSearch = h.Function_code == 0 && h.Status_code == (byte)Struct_test.Responsed.询问;
+            if (isSearch)
             {
                 if (body.Length < System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.Basic_information)))
                 {
@@ -609,7 +610,7 @@ namespace 上位机控制程序1.Udp
                     Rs485.RS485_Pdata[mac] = UDP_tool.getRS485IP(ip);
                 }
             }
-            else if (fromDevice)
+            else if (sameDevice(ip))
             {
                 if (h.Function_code == lastSendCode)
                 {
@@ -643,7 +644,7 @@ namespace 上位机控制程序1.Udp
                         return;
                 }
             }
-            if (!hasDataHandler(h) && !(h.Function_code == 0 && h.Status_code == (byte)Struct_test.Responsed.询问))
+            if (!isSearch && !hasDataHandler(h))
             {
                 return;
             }
