@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows;
 using System.Windows.Data;
 
@@ -93,34 +92,28 @@ namespace 上位机控制程序1.Variable
         }
 
         /// <summary>
-        /// The 105-byte DEQ block as the device reports it (see RD_All.setDemoSpeakerData):
-        /// 3 float frequencies, the bypass byte (0 = bypassed), per band the attack, hold and
-        /// release times as shorts, the 4 knees as bytes, then 4 float points per band.
+        /// The 105-byte DEQ block (SynDEQ_Data) of this channel, in the form the device reports it.
         /// </summary>
         public byte[] getDEQBytes()
         {
             DEQ_OutBand[] bands = { DEQ_Band1, DEQ_Band2, DEQ_Band3, DEQ_Band4 };
-            using (MemoryStream ms = new MemoryStream())
-            using (BinaryWriter bw = new BinaryWriter(ms))
+            SynDEQ_Data data = new SynDEQ_Data();
+            data.bypass = (byte)(ByPass ? 0 : 1);
+            data.Frequencys = new float[] { (float)LowHz, (float)MidHz, (float)HighHz };
+            data.Attack_Times = new short[4];
+            data.Hold_Times = new short[4];
+            data.Release_Times = new short[4];
+            data.Knees = new byte[4];
+            data.BandPoints = new SynDEQ_Band[4];
+            for (int i = 0; i < 4; i++)
             {
-                bw.Write((float)LowHz);
-                bw.Write((float)MidHz);
-                bw.Write((float)HighHz);
-                bw.Write((byte)(ByPass ? 0 : 1));
-                foreach (DEQ_OutBand b in bands) bw.Write((short)b.AttackTime);
-                foreach (DEQ_OutBand b in bands) bw.Write((short)b.HoldTime);
-                foreach (DEQ_OutBand b in bands) bw.Write((short)b.ReleaseTime);
-                foreach (DEQ_OutBand b in bands) bw.Write((byte)b.Knee);
-                foreach (DEQ_OutBand b in bands)
-                {
-                    bw.Write((float)b.P1Value);
-                    bw.Write((float)b.P2Value);
-                    bw.Write((float)b.P3Value);
-                    bw.Write((float)b.P4Value);
-                }
-                bw.Flush();
-                return ms.ToArray();
+                data.Attack_Times[i] = (short)bands[i].AttackTime;
+                data.Hold_Times[i] = (short)bands[i].HoldTime;
+                data.Release_Times[i] = (short)bands[i].ReleaseTime;
+                data.Knees[i] = (byte)bands[i].Knee;
+                data.BandPoints[i].Points = new float[] { (float)bands[i].P1Value, (float)bands[i].P2Value, (float)bands[i].P3Value, (float)bands[i].P4Value };
             }
+            return 上位机控制程序1.Udp.UDP_tool.StructToBytes(data);
         }
     }
 }

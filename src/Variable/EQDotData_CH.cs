@@ -139,11 +139,11 @@ namespace 上位机控制程序1.Variable
         {
             Struct_test.structHeader sh = new Struct_test.structHeader();
             sh.Head = 0x55;
-            sh.Function_code = functionCode;
+            sh.Function_code = (byte)functionCode;
             sh.chx = CH;
             sh.Segment = (byte)Dot;
             sh.Status_code = 0x01;
-            sh.in_out_flag = IsInput ? 0x00 : 0x01;
+            sh.in_out_flag = (byte)(IsInput ? 0x00 : 0x01);
             sh.Link = LinkFunction.getLinkNum(IsInput ? LinkFunction.LinkName.link_InEQ : LinkFunction.LinkName.link_OutEQ, CH);
             上位机控制程序1.Udp.UDP.send(sh, data);
         }

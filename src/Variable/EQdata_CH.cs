@@ -74,7 +74,7 @@ namespace 上位机控制程序1.Variable
             sh.chx = eq.CH;
             sh.Segment = 0x00;
             sh.Status_code = 0x01;
-            sh.in_out_flag = eq.IsInput ? 0x00 : 0x01;
+            sh.in_out_flag = (byte)(eq.IsInput ? 0x00 : 0x01);
             sh.Link = LinkFunction.getLinkNum(eq.IsInput ? LinkFunction.LinkName.link_InEQ : LinkFunction.LinkName.link_OutEQ, eq.CH);
             Struct_test.CH_bypass_data bypass = new Struct_test.CH_bypass_data();
             bypass.bypass_datas = (byte)((bool)e.NewValue ? 0 : 1);
