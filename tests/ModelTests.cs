@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 using 上位机控制程序1.Variable;
@@ -96,6 +97,22 @@ namespace Tests
             f.setFIRData(null, "x");
             Assert.False(f.isEnable);
             Assert.Equal(100, f.Order);
+        }
+
+        [Fact]
+        public void Group_channels_are_kept_once_and_listed_by_device_in_channel_order()
+        {
+            Group_Table t = new Group_Table();
+            t.addGroupItem(new SaveGroup_Info { MAC = "A", CH = 1 });
+            t.addGroupItem(new SaveGroup_Info { MAC = "B", CH = 0 });
+            t.addGroupItem(new SaveGroup_Info { MAC = "A", CH = 0 });
+            t.addGroupItem(new SaveGroup_Info { MAC = "A", CH = 1, Name = "again" });
+            t.InitDeiveDatas_4_GroupData();
+            Assert.Equal(3, t.groupData.Count);
+            DeviceGroup_Info a = t.getDeviceGroup_Info("A");
+            Assert.Equal(new[] { 0, 1 }, a.CH_Groups.Select(g => g.SGInfo.CH));
+            Assert.Null(a.CH_Groups[1].SGInfo.Name);
+            Assert.Null(t.getDeviceGroup_Info("C"));
         }
     }
 }
