@@ -708,8 +708,16 @@ namespace 上位机控制程序1
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    /// <summary>
+    /// 序列号应答 (disp_to_data_serial_number): 设备 MAC, 识别码和运行时间 (秒)
+    /// </summary>
     public struct Remote_server_struct
     {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+        public byte[] Local_mac_address;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+        public byte[] Identifier;
+        public int RunTime;
     }
 
     #endregion
