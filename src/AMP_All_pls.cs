@@ -22,10 +22,10 @@ namespace 上位机控制程序1
         public Worke_Place.Bridge_data[] bridges;
         /// <summary>
         /// Four per-channel records sit inline, so this struct's size grows by four times the size
-        /// of Sync_ch_Ixratra.
+        /// of Syncdata_ch_114.
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-        public Sync_ch_Ixratra[] Syncs;
+        public Syncdata_ch_114[] Syncs;
         /// <summary>
         /// Eight ints take 32 bytes inline, and link_output directly follows with the same size.
         /// </summary>

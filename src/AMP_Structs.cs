@@ -11,28 +11,6 @@ namespace 上位机控制程序1
 
     #region 通道记录
 
-    /// <summary>
-    /// Same fields in the same order as Syncdata_ch_114.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public struct Sync_ch_Ixratra
-    {
-        public Worke_Place.gain_matching_data Ana_gain_matching;
-        public Worke_Place.gain_matching_data Dig_gain_matching;
-        public Worke_Place.matrix_ch_data routing_mixing;
-        public Worke_Place.vol_data vol_out;
-        public Worke_Place.mute_data mute_out;
-        public Worke_Place.Source_data Source;
-        public Worke_Place.delay_data delay_out;
-        public Worke_Place.Inverted_data Inverted_data_out;
-        public Worke_Place.RMS_Limiter_data RMS_Limiter_out;
-        public Worke_Place.peak_Limiter_data peak_data_out;
-        public Worke_Place.input_filter_data filter_in;
-        public Worke_Place.out_filter_data filter_out;
-        public Worke_Place.DZ_DY dzdy;
-        public Worke_Place.FIR_Bypass fir_bypass;
-    }
-
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct Back_SW_Filter
     {
