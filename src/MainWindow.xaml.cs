@@ -395,9 +395,9 @@ namespace 上位机控制程序1
                     {
 
                         UDP.setIsBroadcast(false);
-                         RemoteDeviceWindow rWindow = new RemoteDeviceWindow();
+                         FrameWindow rWindow = new FrameWindow();
                         setOwner(rWindow);
-                        rWindow.ShowDialog();
+                        rWindow.showAddDeciePage();
                         UDP.setIsBroadcast(true);
                         break;
                     }
@@ -471,7 +471,7 @@ namespace 上位机控制程序1
                     return;
                 }
                 UDP.setIsBroadcast(false);
-                UpdateWindow window = new UpdateWindow();
+                UpdateWindow_User window = new UpdateWindow_User();
                 setOwner(window);
                 window.ShowDialog();
                 UDP.setIsBroadcast(true);
@@ -1561,7 +1561,7 @@ namespace 上位机控制程序1
                         }
                         else
                         {
-                            window = new GroupWindow_AMP();
+                            window = new Designer.DesignerWindow();
                         }
                         Hide();
                         window.ShowDialog();
@@ -1592,9 +1592,9 @@ namespace 上位机控制程序1
                     {
                         //批量非广播查找参数
                         UDP.setIsBroadcast(false);
-                        RemoteDeviceWindow rWindow = new RemoteDeviceWindow();
+                        FrameWindow rWindow = new FrameWindow();
                         setOwner(rWindow);
-                        rWindow.ShowDialog();
+                        rWindow.showAddDeciePage();
                         UDP.setIsBroadcast(true);
                         break;
                     }

@@ -1,0 +1,94 @@
+using System.IO;
+using Xunit;
+using 上位机控制程序1;
+
+namespace Tests
+{
+    public class ToolTests
+    {
+        [Fact]
+        public void Configs_are_written_and_read_back_by_a_new_instance()
+        {
+            string old = Configs.FilePath;
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            Configs.FilePath = Path.Combine(dir, "Configs.ini");
+            try
+            {
+                Configs a = new Configs();
+                Assert.Null(a.GetConfig("Theme"));
+                a.UpdateConfig("Theme", "GL");
+                Configs b = new Configs();
+                b.UpdateConfig("NwareIP", "192.168.1.5");
+                // a writes again after b: b's entry must not be lost.
+                a.UpdateConfig("Theme", "White");
+                Configs c = new Configs();
+                Assert.Equal("White", c.GetConfig("Theme"));
+                Assert.Equal("192.168.1.5", c.GetConfig("NwareIP"));
+            }
+            finally
+            {
+                Configs.FilePath = old;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Byte_arrays_compare_by_content()
+        {
+            Assert.True(Clipboard.compare_byteArr(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 3 }));
+            Assert.False(Clipboard.compare_byteArr(new byte[] { 1, 2, 3 }, new byte[] { 1, 2, 4 }));
+            Assert.False(Clipboard.compare_byteArr(new byte[] { 1, 2 }, new byte[] { 1, 2, 0 }));
+        }
+
+        [Fact]
+        public void Name_is_packed_into_a_fixed_field_and_read_back()
+        {
+            byte[] field = Clipboard.getBytes4Str("AMP-1", 16);
+            Assert.Equal(16, field.Length);
+            Assert.Equal((byte)'P', field[2]);
+            Assert.Equal(0, field[5]);
+            Assert.Equal("AMP-1", Clipboard.BytestoString(field));
+            Assert.Equal("AMP", Clipboard.BytestoString(Clipboard.getBytes4Str("AMP-1", 3)));
+        }
+
+        [System.Serializable]
+        public class Saved
+        {
+            public string Name;
+            public int[] Values;
+        }
+
+        [Fact]
+        public void Object_bytes_deserialize_to_the_same_data()
+        {
+            Saved saved = new Saved { Name = "rank", Values = new[] { 1, 2 } };
+            byte[] bytes = Clipboard.ObjectToBytes(saved);
+            Saved back = Clipboard.DeserializeWithByte<Saved>(bytes);
+            Assert.Equal("rank", back.Name);
+            Assert.Equal(new[] { 1, 2 }, back.Values);
+            Assert.Null(Clipboard.DeserializeWithByte<Saved>(new byte[] { 1, 2, 3 }));
+            Assert.Null(Clipboard.DeserializeWithByte<string>(bytes));
+        }
+
+        [Fact]
+        public void Pinyin_initials_of_a_Chinese_name()
+        {
+            Assert.Equal("GFKZ-1", Clipboard.GetPYString("功放控制-1"));
+            Assert.Equal("ZGsh", Clipboard.GetPYString("中国sh"));
+        }
+
+        [Fact]
+        public void Software_rules_of_this_build()
+        {
+            // The build writes and accepts only same-model data files.
+            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsOnlySameModelData());
+            // Not a specific device: no file flag is recognised, so an FIR length label is kept.
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.VerifyDFlag(上位机控制程序1.MyTool.SoftwareTool.getDataFlag()));
+            // A flow the control window has pages for opens; an unknown one does not.
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("B", 117));
+            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("0", 110));
+            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("L", 118));
+        }
+}
+}
