@@ -49,6 +49,7 @@ namespace 上位机控制程序1.Desiger_Control
         public void setGroupID(int id)
         {
             EQG_Table.Id = id;
+            tb_id.Text = id.ToString();
         }
 
         public void setGroupName(string name)
@@ -59,11 +60,13 @@ namespace 上位机控制程序1.Desiger_Control
         }
 
         /// <summary>
-        /// A group read from a file gets its name and EQ data after it is made, so the tab header
-        /// and the EQ page take them again when the item is shown.
+        /// A group read from a file gets its name and EQ data after it is made, and a group that
+        /// moves in the list gets a new number, so the number, the tab header and the EQ page take
+        /// them again when the item is shown.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            tb_id.Text = EQG_Table.Id.ToString();
             tb_name.Text = EQG_Table.Name;
             PItem.Header = EQG_Table.Name;
             eqPage.setEQG_Table(EQG_Table);
