@@ -55,7 +55,6 @@ namespace 上位机控制程序1.Desiger_Control
         public void setGroupName(string name)
         {
             EQG_Table.Name = name;
-            tb_name.Text = name;
             PItem.Header = name;
         }
 
@@ -67,14 +66,13 @@ namespace 上位机控制程序1.Desiger_Control
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             tb_id.Text = EQG_Table.Id.ToString();
-            tb_name.Text = EQG_Table.Name;
             PItem.Header = EQG_Table.Name;
             eqPage.setEQG_Table(EQG_Table);
         }
 
         private void tb_name_LostFocus(object sender, RoutedEventArgs e)
         {
-            EQG_Table.Name = tb_name.Text;
+            // The binding writes the text into EQG_Table.Name on this same event.
             PItem.Header = tb_name.Text;
         }
 
