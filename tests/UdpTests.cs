@@ -44,6 +44,14 @@ namespace Tests
         }
 
         [Fact]
+        public void A_device_without_a_network_address_keeps_no_earlier_target()
+        {
+            UDP.setSendIP("127.0.0.1");
+            UDP.setSendIP("");
+            Assert.Equal(IPAddress.Any, UDP.SEND_IP.Address);
+        }
+
+        [Fact]
         public void Long_data_goes_in_450_byte_parts()
         {
             var parts = UDP.pack(new Struct_test.structHeader { Function_code = 1 }, new byte[1000]);

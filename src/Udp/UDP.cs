@@ -189,6 +189,11 @@ namespace 上位机控制程序1.Udp
             {
                 SEND_IP = new IPEndPoint(address, DevicePort);
             }
+            else
+            {
+                // No network address (a virtual device): nothing goes to the device opened before.
+                SEND_IP = new IPEndPoint(IPAddress.Any, DevicePort);
+            }
         }
 
         /// <summary>
