@@ -704,6 +704,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.调音量:
                 case (byte)Struct_test.Gongneng.延时:
                 case (byte)Struct_test.Gongneng.倒相:
+                case (byte)Struct_test.Gongneng.有效值限幅门限:
                     return true;
             }
             return false;
@@ -828,6 +829,13 @@ namespace 上位机控制程序1.Udp
                     if (body.Length > 0)
                     {
                         RD_All.setPhase(body[0] == 1, h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.有效值限幅门限:
+                    // The output threshold the device worked out (asked by Clipboard.getCH_RMS_Auto).
+                    if (h.in_out_flag == (byte)Struct_test.in_out_flag.Output && body.Length >= 4)
+                    {
+                        RD_All.setRMS_Threshold(BitConverter.ToSingle(body, 0), h.chx);
                     }
                     break;
             }
