@@ -738,6 +738,12 @@ namespace 上位机控制程序1.Udp
             {
                 VALLALOR_TCPclient.Nware_ChState_Monitor(ip, body);
             }
+            if (h.Function_code == (byte)Struct_test.Gongneng.disp_to_data_serial_number)
+            {
+                // Asked of listed devices from the main window; the reply names its MAC.
+                RD_All.setSN_table(body);
+                return;
+            }
             if (!isInCW || !sameDevice(ip))
             {
                 return;
@@ -797,9 +803,6 @@ namespace 上位机控制程序1.Udp
                     break;
                 case (byte)Struct_test.Gongneng.网络设置:
                     RD_All.setNetConfig(h, body);
-                    break;
-                case (byte)Struct_test.Gongneng.disp_to_data_serial_number:
-                    RD_All.setSN_table(body);
                     break;
                 case (byte)Struct_test.Gongneng.DEQParame:
                     if (body.Length == System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.Dynamics_Processors_filter_compressor)))
