@@ -189,6 +189,11 @@ namespace 上位机控制程序1.Udp
             {
                 SEND_IP = new IPEndPoint(address, DevicePort);
             }
+            else
+            {
+                // No network address (a virtual device): nothing goes to the device opened before.
+                SEND_IP = new IPEndPoint(IPAddress.Any, DevicePort);
+            }
         }
 
         /// <summary>
@@ -699,6 +704,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.调音量:
                 case (byte)Struct_test.Gongneng.延时:
                 case (byte)Struct_test.Gongneng.倒相:
+                case (byte)Struct_test.Gongneng.有效值限幅门限:
                     return true;
             }
             return false;
@@ -731,6 +737,12 @@ namespace 上位机控制程序1.Udp
             if (h.Function_code == (byte)ProtocolFramework_.Request_ && VALLALOR_TCPclient.Nware_IPsContainsIP(ip))
             {
                 VALLALOR_TCPclient.Nware_ChState_Monitor(ip, body);
+            }
+            if (h.Function_code == (byte)Struct_test.Gongneng.disp_to_data_serial_number)
+            {
+                // Asked of listed devices from the main window; the reply names its MAC.
+                RD_All.setSN_table(body);
+                return;
             }
             if (!isInCW || !sameDevice(ip))
             {
@@ -792,9 +804,6 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.网络设置:
                     RD_All.setNetConfig(h, body);
                     break;
-                case (byte)Struct_test.Gongneng.disp_to_data_serial_number:
-                    RD_All.setSN_table(body);
-                    break;
                 case (byte)Struct_test.Gongneng.DEQParame:
                     if (body.Length == System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.Dynamics_Processors_filter_compressor)))
                     {
@@ -823,6 +832,13 @@ namespace 上位机控制程序1.Udp
                     if (body.Length > 0)
                     {
                         RD_All.setPhase(body[0] == 1, h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.有效值限幅门限:
+                    // The output threshold the device worked out (asked by Clipboard.getCH_RMS_Auto).
+                    if (h.in_out_flag == (byte)Struct_test.in_out_flag.Output && body.Length >= 4)
+                    {
+                        RD_All.setRMS_Threshold(BitConverter.ToSingle(body, 0), h.chx);
                     }
                     break;
             }
