@@ -74,7 +74,11 @@ namespace 上位机控制程序1.Udp
         public static void initUDP()
         {
             open();
-            VALLALOR_Server.init();
+            // The text-command gateway belongs to VALLALOR builds only.
+            if (Uesr.IsVALLALOR_Software())
+            {
+                VALLALOR_Server.init();
+            }
             Thread thread = new Thread(BroadcastLoop);
             thread.IsBackground = true;
             thread.Start();
@@ -529,7 +533,7 @@ namespace 上位机控制程序1.Udp
             string ip = from.Address.ToString();
             if (data.Length < 10 || BitConverter.ToInt32(data, 0) != DataFlag)
             {
-                if (!WallUdp.ReceiveData(data, ip))
+                if (!WallUdp.ReceiveData(data, ip) && Uesr.IsVALLALOR_Software())
                 {
                     VALLALOR_Server.VALLALOR_Receive_Str(data, from);
                 }
