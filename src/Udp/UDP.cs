@@ -708,6 +708,17 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.调音量:
                 case (byte)Struct_test.Gongneng.延时:
                 case (byte)Struct_test.Gongneng.倒相:
+                case (byte)Struct_test.Gongneng.峰值动态门限:
+                case (byte)Struct_test.Gongneng.峰值保持时间:
+                case (byte)Struct_test.Gongneng.峰值释放时间:
+                case (byte)Struct_test.Gongneng.峰值限幅器旁路:
+                case (byte)Struct_test.Gongneng.有效值限幅旁路:
+                case (byte)Struct_test.Gongneng.有效值限幅起始时间:
+                case (byte)Struct_test.Gongneng.有效值释放时间:
+                case (byte)Struct_test.Gongneng.有效值限幅自动计算开关:
+                case (byte)Struct_test.Gongneng.桥接:
+                case (byte)Struct_test.Gongneng.动态动态压缩:
+                case (byte)Struct_test.Gongneng.噪声发生器开关:
                 case (byte)Struct_test.Gongneng.有效值限幅门限:
                     return true;
             }
@@ -836,6 +847,60 @@ namespace 上位机控制程序1.Udp
                     if (body.Length > 0)
                     {
                         RD_All.setPhase(body[0] == 1, h.chx, h.in_out_flag);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.峰值动态门限:
+                    if (body.Length >= 4)
+                    {
+                        RD_All.setPeak_Threshold(BitConverter.ToSingle(body, 0), h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.峰值保持时间:
+                    if (body.Length >= 2)
+                    {
+                        RD_All.setPeak_Hold(BitConverter.ToInt16(body, 0), h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.峰值释放时间:
+                    if (body.Length >= 2)
+                    {
+                        RD_All.setPeak_Release(BitConverter.ToInt16(body, 0), h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.峰值限幅器旁路:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setPeak_Bypass(body[0] == 1, h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.有效值限幅旁路:
+                    RD_All.setRMS_Bypass(body, h.chx);
+                    break;
+                case (byte)Struct_test.Gongneng.有效值限幅起始时间:
+                    RD_All.setRMS_Attack(body, h.chx);
+                    break;
+                case (byte)Struct_test.Gongneng.有效值释放时间:
+                    RD_All.setRMS_Release(body, h.chx);
+                    break;
+                case (byte)Struct_test.Gongneng.有效值限幅自动计算开关:
+                    RD_All.setRMS_Auto(body, h.chx);
+                    break;
+                case (byte)Struct_test.Gongneng.桥接:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setBridge(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.动态动态压缩:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setDzDy(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.噪声发生器开关:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setNoiseGate(body[0] == 1, h.chx);
                     }
                     break;
                 case (byte)Struct_test.Gongneng.有效值限幅门限:
