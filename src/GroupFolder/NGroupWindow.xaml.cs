@@ -1,4 +1,4 @@
-// Stand-in: written for the group window that MainWindow opens for DAP software; its items
+// Written for the group window that MainWindow opens for DAP software; its items
 // (NGroupDeviceItem, NGControlItem, NGroupItem) show their views in its float layer.
 using System.Windows;
 using System.Windows.Input;

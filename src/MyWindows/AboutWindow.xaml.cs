@@ -1,4 +1,4 @@
-// Stand-in: written for the About window of the main window.
+// Written for the About window of the main window.
 using System.Windows;
 using System.Windows.Input;
 using 上位机控制程序1.Variable;

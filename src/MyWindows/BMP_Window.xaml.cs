@@ -1,4 +1,4 @@
-// Stand-in: written for the "BMP" command of ControlWindow (rank 2 only): a picture of the
+// Written for the "BMP" command of ControlWindow (rank 2 only): a picture of the
 // window that was active when it opened, saved as a .bmp file.
 using System.IO;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Stand-in: written for the Details item of the main window's device list menu.
+// Written for the Details item of the main window's device list menu.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

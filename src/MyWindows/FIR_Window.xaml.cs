@@ -1,4 +1,4 @@
-// Stand-in: written for the window that UserControl_FIR's Setting button opens with the FIR taps.
+// Written for the window that UserControl_FIR's Setting button opens with the FIR taps.
 using System.Windows;
 using System.Windows.Input;
 using 上位机控制程序1.Mypages;

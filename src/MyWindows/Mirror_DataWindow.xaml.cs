@@ -1,4 +1,4 @@
-// Stand-in: written for the Mirror item of the main window's device list menu. It does what the
+// Written for the Mirror item of the main window's device list menu. It does what the
 // Mirror tab of PresetPage does, for the device chosen in the list.
 using System.IO;
 using System.Threading;

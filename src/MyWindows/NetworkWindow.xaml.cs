@@ -1,4 +1,4 @@
-// Stand-in: written for the Network button of WebCodeUpdataWindow.
+// Written for the Network button of WebCodeUpdataWindow.
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;

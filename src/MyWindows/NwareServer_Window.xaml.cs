@@ -1,4 +1,4 @@
-// Stand-in: written for the NWare server settings window of the main window.
+// Written for the NWare server settings window of the main window.
 using System.Net;
 using System.Windows;
 using System.Windows.Input;

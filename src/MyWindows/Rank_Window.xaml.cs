@@ -1,4 +1,4 @@
-// Stand-in: written for the permission window of the main and control windows.
+// Written for the permission window of the main and control windows.
 using System.Windows;
 using System.Windows.Input;
 using 上位机控制程序1.FileTools;

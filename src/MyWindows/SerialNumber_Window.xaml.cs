@@ -1,4 +1,4 @@
-// Stand-in: written for the serial number window of the main window (Ctrl+Alt+S).
+// Written for the serial number window of the main window (Ctrl+Alt+S).
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;

@@ -1,4 +1,4 @@
-// Stand-in: written for the FIR window that the output flows open with Window_FIR { TD = n }.
+// Written for the FIR window that the output flows open with Window_FIR { TD = n }.
 using System.Windows;
 using System.Windows.Input;
 using 上位机控制程序1.UserControls;

@@ -1,4 +1,4 @@
-// Stand-in: written for the password window of the main window.
+// Written for the password window of the main window.
 using System.Windows;
 using System.Windows.Input;
 

@@ -1,4 +1,4 @@
-// Stand-in: written for the limiter window that the output flows open under IsWELLATRA_Software.
+// Written for the limiter window that the output flows open under IsWELLATRA_Software.
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;

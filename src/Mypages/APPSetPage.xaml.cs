@@ -1,4 +1,4 @@
-// Stand-in: written for the settings page that FrameWindow.showAppSetPage hosts.
+// Written for the settings page that FrameWindow.showAppSetPage hosts.
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;

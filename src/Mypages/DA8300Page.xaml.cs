@@ -1,4 +1,4 @@
-// Stand-in: written for the DA8300 page that MainPage1.OpenDeviceDA8300 opens through
+// Written for the DA8300 page that MainPage1.OpenDeviceDA8300 opens through
 // FrameWindow.show8300Page: the device's name and each output's volume and mute.
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,4 @@
-// Stand-in: written for the source page that FrameWindow.showDD_SourePage opens from DD_SoureView.
+// Written for the source page that FrameWindow.showDD_SourePage opens from DD_SoureView.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -1,4 +1,4 @@
-// Stand-in: written for the permission page that FrameWindow.showRankpage hosts.
+// Written for the permission page that FrameWindow.showRankpage hosts.
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;

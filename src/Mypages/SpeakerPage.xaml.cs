@@ -1,4 +1,4 @@
-// Stand-in: the Speaker tab of PresetPage; it hosts PreSpeakerPage, the device's speaker presets.
+// The Speaker tab of PresetPage; it hosts PreSpeakerPage, the device's speaker presets.
 using System.Windows;
 using System.Windows.Controls;
 
