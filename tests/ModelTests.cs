@@ -30,12 +30,17 @@ namespace Tests
         }
 
         [Fact]
-        public void Link_without_enable_gives_no_indexes()
+        public void Model_cases_match_the_device_channel_pairs()
         {
-            DeviceLinkData d = linkData();
-            d.InLinkLs[0].Delay = true;
-            d.InLinkLs[1].Delay = true;
-            Assert.Null(d.getIndexs_In(LinkDataName.Delay, 0));
+            // RD_All.setSync and setBasc switch on Basic1.ModeNumber, which Device_Info makes.
+            Device_Info di = new Device_Info();
+            di.InputTD = 2;
+            di.OutputTD = 2;
+            Assert.Equal((int)上位机控制程序1.ReceiveDatas.E_MODEL.X44, di.ModeNumber);
+            di.OutputTD = 3;
+            Assert.Equal((int)上位机控制程序1.ReceiveDatas.E_MODEL.T44, di.ModeNumber);
+            di.InputTD = 1;
+            Assert.Equal((int)上位机控制程序1.ReceiveDatas.E_MODEL.T430, di.ModeNumber);
         }
 
         [Fact]

@@ -65,6 +65,13 @@ namespace 上位机控制程序1.Udp
         static byte lastSendCode = 0;
         static int lastBinStep = 0;
         static Dictionary<string, DateTime> lastSeen = new Dictionary<string, DateTime>();
+        /// <summary>
+        /// State queries of the open device left unanswered; any reply from it clears the count.
+        /// Demo and virtual devices have nothing that answers and are not watched.
+        /// </summary>
+        static int silentQueries = 0;
+        static bool isWatched = false;
+        const int SilentLimit = 5;
         static Dictionary<string, byte[][]> partsOf = new Dictionary<string, byte[][]>();
 
         #region 启动与状态
@@ -171,6 +178,8 @@ namespace 上位机控制程序1.Udp
                 setSendIP(ip);
                 ClientIP = ip;
                 Rs485.isUse = ip.StartsWith("RS485-");
+                silentQueries = 0;
+                isWatched = !QuanJu.TestFalge && !Uesr.IsVirtualDevice();
                 isRefresh = true;
                 sendSync();
             }
@@ -247,6 +256,12 @@ namespace 上位机控制程序1.Udp
                                 Function_code = (byte)ProtocolFramework_.Request_,
                                 Status_code = (byte)ProtocolSortDefinition_.System_Status
                             }, null);
+                            // A device silent for SilentLimit queries is gone: Basic closes the window.
+                            if (isWatched && ++silentQueries > SilentLimit)
+                            {
+                                isWatched = false;
+                                toUI(() => QuanJu.Basic1.ConnectionState = false);
+                            }
                         }
                     }
                     else if (isBroadcast && tick % 3 == 0)
@@ -621,6 +636,7 @@ namespace 上位机控制程序1.Udp
             }
             else if (sameDevice(ip))
             {
+                silentQueries = 0;
                 if (h.Function_code == lastSendCode)
                 {
                     isSendSuccess = true;
@@ -683,6 +699,12 @@ namespace 上位机控制程序1.Udp
             isUpdateSend = true;
         }
 
+        /// <summary>
+        /// Function codes the EQ pages (Page_Input_Tongdao_one, EQDotData_CH) and the preset
+        /// speaker page (PreSpeakerPage) write as numbers.
+        /// </summary>
+        const byte EQ_Type = 30, EQ_Boost = 31, EQ_Freq = 32, EQ_Freq_Boost = 33, EQ_Q = 34, EQ_Bypass = 36, PreSpeaker = 98;
+
         static bool hasDataHandler(Struct_test.structHeader h)
         {
             switch (h.Function_code)
@@ -720,6 +742,27 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.动态动态压缩:
                 case (byte)Struct_test.Gongneng.噪声发生器开关:
                 case (byte)Struct_test.Gongneng.有效值限幅门限:
+                case (byte)Struct_test.Gongneng.Input_Mute:
+                case (byte)Struct_test.Gongneng.SetInputVolume:
+                case (byte)Struct_test.Gongneng.SetInputDelay:
+                case (byte)Struct_test.Gongneng.Inverted:
+                case (byte)Struct_test.Gongneng.Source_select:
+                case (byte)Struct_test.Gongneng.Analog_Single_Double:
+                case (byte)Struct_test.Gongneng.Input_signal_routing:
+                case (byte)Struct_test.Gongneng.SetInputGain:
+                case (byte)Struct_test.Gongneng.Mtx_ctrl_mute_gain_data:
+                case (byte)Struct_test.Gongneng.Feedback:
+                case (byte)Struct_test.Gongneng.FIR_ctrl:
+                case (byte)Struct_test.Gongneng.Channel_Delay:
+                case (byte)Struct_test.Gongneng.CONNECTIONLOCATION:
+                case (byte)Struct_test.Gongneng.IP:
+                case EQ_Type:
+                case EQ_Boost:
+                case EQ_Freq:
+                case EQ_Freq_Boost:
+                case EQ_Q:
+                case EQ_Bypass:
+                case PreSpeaker:
                     return true;
             }
             return false;
@@ -753,21 +796,34 @@ namespace 上位机控制程序1.Udp
             {
                 VALLALOR_TCPclient.Nware_ChState_Monitor(ip, body);
             }
-            if (h.Function_code == (byte)Struct_test.Gongneng.disp_to_data_serial_number)
+            if (h.Function_code == (byte)Struct_test.Gongneng.disp_to_data_serial_number && h.in_out_flag == (byte)Struct_test.in_out_flag.READ)
             {
                 // Asked of listed devices from the main window; the reply names its MAC.
                 RD_All.setSN_table(body);
                 return;
+            }
+            // The group designer waits for one member's volume (kind 0) and mute (kind 1).
+            if (h.Function_code == (byte)Struct_test.Gongneng.调音量 && body.Length >= 4 && QuanJu.ReInfo.IsWant(h.chx, 0, ip))
+            {
+                QuanJu.Vol_CopyData = (int)Math.Round(BitConverter.ToSingle(body, 0));
+            }
+            if (h.Function_code == (byte)Struct_test.Gongneng.静音 && body.Length > 0 && QuanJu.ReInfo.IsWant(h.chx, 1, ip))
+            {
+                QuanJu.Mute_CopyData = body[0];
             }
             if (!isInCW || !sameDevice(ip))
             {
                 return;
             }
             modeNum = (short)QuanJu.Basic1.ModeNumber;
+            if (h.in_out_flag == (byte)Struct_test.in_out_flag.input && setInputLimiter(h, body))
+            {
+                return;
+            }
             switch (h.Function_code)
             {
                 case (byte)ProtocolFramework_.Request_:
-                    if (isRefresh)
+                    if (isRefresh && body.Length > 0)
                     {
                         RD_All.setBasc(body, modeNum);
                     }
@@ -817,6 +873,7 @@ namespace 上位机控制程序1.Udp
                     RD_All.setFm_Hz(body);
                     break;
                 case (byte)Struct_test.Gongneng.网络设置:
+                case (byte)Struct_test.Gongneng.IP:
                     RD_All.setNetConfig(h, body);
                     break;
                 case (byte)Struct_test.Gongneng.DEQParame:
@@ -826,24 +883,28 @@ namespace 上位机控制程序1.Udp
                     }
                     break;
                 case (byte)Struct_test.Gongneng.静音:
+                case (byte)Struct_test.Gongneng.Input_Mute:
                     if (body.Length > 0)
                     {
                         RD_All.setMute(body[0], h.chx, h.in_out_flag);
                     }
                     break;
                 case (byte)Struct_test.Gongneng.调音量:
+                case (byte)Struct_test.Gongneng.SetInputVolume:
                     if (body.Length >= 4)
                     {
                         RD_All.setVol(BitConverter.ToSingle(body, 0), h.chx, h.in_out_flag);
                     }
                     break;
                 case (byte)Struct_test.Gongneng.延时:
+                case (byte)Struct_test.Gongneng.SetInputDelay:
                     if (body.Length >= 4)
                     {
                         RD_All.setDealy(BitConverter.ToSingle(body, 0), h.chx, h.in_out_flag);
                     }
                     break;
                 case (byte)Struct_test.Gongneng.倒相:
+                case (byte)Struct_test.Gongneng.Inverted:
                     if (body.Length > 0)
                     {
                         RD_All.setPhase(body[0] == 1, h.chx, h.in_out_flag);
@@ -910,7 +971,206 @@ namespace 上位机控制程序1.Udp
                         RD_All.setRMS_Threshold(BitConverter.ToSingle(body, 0), h.chx);
                     }
                     break;
+                case (byte)Struct_test.Gongneng.disp_to_data_serial_number:
+                    // The Dante output source number of one channel (Channels.DanteOutSourceNum).
+                    if (body.Length > 0)
+                    {
+                        RD_All.setDanteSourcenum(h, body);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Source_select:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setSigna(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Analog_Single_Double:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setAnalogType(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Input_signal_routing:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setRouting(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.SetInputGain:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setGain((sbyte)body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Mtx_ctrl_mute_gain_data:
+                    // Channels.GainSet sends a bare float; the mixer slots send a routing_matrix.
+                    if (body.Length == 4)
+                    {
+                        RD_All.setGainset(BitConverter.ToSingle(body, 0), h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Feedback:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setFeedBack((sbyte)body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.FIR_ctrl:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setFIR_Bypass(body[0] == 1, h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.Channel_Delay:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setDelaySwitch(body[0], h.chx);
+                    }
+                    break;
+                case (byte)Struct_test.Gongneng.CONNECTIONLOCATION:
+                    if (body.Length > 0)
+                    {
+                        RD_All.setFindAmp(body[0]);
+                    }
+                    break;
+                case EQ_Type:
+                    if (body.Length == 1)
+                    {
+                        RD_All.setType(h, body);
+                        RD_All.setEqDotType(body, h.chx, h.Segment, h.in_out_flag);
+                    }
+                    break;
+                case EQ_Boost:
+                    if (body.Length == 4)
+                    {
+                        RD_All.setBoost(h, body);
+                        RD_All.setEqDotGain(body, h.chx, h.Segment, h.in_out_flag);
+                    }
+                    break;
+                case EQ_Freq:
+                    if (body.Length == 4)
+                    {
+                        RD_All.setFreq(h, body);
+                        RD_All.setEqDotHz(body, h.chx, h.Segment, h.in_out_flag);
+                    }
+                    break;
+                case EQ_Freq_Boost:
+                    if (body.Length == 8)
+                    {
+                        RD_All.setFreq_and_Boost(h, body);
+                    }
+                    break;
+                case EQ_Q:
+                    if (body.Length == 4)
+                    {
+                        RD_All.setQ(h, body);
+                        RD_All.setEqDotQ(body, h.chx, h.Segment, h.in_out_flag);
+                    }
+                    break;
+                case EQ_Bypass:
+                    if (body.Length == 1)
+                    {
+                        RD_All.setCH_bypass(h, body);
+                    }
+                    break;
+                case PreSpeaker:
+                    RD_All.setPreSpeakerData(body);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// One field of an input limiter (sent by Limiters with in_out_flag 0): laid over the
+        /// input's present limiter, the whole goes to setInputPeakLimiter or setInputRMSLimiter.
+        /// The maxima stay 0, which those setters take as "keep the present maximum".
+        /// Returns false for any other function code.
+        /// </summary>
+        static bool setInputLimiter(Struct_test.structHeader h, byte[] body)
+        {
+            Channels ch = Clipboard.getCHInput(h.chx);
+            if (ch == null)
+            {
+                return false;
+            }
+            Limiters l = ch.Limiter;
+            Struct_test.peak_Limiter_data peak = new Struct_test.peak_Limiter_data();
+            peak.f_peak_Limiter_Threshold.peak_Limiter_Thresholds = (float)l.Peak_Value;
+            peak.f_peak_Limiter_hold.peak_Limiter_holds = (short)l.Peak_KeepTime;
+            peak.f_peak_Limiter_Decay.peak_Limiter_Decays = (short)l.Peak_endTime;
+            peak.f_peak_Limiter_Bypass.peak_Limiter_bypass = (byte)(l.Peak_Bypass ? 1 : 0);
+            Struct_test.RMS_Limiter_data rms = new Struct_test.RMS_Limiter_data();
+            rms.f_RMS_Limiter_Threshold.RMS_Limiter_Thresholds = (float)l.RMS_Value;
+            rms.f_RMS_Limiter_Attack.RMS_Limiter_Attacks = (short)l.RMS_StartTime;
+            rms.f_RMS_Limiter_Release.RMS_Limiter_Releases = (short)l.RMS_endTime;
+            rms.f_RMS_Limiter_Bypass.RMS_Limiter_bypass = (byte)(l.RMS_Bypass ? 1 : 0);
+            rms.f_RMS_Limiter_Auto.RMS_Limiter_auto = (byte)(l.RMS_Auto ? 0 : 1);
+            switch (h.Function_code)
+            {
+                case (byte)Struct_test.Gongneng.峰值动态门限:
+                    if (body.Length >= 4)
+                    {
+                        peak.f_peak_Limiter_Threshold.peak_Limiter_Thresholds = BitConverter.ToSingle(body, 0);
+                        RD_All.setInputPeakLimiter(peak, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.峰值保持时间:
+                    if (body.Length >= 2)
+                    {
+                        peak.f_peak_Limiter_hold.peak_Limiter_holds = BitConverter.ToInt16(body, 0);
+                        RD_All.setInputPeakLimiter(peak, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.峰值释放时间:
+                    if (body.Length >= 2)
+                    {
+                        peak.f_peak_Limiter_Decay.peak_Limiter_Decays = BitConverter.ToInt16(body, 0);
+                        RD_All.setInputPeakLimiter(peak, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.峰值限幅器旁路:
+                    if (body.Length > 0)
+                    {
+                        peak.f_peak_Limiter_Bypass.peak_Limiter_bypass = body[0];
+                        RD_All.setInputPeakLimiter(peak, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.有效值限幅门限:
+                    if (body.Length >= 4)
+                    {
+                        rms.f_RMS_Limiter_Threshold.RMS_Limiter_Thresholds = BitConverter.ToSingle(body, 0);
+                        RD_All.setInputRMSLimiter(rms, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.有效值限幅起始时间:
+                    if (body.Length >= 2)
+                    {
+                        rms.f_RMS_Limiter_Attack.RMS_Limiter_Attacks = BitConverter.ToInt16(body, 0);
+                        RD_All.setInputRMSLimiter(rms, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.有效值释放时间:
+                    if (body.Length >= 2)
+                    {
+                        rms.f_RMS_Limiter_Release.RMS_Limiter_Releases = BitConverter.ToInt16(body, 0);
+                        RD_All.setInputRMSLimiter(rms, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.有效值限幅旁路:
+                    if (body.Length > 0)
+                    {
+                        rms.f_RMS_Limiter_Bypass.RMS_Limiter_bypass = body[0];
+                        RD_All.setInputRMSLimiter(rms, h.chx);
+                    }
+                    return true;
+                case (byte)Struct_test.Gongneng.有效值限幅自动计算开关:
+                    if (body.Length > 0)
+                    {
+                        rms.f_RMS_Limiter_Auto.RMS_Limiter_auto = body[0];
+                        RD_All.setInputRMSLimiter(rms, h.chx);
+                    }
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>

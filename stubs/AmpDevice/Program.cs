@@ -209,7 +209,8 @@ namespace AmpDevice
         /// <summary>
         /// Discovery gets Basic_information, the sync request the sync image; any other command is
         /// acknowledged with its own header (same function code) and the last body kept for it.
-        /// The periodic state query is not answered: the program holds no default state image.
+        /// The periodic state query is answered with its header alone (the program holds no
+        /// default state image), so the open control window sees the device alive.
         /// </summary>
         static void answer(UdpClient udp, byte[] content, IPEndPoint from)
         {
@@ -224,6 +225,7 @@ namespace AmpDevice
             }
             if (h.Function_code == (byte)ProtocolFramework_.Request_)
             {
+                reply(udp, h, null, from);
                 return;
             }
             bool isWholeImage = h.Function_code == (byte)Struct_test.Gongneng.setSync || h.Function_code == (byte)Struct_test.Gongneng.File;
