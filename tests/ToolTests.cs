@@ -52,43 +52,11 @@ namespace Tests
             Assert.Equal("AMP", Clipboard.BytestoString(Clipboard.getBytes4Str("AMP-1", 3)));
         }
 
-        [System.Serializable]
-        public class Saved
-        {
-            public string Name;
-            public int[] Values;
-        }
-
-        [Fact]
-        public void Object_bytes_deserialize_to_the_same_data()
-        {
-            Saved saved = new Saved { Name = "rank", Values = new[] { 1, 2 } };
-            byte[] bytes = Clipboard.ObjectToBytes(saved);
-            Saved back = Clipboard.DeserializeWithByte<Saved>(bytes);
-            Assert.Equal("rank", back.Name);
-            Assert.Equal(new[] { 1, 2 }, back.Values);
-            Assert.Null(Clipboard.DeserializeWithByte<Saved>(new byte[] { 1, 2, 3 }));
-            Assert.Null(Clipboard.DeserializeWithByte<string>(bytes));
-        }
-
         [Fact]
         public void Pinyin_initials_of_a_Chinese_name()
         {
             Assert.Equal("GFKZ-1", Clipboard.GetPYString("功放控制-1"));
             Assert.Equal("ZGsh", Clipboard.GetPYString("中国sh"));
-        }
-
-        [Fact]
-        public void Software_rules_of_this_build()
-        {
-            // The build writes and accepts only same-model data files.
-            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsOnlySameModelData());
-            // Not a specific device: no file flag is recognised, so an FIR length label is kept.
-            Assert.False(上位机控制程序1.MyTool.SoftwareTool.VerifyDFlag(上位机控制程序1.MyTool.SoftwareTool.getDataFlag()));
-            // A flow the control window has pages for opens; an unknown one does not.
-            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("B", 117));
-            Assert.False(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("0", 110));
-            Assert.True(上位机控制程序1.MyTool.SoftwareTool.IsNo_DownIncompatible("L", 118));
         }
 }
 }

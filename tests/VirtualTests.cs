@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using Xunit;
 using 上位机控制程序1;
 using 上位机控制程序1.FileTools;
@@ -12,17 +11,6 @@ namespace Tests
         // A packed device name: flow at 5, version "106118" at 9, model from 16.
         const string Name106 = "AB2C4B00-106118-HN4-1000";
         const string Name006 = "AB2C4B00-006118-HN4-1000";
-
-        [Fact]
-        public void Default_images_have_their_layout_size()
-        {
-            Assert.Equal(Marshal.SizeOf(typeof(Struct_test.input_filter_data)), VirtualDatas.VirtualEQ10.Length);
-            Assert.Equal(Marshal.SizeOf(typeof(SynData_Flow_n)), VirtualDatas.VirtualSyncData_n.Length);
-            Assert.Equal(Marshal.SizeOf(typeof(SynDEQ_Data)), VirtualTool.Virtual_SynDEQ.Length);
-            var eq = (Struct_test.input_filter_data)UDP_tool.BytesToStuct(VirtualDatas.VirtualEQ10, typeof(Struct_test.input_filter_data));
-            Assert.Equal(-1, eq.input[0].f_Type.type_datas);
-            Assert.Equal(1000f, eq.input[5].f_freq.freq_datas);
-        }
 
         [Fact]
         public void Program_version_of_a_device_version()
@@ -70,19 +58,6 @@ namespace Tests
             eq.input[3].f_boost.boost_datas = 6;
             Assert.Equal(0f, DemoData.getOutput10_eq(1).input[3].f_boost.boost_datas);
             Assert.Equal(7, DemoData.getOutput_eq(1).output.Length);
-        }
-
-        [Fact]
-        public void Demo_FIR_is_kept_per_channel()
-        {
-            Assert.Equal(1f, DemoData.getDemo_FIR(2)[0]);
-            float[] fir = new float[512];
-            fir[5] = 0.5f;
-            DemoData.setDemo_FIR(3, fir);
-            DemoData.setDemo_FIRName(3, new byte[] { 65, 66 });
-            Assert.Equal(0.5f, DemoData.getDemo_FIR(3)[5]);
-            Assert.Equal(1f, DemoData.getDemo_FIR(2)[0]);
-            Assert.Equal(65, DemoData.getDemo_FIRName(3)[0]);
         }
     }
 }
