@@ -38,12 +38,13 @@ namespace 上位机控制程序1.Desiger_Control
         }
 
         /// <summary>
-        /// The group's place in the list (0 for the first), from its 1-based number. Group_Page
-        /// saves it for each open EQ tab and finds the group by it when the file is read back.
+        /// The group's 1-based number, which is also its place in the list while a file is read
+        /// (the button panel stands first). Group_Page saves it for each open EQ tab and finds the
+        /// group by it when the file is read back.
         /// </summary>
         public int GroupID
         {
-            get { return EQG_Table.Id - 1; }
+            get { return EQG_Table.Id; }
         }
 
         public void setGroupID(int id)
