@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Windows.Data;
 using 上位机控制程序1.Udp;
@@ -427,37 +425,45 @@ namespace 上位机控制程序1.Variable
         }
 
         /// <summary>
-        /// The group EQ and values as bytes (.eq8 files).
+        /// The group EQ as the raw input_filter_data struct of the EQ windows' .eq8 files (a
+        /// bypassed point has type -t-1, bypass 0 is EQ on).
         /// </summary>
         public byte[] getEQData()
         {
-            using (MemoryStream ms = new MemoryStream())
+            Struct_test.input_filter_data data = new Struct_test.input_filter_data();
+            data.f_CH_bypass.bypass_datas = (byte)(IsEnabled ? 0 : 1);
+            data.input = new Struct_test.filter_data[EQData.Count];
+            for (int i = 0; i < EQData.Count; i++)
             {
-                new BinaryFormatter().Serialize(ms, getXamlEQInfo());
-                return ms.ToArray();
+                EQ_dot dot = EQData[i];
+                data.input[i] = FileTools.VirtualDatas.getFilter((sbyte)(dot.IsEnabled ? dot.Type : dot.Type * -1 - 1), (float)dot.Hz, (float)dot.Gain, (float)dot.Q);
             }
+            return UDP_tool.StructToBytes(data);
         }
 
         /// <summary>
-        /// Loads group EQ and values from a Xaml_EQInfo or its bytes without sending them; an
-        /// unreadable or empty value is ignored.
+        /// Loads group EQ and values from a Xaml_EQInfo, or the EQ from .eq8 bytes, without
+        /// sending them; bytes of another size or an empty value are ignored.
         /// </summary>
         public void setEQData(object data)
         {
             Xaml_EQInfo info = data as Xaml_EQInfo;
-            if (data is byte[])
+            byte[] bs = data as byte[];
+            if (bs != null && System.Runtime.InteropServices.Marshal.SizeOf(typeof(Struct_test.input_filter_data)) == bs.Length)
             {
-                try
+                Struct_test.input_filter_data eq = (Struct_test.input_filter_data)UDP_tool.BytesToStuct(bs, typeof(Struct_test.input_filter_data));
+                isLoading = true;
+                for (int i = 0; i < eq.input.Length && i < EQData.Count; i++)
                 {
-                    using (MemoryStream ms = new MemoryStream((byte[])data))
-                    {
-                        info = new BinaryFormatter().Deserialize(ms) as Xaml_EQInfo;
-                    }
+                    int type = eq.input[i].f_Type.type_datas;
+                    EQData[i].IsEnabled = type > -1;
+                    EQData[i].Type = type > -1 ? type : type * -1 - 1;
+                    EQData[i].Hz = eq.input[i].f_freq.freq_datas;
+                    EQData[i].Gain = eq.input[i].f_boost.boost_datas;
+                    EQData[i].Q = eq.input[i].f_Q.Q_datas;
                 }
-                catch
-                {
-                    info = null;
-                }
+                IsEnabled = eq.f_CH_bypass.bypass_datas == 0;
+                isLoading = false;
             }
             if (info == null)
             {
