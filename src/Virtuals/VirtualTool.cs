@@ -12,9 +12,10 @@ using 上位机控制程序1.Variable;
 namespace 上位机控制程序1.Virtuals
 {
     /// <summary>
-    /// Offline virtual devices: each keeps a sync image of its layout, which is loaded into the
-    /// channel models when it is opened and taken back from them when its control window closes.
-    /// The project file holds the virtual device table and these images.
+    /// Offline virtual devices: each keeps a sync image of its layout in its row's
+    /// VirtualDevice_Info.SynData, which is loaded into the channel models when it is opened and
+    /// taken back from them when its control window closes. The project file and .svds files hold
+    /// the virtual device table with these images.
     /// </summary>
     public static class VirtualTool
     {
@@ -29,8 +30,6 @@ namespace 上位机控制程序1.Virtuals
         /// Data of the virtual device that is open, null for a real or demo device.
         /// </summary>
         public static VirtualGroupData CurrentVGData;
-
-        static List<VirtualGroupData> VGDatas = new List<VirtualGroupData>();
 
         /// <summary>
         /// Output impedance of the amplifier stage, in ohms.
@@ -51,8 +50,6 @@ namespace 上位机控制程序1.Virtuals
                 ProjectData project = Clipboard.DeserializeWithByte<ProjectData>(data);
                 if (project == null)
                     return;
-                if (project.VGDatas != null)
-                    VGDatas = project.VGDatas;
                 if (project.VDevicesTable == null || project.VDevicesTable.VDInfoS == null)
                     return;
                 VirtualDevice_Table table = MainWindow.VDevicesTable;
@@ -77,12 +74,8 @@ namespace 上位机控制程序1.Virtuals
         /// </summary>
         public static void SaveProjectData()
         {
-            // Images of virtual devices that were deleted are dropped.
-            List<VirtualDevice_Info> vds = MainWindow.VDevicesTable.VDInfoS ?? new List<VirtualDevice_Info>();
-            VGDatas.RemoveAll(item => !vds.Any(vd => vd.VirtualMAC == item.VirtualMAC));
             ProjectData project = new ProjectData();
             project.VDevicesTable = MainWindow.VDevicesTable;
-            project.VGDatas = VGDatas;
             Clipboard.WriteData_DefaultPath(FileName, project);
         }
         #endregion
@@ -147,9 +140,9 @@ namespace 上位机控制程序1.Virtuals
                     continue;
                 SaveGroup_Info sgi = dgi.CH_Groups[0].SGInfo;
                 string mac = string.IsNullOrEmpty(sgi.VirtualMAC) ? sgi.MAC : sgi.VirtualMAC;
-                VirtualGroupData data = VGDatas.FirstOrDefault(item => item.VirtualMAC == mac);
-                if (data != null)
-                    data.SetVirtualSynData(dgi);
+                VirtualDevice_Info vd = MainWindow.VDevicesTable.VDInfoS.FirstOrDefault(item => item.VirtualMAC == mac);
+                if (vd != null)
+                    new VirtualGroupData { VDInfo = vd }.SetVirtualSynData(dgi);
             }
         }
         #endregion
@@ -234,16 +227,16 @@ namespace 上位机控制程序1.Virtuals
         #endregion
 
         #region 镜像数据
+        /// <summary>
+        /// The image of the device's row in the virtual device table (the row is registered when
+        /// missing), the default image of its layout when the row holds none.
+        /// </summary>
         static VirtualGroupData getVGData(Device_Info di)
         {
-            VirtualGroupData data = VGDatas.FirstOrDefault(item => item.VirtualMAC == di.MAC);
-            if (data == null)
-            {
-                data = new VirtualGroupData();
-                data.VirtualMAC = di.MAC;
+            VirtualGroupData data = new VirtualGroupData();
+            data.VDInfo = MainWindow.VDevicesTable.addVirtualDevice(di);
+            if (data.SynData == null)
                 data.SynData = getDefaultSynData(di);
-                VGDatas.Add(data);
-            }
             return data;
         }
 
@@ -360,13 +353,18 @@ namespace 上位机控制程序1.Virtuals
     }
 
     /// <summary>
-    /// Sync image of one virtual device.
+    /// Sync image of one virtual device, kept in its row's VirtualDevice_Info.SynData.
     /// </summary>
     [Serializable]
     public class VirtualGroupData
     {
-        public string VirtualMAC;
-        public byte[] SynData;
+        public VirtualDevice_Info VDInfo;
+
+        public byte[] SynData
+        {
+            get { return VDInfo.SynData; }
+            set { VDInfo.SynData = value; }
+        }
 
         /// <summary>
         /// Writes the group values of the device's channels into its image: volume and delay of
@@ -397,6 +395,5 @@ namespace 上位机控制程序1.Virtuals
     class ProjectData
     {
         public VirtualDevice_Table VDevicesTable;
-        public List<VirtualGroupData> VGDatas;
     }
 }
