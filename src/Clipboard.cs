@@ -57,7 +57,13 @@ namespace 上位机控制程序1
         #region 设置读写
 
         /// <summary>
-        /// 启动时读取设置（主题、语言、延时单位、灵敏度类型、Q类型、远程控制服务器）
+        /// 设备列表的数据文件（程序目录下）
+        /// </summary>
+        const string DeviceListFile = "DeviceList";
+
+        /// <summary>
+        /// 启动时读取设置（主题、语言、延时单位、灵敏度类型、Q类型、远程控制服务器），
+        /// 并把上次保存的设备列表经Main_Table.addDeives读回
         /// </summary>
         public void ReadConfig()
         {
@@ -89,30 +95,48 @@ namespace 上位机控制程序1
                 QuanJu.Basic1.QType = n;
             }
             VALLALOR_TCPclient.ReadConfig(configs);
+            List<ConfingItems_E> items = DeserializeWithByte<List<ConfingItems_E>>(ReadData_DefaultPath(DeviceListFile));
+            if (items != null)
+            {
+                foreach (ConfingItems_E ce in items)
+                {
+                    MainWindow.main_Table.addDeives(ce);
+                }
+            }
         }
 
         /// <summary>
-        /// 退出时写入设置（与ReadConfig读取的相同）
+        /// 退出时按列表顺序保存设备列表（设置已由MainWindow.OnClosing写入）：手动添加的IP前加"M"，
+        /// RS485设备的IP本身以"RS485-"开头；演示设备不保存
         /// </summary>
         public void WriteConfig()
         {
-            Configs configs = new Configs();
-            switch (QuanJu.Basic1.Theme)
+            List<ConfingItems_E> items = new List<ConfingItems_E>();
+            foreach (Device_Info di in MainWindow.main_Table.Main_DeivesData)
             {
-                case 1:
-                    configs.UpdateConfig("Theme", "White");
-                    break;
-                case 2:
-                    configs.UpdateConfig("Theme", "Balck");
-                    break;
-                case 3:
-                    configs.UpdateConfig("Theme", "GL");
-                    break;
+                if (di.MAC.Contains("mac"))
+                {
+                    continue;
+                }
+                items.Add(new ConfingItems_E
+                {
+                    C_name = di.AutoName,
+                    C_version = di.Name,
+                    C_mode = di.Model,
+                    C_chNum = di.TDString,
+                    C_mac = di.MAC,
+                    C_IP = UDP_tool.SearchDeviceIPs.Contains(di.IP) ? "M" + di.IP : di.IP,
+                    C_V = di.Version,
+                    C_Time = di.FindTime,
+                    C_Input = di.InputTD,
+                    C_Output = di.OutputTD,
+                    C_V_Tag = di.V_Tag,
+                    C_V_num = di.V_num,
+                    C_Maxgain = di.MaxGain,
+                    C_flowNum = di.FlowNum
+                });
             }
-            configs.UpdateConfig("Language", QuanJu.Basic1.Language == 2 ? "English" : "Chinese");
-            configs.UpdateConfig("delayType", Uesr.delayType + "");
-            configs.UpdateConfig("SenType", QuanJu.Basic1.SEN_TYPE + "");
-            configs.UpdateConfig("QType", QuanJu.Basic1.QType + "");
+            WriteData_DefaultPath(DeviceListFile, items);
         }
 
         #endregion

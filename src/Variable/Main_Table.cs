@@ -105,8 +105,9 @@ namespace 上位机控制程序1.Variable
         }
 
         /// <summary>
-        /// Loads a saved configuration entry. An IP prefixed "RS" registers its last digit under
-        /// the MAC for RS485. A prefix "M" is stripped and the rest is added to the search list.
+        /// Loads a saved configuration entry. An IP prefixed "RS" ("RS485-" and three digits)
+        /// registers its address under the MAC for RS485. A prefix "M" is stripped and the rest is
+        /// added to the search list.
         /// </summary>
         public void addDeives(ConfingItems_E ce)
         {
@@ -116,9 +117,8 @@ namespace 上位机控制程序1.Variable
             if (di.IP.StartsWith("RS"))
             {
                 byte a = 0;
-                // Only a single trailing digit is read, so an address ending in a non-digit is not
-                // registered for RS485.
-                if (byte.TryParse(di.IP.Substring(di.IP.Length - 1, 1), out a))
+                // An address that is not three trailing digits is not registered for RS485.
+                if (byte.TryParse(di.IP.Substring(di.IP.Length - 3, 3), out a))
                 {
                     UDP.Rs485.RS485_Pdata.Add(di.MAC, a);
                 }
@@ -130,7 +130,12 @@ namespace 上位机控制程序1.Variable
                 UDP_tool.SearchDeviceIPs.Add(di.IP);
             }
 
-            MainWindow.VDevicesTable.addVirtualDevice(di);
+            // A virtual row is shown as addVirtualDeives shows it.
+            if (MainWindow.VDevicesTable.addVirtualDevice(di) != null)
+            {
+                di.State = "Virtual";
+                di.IpMode = 2;
+            }
             // This appends without refreshID, so the new ID is Count+1 at the time of adding.
             MainWindow.main_Table.Main_DeivesData.Add(di);         
         }

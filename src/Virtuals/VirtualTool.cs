@@ -60,8 +60,8 @@ namespace 上位机控制程序1.Virtuals
                     table.VDInfoS = new List<VirtualDevice_Info>();
                 foreach (VirtualDevice_Info vd in project.VDevicesTable.VDInfoS)
                 {
-                    if (table.VDInfoS.Any(item => item.VirtualMAC == vd.VirtualMAC))
-                        continue;
+                    // The saved entry replaces the one rebuilt from the device list at start.
+                    table.VDInfoS.RemoveAll(item => item.VirtualMAC == vd.VirtualMAC);
                     table.VDInfoS.Add(vd);
                     if (MainWindow.main_Table.getDeiveInfo_MAC(vd.VirtualMAC) == null)
                         MainWindow.main_Table.addVirtualDeives(vd);
