@@ -33,7 +33,8 @@ namespace 上位机控制程序1.MyWindows
 
         /// <summary>
         /// Lets the user pick the PC's serial port for RS485 and opens UDP.Rs485.serialPort on it
-        /// at the current RS485 baud rate. Cancel leaves the port as it is.
+        /// at the current RS485 baud rate; the main window's RS485 address item shows while it is
+        /// open. Cancel leaves the port as it is.
         /// </summary>
         public void showPort(string title)
         {
@@ -50,10 +51,14 @@ namespace 上位机控制程序1.MyWindows
                 if (Udp.UDP.Rs485.serialPort == null)
                     Udp.UDP.Rs485.serialPort = new SerialPort();
                 if (Udp.UDP.Rs485.serialPort.IsOpen)
+                {
                     Udp.UDP.Rs485.serialPort.Close();
+                    MainWindow.add_RSWindow(false);
+                }
                 Udp.UDP.Rs485.serialPort.PortName = (string)cb_items.SelectedItem;
                 Udp.UDP.Rs485.serialPort.BaudRate = Udp.UDP.Rs485.BaudRates[Udp.UDP.Rs485.BaudRate_Index];
                 Udp.UDP.Rs485.serialPort.Open();
+                MainWindow.add_RSWindow(true);
                 MainWindow.TipMessage(2, (string)FindResource("successfully"));
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
