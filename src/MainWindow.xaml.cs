@@ -410,9 +410,6 @@ namespace 上位机控制程序1
         }
 
         /// <summary>
-        /// 设置demo
-        /// </summary>
-        /// <summary>
         /// 刷新网络: 重新广播搜索设备
         /// </summary>
         public void refrashNetwork()
@@ -420,6 +417,9 @@ namespace 上位机控制程序1
             UDP.refrash();
         }
 
+        /// <summary>
+        /// 设置demo
+        /// </summary>
         public static void setDemo()
         {
             if (QuanJu.TestFalge)
@@ -466,13 +466,15 @@ namespace 上位机控制程序1
             if (e.Parameter.ToString() == "UpdadeWindow")
             {
                 //固件版本更新窗口
-                if (!FileTools.PasswordTool.IsAdministratorFile())
+                Device_Info di = dg_main.SelectedItem as Device_Info;
+                if (!FileTools.PasswordTool.IsAdministratorFile() || di == null)
                 {
                     return;
                 }
                 UDP.setIsBroadcast(false);
                 UpdateWindow_User window = new UpdateWindow_User();
                 setOwner(window);
+                window.init(di);
                 window.ShowDialog();
                 UDP.setIsBroadcast(true);
                 UDP.refrash();
