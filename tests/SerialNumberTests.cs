@@ -27,5 +27,13 @@ namespace Tests
             Assert.Equal("1:02:05", info.RunTimeString);
             Assert.Null(table.getItemData("66:77:88:99:AA:BB"));
         }
+
+        [Fact]
+        public void Online_RS485_row_gets_an_entry_without_a_UDP_request()
+        {
+            SerialNumber_Table table = new SerialNumber_Table();
+            Device_Info di = new Device_Info { MAC = "00:11:22:33:44:66", IP = "RS485-012", Online = true };
+            Assert.Equal("---", table.getItemData(di).Identifier);
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace 上位机控制程序1.MyWindows
         {
             foreach (Device_Info di in MainWindow.main_Table.Main_DeivesData)
             {
-                SerialNumber_Info sn = QuanJu.SNumber_table.getItemData(di.MAC);
+                SerialNumber_Info sn = QuanJu.SNumber_table.getItemData(di);
                 if (sn != null)
                     sn.RequestData();
             }
@@ -42,7 +42,7 @@ namespace 上位机控制程序1.MyWindows
             List<object> rows = new List<object>();
             foreach (Device_Info di in MainWindow.main_Table.Main_DeivesData)
             {
-                SerialNumber_Info sn = QuanJu.SNumber_table.getItemData(di.MAC);
+                SerialNumber_Info sn = QuanJu.SNumber_table.getItemData(di);
                 rows.Add(new
                 {
                     Name = di.AutoName,

@@ -32,10 +32,18 @@ namespace 上位机控制程序1.Variable
             get { return string.Format("{0}:{1:D2}:{2:D2}", RunTime / 3600, RunTime % 3600 / 60, RunTime % 60); }
         }
 
+        /// <summary>
+        /// Asks over UDP; a row without an IP address (an RS485 or virtual row) is not asked.
+        /// </summary>
         public void RequestData()
         {
+            IPAddress address;
+            if (!IPAddress.TryParse(IP, out address))
+            {
+                return;
+            }
             UDP.sendSpecifyIP(Struct_test.Gongneng.disp_to_data_serial_number, Struct_test.Responsed.询问, 0,
-                Struct_test.in_out_flag.READ, null, new IPEndPoint(IPAddress.Parse(IP), 45455));
+                Struct_test.in_out_flag.READ, null, new IPEndPoint(address, 45455));
         }
     }
 }
