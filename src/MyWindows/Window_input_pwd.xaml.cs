@@ -38,8 +38,7 @@ namespace 上位机控制程序1.MyWindows
 
         private void Button_OK_Click(object sender, RoutedEventArgs e)
         {
-            // Rank 0 lets through only the common rank password that judgeRankPwd accepts.
-            if (pb_pwd.Password == pwd || Uesr.judgeRankPwd(0, pb_pwd.Password))
+            if (pb_pwd.Password == pwd)
             {
                 DialogResult = true;
             }
