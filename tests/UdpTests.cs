@@ -44,6 +44,26 @@ namespace Tests
         }
 
         [Fact]
+        public void Gain_matching_source_goes_in_Segment_with_in_out_flag_0()
+        {
+            using (UdpClient device = new UdpClient(new IPEndPoint(IPAddress.Loopback, UDP.DevicePort)))
+            {
+                device.Client.ReceiveTimeout = 2000;
+                UDP.open();
+                UDP.setSendIP("127.0.0.1");
+                // As Channels sends an AES (2) gain match of input 1; RD_All.setSource_Delay_Gain
+                // reads the source from Segment and takes only in_out_flag 0.
+                UDP.SendStruct(Struct_test.Gongneng.Gain_matching, 1, (byte)2, new Struct_test.gain_matching_data());
+                IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                byte[] bs = device.Receive(ref from);
+
+                Assert.Equal(1, bs[13]);
+                Assert.Equal(0, bs[14]);
+                Assert.Equal(2, bs[15]);
+            }
+        }
+
+        [Fact]
         public void A_device_without_a_network_address_keeps_no_earlier_target()
         {
             UDP.setSendIP("127.0.0.1");

@@ -376,11 +376,13 @@ namespace 上位机控制程序1.Udp
         }
 
         /// <summary>
-        /// in_out_flag given as its number
+        /// a selector (source, type or slot) sent in Segment, with in_out_flag 0
         /// </summary>
-        public static void SendStruct(Struct_test.Gongneng code, int ch, byte flag, object body)
+        public static void SendStruct(Struct_test.Gongneng code, int ch, byte segment, object body)
         {
-            send(header(code, Struct_test.Responsed.Default, ch, flag, 0), body);
+            Struct_test.structHeader h = header(code, Struct_test.Responsed.Default, ch, 0, 0);
+            h.Segment = segment;
+            send(h, body);
         }
 
         /// <summary>

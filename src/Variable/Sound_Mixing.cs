@@ -122,7 +122,7 @@ namespace 上位机控制程序1.Variable
             rm.mute_matrix = new Struct_test.mute_data { mute = (byte)(mute ? 1 : 0) };
             rm.vol_matrix = new Struct_test.vol_data { vol = (float)vol };
             上位机控制程序1.Udp.UDP.SendStruct(Struct_test.Gongneng.Mtx_ctrl_mute_gain_data, (byte)mix.TDNums,
-                Struct_test.in_out_flag.input, duan, rm);
+                (byte)duan, rm);
         }
     }
 }
