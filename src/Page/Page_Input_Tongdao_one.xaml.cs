@@ -370,7 +370,7 @@ namespace 上位机控制程序1.Page
                 k.Q_datas = (float)Q_num;
 
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_OutEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 // A linked channel only sends from the page whose channel is the one currently
                 // shown, so the device gets a single command for the whole link group.
                 if (sh.Link == 0)//没有链接则判断
@@ -706,7 +706,7 @@ namespace 上位机控制程序1.Page
                 f.freq_datas = (float)(eq_math.XForHZ(eq_math.EQ_duan_list[name].EQduan_Hz));
 
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 // Only every eleventh drag step is sent, which keeps the network traffic down
                 // during a drag.
                 if (delayCount > 10)
@@ -748,7 +748,7 @@ namespace 上位机控制程序1.Page
                 fb.f_freq.freq_datas = (float)(eq_math.XForHZ(eq_math.EQ_duan_list[name].EQduan_Hz));
 
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 if (delayCount > 10)
                 {
                     delayCount = 0;
@@ -844,7 +844,7 @@ namespace 上位机控制程序1.Page
             sh.Segment = 0x00;
             sh.Status_code = 0x02;
             //链接通道
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             // onlyone_flag lets Slider_ValueChanged send Q changes from this point on.
             QuanJu.onlyone_flag = 1;
             // 这里和Init类似，确保目前的类型点所减在最上，以防计算多项式的时候，不能完整的画出图
@@ -1033,7 +1033,7 @@ namespace 上位机控制程序1.Page
                 type.type_datas = (sbyte)((sbyte)combox.SelectedIndex * -1 - 1);
             }
             //链接通道
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             if (sh.Link == 0)//没有链接则判断
             {
                 send(sh, type);
@@ -1081,7 +1081,7 @@ namespace 上位机控制程序1.Page
             Struct_test.type_data type = new Struct_test.type_data();
             type.type_datas = (sbyte)combox.SelectedIndex;
             //链接通道
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             if (sh.Link == 0)//没有链接则判断
             {
                 send(sh, type);
@@ -1115,7 +1115,7 @@ namespace 上位机控制程序1.Page
             // Bypassing a band disables its thumb and sends the type encoded as -index - 1.
             type.type_datas = (sbyte)(combox.SelectedIndex * -1 - 1);
             //链接通道
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             if (sh.Link == 0)//没有链接则判断
             {
                 send(sh, type);
@@ -1158,7 +1158,7 @@ namespace 上位机控制程序1.Page
                     Struct_test.freq_data f = new Struct_test.freq_data();
                     f.freq_datas = x;
                     //链接通道
-                    sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                    sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                     if (sh.Link == 0)//没有链接则判断
                     {
                         send(sh, f.freq_datas);
@@ -1209,7 +1209,7 @@ namespace 上位机控制程序1.Page
                         Struct_test.boost_data b = new Struct_test.boost_data();
                         b.boost_datas = (float)x;
                         //链接通道
-                        sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                        sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                         if (sh.Link == 0)//没有链接则判断
                         {
                             send(sh, b.boost_datas);
@@ -1259,7 +1259,7 @@ namespace 上位机控制程序1.Page
                         Struct_test.Q_data q = new Struct_test.Q_data();
                         q.Q_datas = (float)x;
                         //链接通道
-                        sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                        sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                         if (sh.Link == 0)//没有链接则判断
                         {
                             send(sh, q.Q_datas);
@@ -1297,7 +1297,7 @@ namespace 上位机控制程序1.Page
             sh.Status_code = 0x00;
             Struct_test.CH_reset_data be_dta = new Struct_test.CH_reset_data();
             be_dta.reset_datas = 1;
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             if (sh.Link == 0)//没有链接则判断
             {
                 send(sh, be_dta.reset_datas);
@@ -1337,7 +1337,7 @@ namespace 上位机控制程序1.Page
                 canvas1.IsEnabled = false;
                 eq_math.CH_bypass_ON(10);
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 if (sh.Link == 0)//没有链接则判断
                 {
                     send(sh, bypass.bypass_datas);
@@ -1361,7 +1361,7 @@ namespace 上位机控制程序1.Page
                 eq_math.CH_bypass_OFF(10);
 
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 if (sh.Link == 0)//没有链接则判断
                 {
                     send(sh, bypass.bypass_datas);
@@ -1401,7 +1401,7 @@ namespace 上位机控制程序1.Page
                     Struct_test.boost_data b = new Struct_test.boost_data();
                     b.boost_datas = (float)x;
                     //链接通道
-                    sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                    sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                     if (sh.Link == 0)//没有链接则判断
                     {
                         send(sh, b.boost_datas);
@@ -1444,7 +1444,7 @@ namespace 上位机控制程序1.Page
             f.freq_datas = x;
 
             //链接通道
-            sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+            sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
             if (sh.Link == 0)//没有链接则判断
             {
                 send(sh, f.freq_datas);
@@ -1505,7 +1505,7 @@ namespace 上位机控制程序1.Page
                     Struct_test.Q_data q = new Struct_test.Q_data();
                     q.Q_datas = (float)x;
                     //链接通道
-                    sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                    sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                     if (sh.Link == 0)//没有链接则判断
                     {
                         send(sh, q.Q_datas);
@@ -1561,7 +1561,7 @@ namespace 上位机控制程序1.Page
                     if (QuanJu.onlyone_flag2 == 1 ||QuanJu.onlyone_flag == 1)
                     {
                         //链接通道
-                        sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                        sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                         if (sh.Link == 0)//没有链接则判断
                         {
                             send(sh, q.Q_datas);
@@ -1798,7 +1798,7 @@ namespace 上位机控制程序1.Page
             // from setup does not touch it.
             if (this.IsLoaded)
             {
-                Clipboard.getCHInput(QuanJu.This_TONGDAO).EQdata.setIsEnabled(true);
+                (sh.in_out_flag == 1 ? Clipboard.getCHOutput(QuanJu.This_TONGDAO).EQdata : Clipboard.getCHInput(QuanJu.This_TONGDAO).EQdata).setIsEnabled(true);
             }
 
         }
@@ -1816,7 +1816,7 @@ namespace 上位机控制程序1.Page
             eq_math.setPloyLine(10);
             if (this.IsLoaded)
             {
-                Clipboard.getCHInput(QuanJu.This_TONGDAO).EQdata.setIsEnabled(false);
+                (sh.in_out_flag == 1 ? Clipboard.getCHOutput(QuanJu.This_TONGDAO).EQdata : Clipboard.getCHInput(QuanJu.This_TONGDAO).EQdata).setIsEnabled(false);
             }
         }
 
@@ -1843,7 +1843,7 @@ namespace 上位机控制程序1.Page
             float freq_data = (float)(eq_math.XForHZ(eq_math.EQ_duan_list[(int)QuanJu.This_DUAN].EQduan_Hz));
             if (thumb.Tag.ToString() == "0" || thumb.Tag.ToString() == "9")
             {
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 sh.Function_code = 32;
                 if (sh.Link == 0)//没有链接则判断
                 {
@@ -1865,7 +1865,7 @@ namespace 上位机控制程序1.Page
                 fb.f_boost.boost_datas = (float)(eq_math.YFordb(eq_math.EQ_duan_list[(int)QuanJu.This_DUAN].EQduan_Boost));
                 fb.f_freq.freq_datas = freq_data;
                 //链接通道
-                sh.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, this.sh.chx);
+                sh.Link = LinkFunction.getLinkNum(link_EQ, this.sh.chx);
                 if (sh.Link == 0)//没有链接则判断
                 {
                     send(sh, fb);
@@ -1941,6 +1941,9 @@ namespace 上位机控制程序1.Page
         }
 
         public void Set_in_out_flag(byte flag) { sh.in_out_flag = flag; }
+
+        // The EQ link of the page's side: output EQ on output pages (in_out_flag 1), input EQ otherwise.
+        LinkFunction.LinkName link_EQ { get { return sh.in_out_flag == 1 ? LinkFunction.LinkName.link_OutEQ : LinkFunction.LinkName.link_InEQ; } }
 
 
         /// <summary>
