@@ -179,7 +179,7 @@ namespace 上位机控制程序1
         }
 
         /// <summary>
-        /// 单项联调改变后，按各项重新设置通道的"全部输入/全部输出联调"
+        /// 单项联调改变后，按各项重新设置通道的"全部输入/全部输出联调"；isSend时把全部联调掩码发给设备
         /// </summary>
         public static void FchooseAll(Variable.Lingks link)
         {
@@ -195,6 +195,34 @@ namespace 上位机控制程序1
                 all &= getFlag(link, name);
             }
             link.out_All = all;
+            if (link.isSend)
+            {
+                // The masks go to the device in the order RD_44.setLinks reads them back: input
+                // source, gain, mute, delay, volume, EQ, DEQ, FIR, then output EQ, gain, delay,
+                // polarity, RMS, peak, CPCR, mute.
+                int deq = 0;
+                for (int i = 0; i < linkCount(); i++)
+                {
+                    if (QuanJu.LinkArray[i] != null && QuanJu.LinkArray[i].input_DEQ)
+                    {
+                        deq |= 1 << i;
+                    }
+                }
+                List<byte> body = new List<byte>();
+                foreach (LinkName name in inputNames)
+                {
+                    if (name == LinkName.link_FIR)
+                    {
+                        body.AddRange(System.BitConverter.GetBytes(deq));
+                    }
+                    body.AddRange(System.BitConverter.GetBytes(getLinkNum(name)));
+                }
+                foreach (LinkName name in outNames)
+                {
+                    body.AddRange(System.BitConverter.GetBytes(getLinkNum(name)));
+                }
+                Udp.UDP.SendStruct(Struct_test.Gongneng.setLinks, 0, body);
+            }
         }
     }
 }

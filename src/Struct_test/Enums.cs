@@ -91,7 +91,8 @@ namespace Struct_test
         list_Data_MUTE,
         list_Data_VOLUME,
         list_Data_DELAY,
-        list_Data_PHASE
+        list_Data_PHASE,
+        setLinks = 200
     }
 
     /// <summary>
