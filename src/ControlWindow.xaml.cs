@@ -54,6 +54,7 @@ namespace 上位机控制程序1
             InitializeComponent();
             this.DataContext = this;
             la_IpString.DataContext = quanju1;
+            title_name.DataContext = quanju1;
             if (SoftwareTool.getSoftwareMode() > 0)
             {
                 mi_permission.Visibility = Visibility.Collapsed;

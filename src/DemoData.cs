@@ -86,7 +86,7 @@ namespace 上位机控制程序1
             chn.Delay_Ana = 0;
             chn.Delay_Dig = 0;
             chn.Delay_AES = 0;
-            chn.SignalValue = -20;
+            chn.SignalValue = 0.1; // volts: -20 dBV on the input meters
             // Each output mixes its own input only.
             chn.sound_Mix.Mute_Mix1 = i != 0;
             chn.sound_Mix.Mute_Mix2 = i != 1;

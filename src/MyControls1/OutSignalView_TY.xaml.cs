@@ -14,7 +14,7 @@ namespace 上位机控制程序1.MyControls1
     public partial class OutSignalView_TY : UserControl
     {
         // 静音联动 (Main_GainView binds link{n}.out_mute)
-        public static readonly DependencyProperty IsMuteLinkProperty = DependencyProperty.Register("IsMuteLink", typeof(bool), typeof(OutSignalView_TY), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsMuteLinkProperty = DependencyProperty.Register("IsMuteLink", typeof(bool), typeof(OutSignalView_TY), new PropertyMetadata(false, MyPropertyChanged));
         public static readonly DependencyProperty isMuteProperty = DependencyProperty.Register("isMute", typeof(bool), typeof(OutSignalView_TY),
                         new UIPropertyMetadata(false));
         public static readonly DependencyProperty MuteEnabledProperty = DependencyProperty.Register("MuteEnabled", typeof(bool), typeof(OutSignalView_TY),
@@ -292,7 +292,7 @@ namespace 上位机控制程序1.MyControls1
         }
 
         /// <summary>
-        /// 状态值、CPCR和Bridge变化
+        /// 状态值、CPCR、Bridge和静音联动变化
         /// </summary>
         /// <param name="obj"></param>
         /// <param name="e"></param>
@@ -312,6 +312,10 @@ namespace 上位机控制程序1.MyControls1
                     break;
                 case "Bridge":
                     s.setBridgeState();
+                    break;
+                case "IsMuteLink":
+                    // The same mark as OutSignalView: a light blue behind a linked mute.
+                    s.cb_mute.Background = (bool)e.NewValue ? new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#4D219CF1")) : null;
                     break;
                 default:
                     break;
