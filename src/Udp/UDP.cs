@@ -987,7 +987,8 @@ namespace 上位机控制程序1.Udp
                     }
                     break;
                 case (byte)Struct_test.Gongneng.Analog_Single_Double:
-                    if (body.Length > 0)
+                    // Segment 0 is the analog type; Channels sends the Dante type in Segment 1.
+                    if (body.Length > 0 && h.Segment == 0)
                     {
                         RD_All.setAnalogType(body[0], h.chx);
                     }
