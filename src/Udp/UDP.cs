@@ -1096,22 +1096,14 @@ namespace 上位机控制程序1.Udp
                 return false;
             }
             Limiters l = ch.Limiter;
-            Struct_test.peak_Limiter_data peak = new Struct_test.peak_Limiter_data();
-            peak.f_peak_Limiter_Threshold.peak_Limiter_Thresholds = (float)l.Peak_Value;
-            peak.f_peak_Limiter_hold.peak_Limiter_holds = (short)l.Peak_KeepTime;
-            peak.f_peak_Limiter_Decay.peak_Limiter_Decays = (short)l.Peak_endTime;
-            peak.f_peak_Limiter_Bypass.peak_Limiter_bypass = (byte)(l.Peak_Bypass ? 1 : 0);
-            Struct_test.RMS_Limiter_data rms = new Struct_test.RMS_Limiter_data();
-            rms.f_RMS_Limiter_Threshold.RMS_Limiter_Thresholds = (float)l.RMS_Value;
-            rms.f_RMS_Limiter_Attack.RMS_Limiter_Attacks = (short)l.RMS_StartTime;
-            rms.f_RMS_Limiter_Release.RMS_Limiter_Releases = (short)l.RMS_endTime;
-            rms.f_RMS_Limiter_Bypass.RMS_Limiter_bypass = (byte)(l.RMS_Bypass ? 1 : 0);
-            rms.f_RMS_Limiter_Auto.RMS_Limiter_auto = (byte)(l.RMS_Auto ? 0 : 1);
+            Struct_test.peak_Limiter_data peak;
+            Struct_test.RMS_Limiter_data rms;
             switch (h.Function_code)
             {
                 case (byte)Struct_test.Gongneng.峰值动态门限:
                     if (body.Length >= 4)
                     {
+                        peak = peakOf(l);
                         peak.f_peak_Limiter_Threshold.peak_Limiter_Thresholds = BitConverter.ToSingle(body, 0);
                         RD_All.setInputPeakLimiter(peak, h.chx);
                     }
@@ -1119,6 +1111,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.峰值保持时间:
                     if (body.Length >= 2)
                     {
+                        peak = peakOf(l);
                         peak.f_peak_Limiter_hold.peak_Limiter_holds = BitConverter.ToInt16(body, 0);
                         RD_All.setInputPeakLimiter(peak, h.chx);
                     }
@@ -1126,6 +1119,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.峰值释放时间:
                     if (body.Length >= 2)
                     {
+                        peak = peakOf(l);
                         peak.f_peak_Limiter_Decay.peak_Limiter_Decays = BitConverter.ToInt16(body, 0);
                         RD_All.setInputPeakLimiter(peak, h.chx);
                     }
@@ -1133,6 +1127,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.峰值限幅器旁路:
                     if (body.Length > 0)
                     {
+                        peak = peakOf(l);
                         peak.f_peak_Limiter_Bypass.peak_Limiter_bypass = body[0];
                         RD_All.setInputPeakLimiter(peak, h.chx);
                     }
@@ -1140,6 +1135,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.有效值限幅门限:
                     if (body.Length >= 4)
                     {
+                        rms = rmsOf(l);
                         rms.f_RMS_Limiter_Threshold.RMS_Limiter_Thresholds = BitConverter.ToSingle(body, 0);
                         RD_All.setInputRMSLimiter(rms, h.chx);
                     }
@@ -1147,6 +1143,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.有效值限幅起始时间:
                     if (body.Length >= 2)
                     {
+                        rms = rmsOf(l);
                         rms.f_RMS_Limiter_Attack.RMS_Limiter_Attacks = BitConverter.ToInt16(body, 0);
                         RD_All.setInputRMSLimiter(rms, h.chx);
                     }
@@ -1154,6 +1151,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.有效值释放时间:
                     if (body.Length >= 2)
                     {
+                        rms = rmsOf(l);
                         rms.f_RMS_Limiter_Release.RMS_Limiter_Releases = BitConverter.ToInt16(body, 0);
                         RD_All.setInputRMSLimiter(rms, h.chx);
                     }
@@ -1161,6 +1159,7 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.有效值限幅旁路:
                     if (body.Length > 0)
                     {
+                        rms = rmsOf(l);
                         rms.f_RMS_Limiter_Bypass.RMS_Limiter_bypass = body[0];
                         RD_All.setInputRMSLimiter(rms, h.chx);
                     }
@@ -1168,12 +1167,40 @@ namespace 上位机控制程序1.Udp
                 case (byte)Struct_test.Gongneng.有效值限幅自动计算开关:
                     if (body.Length > 0)
                     {
+                        rms = rmsOf(l);
                         rms.f_RMS_Limiter_Auto.RMS_Limiter_auto = body[0];
                         RD_All.setInputRMSLimiter(rms, h.chx);
                     }
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The input's present peak limiter; the maximum stays 0.
+        /// </summary>
+        static Struct_test.peak_Limiter_data peakOf(Limiters l)
+        {
+            Struct_test.peak_Limiter_data peak = new Struct_test.peak_Limiter_data();
+            peak.f_peak_Limiter_Threshold.peak_Limiter_Thresholds = (float)l.Peak_Value;
+            peak.f_peak_Limiter_hold.peak_Limiter_holds = (short)l.Peak_KeepTime;
+            peak.f_peak_Limiter_Decay.peak_Limiter_Decays = (short)l.Peak_endTime;
+            peak.f_peak_Limiter_Bypass.peak_Limiter_bypass = (byte)(l.Peak_Bypass ? 1 : 0);
+            return peak;
+        }
+
+        /// <summary>
+        /// The input's present RMS limiter (auto on is 0); the maximum stays 0.
+        /// </summary>
+        static Struct_test.RMS_Limiter_data rmsOf(Limiters l)
+        {
+            Struct_test.RMS_Limiter_data rms = new Struct_test.RMS_Limiter_data();
+            rms.f_RMS_Limiter_Threshold.RMS_Limiter_Thresholds = (float)l.RMS_Value;
+            rms.f_RMS_Limiter_Attack.RMS_Limiter_Attacks = (short)l.RMS_StartTime;
+            rms.f_RMS_Limiter_Release.RMS_Limiter_Releases = (short)l.RMS_endTime;
+            rms.f_RMS_Limiter_Bypass.RMS_Limiter_bypass = (byte)(l.RMS_Bypass ? 1 : 0);
+            rms.f_RMS_Limiter_Auto.RMS_Limiter_auto = (byte)(l.RMS_Auto ? 0 : 1);
+            return rms;
         }
 
         /// <summary>
