@@ -977,14 +977,14 @@ namespace 上位机控制程序1
         }
 
         /// <summary>
-        /// Both tabs and the permission menu are made visible first, and then hidden again per
+        /// Both tabs and, unless the software mode hides it, the permission menu are made visible first, and then hidden again per
         /// flow. This means a device switch never keeps the visibility left by the previous device.
         /// </summary>
         private void Rank_set()
         {
             tabi_liucheng1.Visibility = Visibility.Visible;
             tabi_liucheng.SetResourceReference(HeaderedContentControl.HeaderProperty, "Input_Control");
-            mi_permission.Visibility = Visibility.Visible;
+            mi_permission.Visibility = SoftwareTool.getSoftwareMode() > 0 ? Visibility.Collapsed : Visibility.Visible;
             if (Uesr.IsFlow("k") || Uesr.IsFlow("K") || Uesr.IsFlow("o"))
             {
                 tabi_liucheng1.Visibility = Visibility.Collapsed;
