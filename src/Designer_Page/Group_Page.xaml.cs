@@ -655,7 +655,10 @@ namespace 上位机控制程序1.Designer_Page
             if (LB_Control.SelectedIndex > -1)
             {
                 Desiger_Control.DC_GroupItem dcgi = LB_Control.SelectedItem as Desiger_Control.DC_GroupItem;
-                DC_ChangeControl.selectGroupID(dcgi.EQG_Table.Id);
+                if (dcgi != null)
+                {
+                    DC_ChangeControl.selectGroupID(dcgi.EQG_Table.Id);
+                }
             }
             if (!PageItems.Contains(Changedata_PItem))
             {
