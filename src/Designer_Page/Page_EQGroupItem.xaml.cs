@@ -102,6 +102,10 @@ namespace 上位机控制程序1.Designer_Page
 
             CH_bypass_reset_vis();
 
+            if (smaarttool != null)
+            {
+                smaarttool.remove_ploylines(EQP.canvas_line);
+            }
             smaarttool = new SmaartTool(EQP.canvas_line);
             // This cast requires the page to be hosted inside a DesignerWindow.
             DesignerWindow designerWindow = (DesignerWindow)Window.GetWindow(this);
