@@ -304,8 +304,8 @@ namespace 上位机控制程序1.FileTools
 
 			do
 			{
-				y += 2;
-				denom *= y * (y - 1);
+				denom *= y * y;
+				y += 1;
 				numer *= x * x / 4;
 				e = numer / denom;
 				sum += e;
@@ -762,20 +762,22 @@ namespace 上位机控制程序1.FileTools
 			int order = firCoeffs.Length - 1;
 			double[] a = new double[order + 1];
 			a[0] = 1;
+			double err = r[0];
 			for (int k = 1; k <= order; k++)
 			{
+				double[] prev = (double[])a.Clone();
 				double sum = 0;
 				for (int i = 0; i < k; i++)
 				{
 					sum -= a[i] * r[k - i];
 				}
-				// Divides by r[0] every step without error update, so this differs from the
-				// textbook Levinson recursion.
-				sum /= r[0];
+				// Divides by the prediction error, which is updated after every step.
+				sum /= err;
 				for (int i = 0; i <= k; i++)
 				{
-					a[i] += sum * a[k - i];
+					a[i] += sum * prev[k - i];
 				}
+				err *= (1 - sum * sum);
 			}
 
 			// 3. 求解多项式根
