@@ -371,9 +371,10 @@ namespace 上位机控制程序1.GroupFolder
         private void SelectAll_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             //选择所有项目，并允许删除等操作
-            AllItems.ForEach(Item => Item.IsSelected = true);
-            // Items are added without clearing first. SelectAll() is a separate path that takes
+            // The selection is cleared first. SelectAll() is a separate path that takes
             // the NGBoxSelected children instead of AllItems.
+            ClearSelection();
+            AllItems.ForEach(Item => Item.IsSelected = true);
             CurrentSelection.AddRange(AllItems);
         }
 
@@ -526,10 +527,10 @@ namespace 上位机控制程序1.GroupFolder
 
         private void AlignBottom_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            // The largest Top wins, and heights are not taken into account.
+            // The largest bottom edge (Top plus height) wins, and each item is moved to match it.
             double top = 0;
-            CurrentSelection.ForEach(item => top = Math.Max(top, Canvas.GetTop(item as Control)));
-            CurrentSelection.ForEach(item => Canvas.SetTop(item as Control, top));
+            CurrentSelection.ForEach(item => top = Math.Max(top, Canvas.GetTop(item as Control) + (item as Control).ActualHeight));
+            CurrentSelection.ForEach(item => Canvas.SetTop(item as Control, top - (item as Control).ActualHeight));
         }
 
         private void AlignLeft_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -542,8 +543,8 @@ namespace 上位机控制程序1.GroupFolder
         private void AlignRight_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             double left = 0;
-            CurrentSelection.ForEach(item => left = Math.Max(left, Canvas.GetLeft(item as Control)));
-            CurrentSelection.ForEach(item => Canvas.SetLeft(item as Control, left));
+            CurrentSelection.ForEach(item => left = Math.Max(left, Canvas.GetLeft(item as Control) + (item as Control).ActualWidth));
+            CurrentSelection.ForEach(item => Canvas.SetLeft(item as Control, left - (item as Control).ActualWidth));
         }
 
         private void Distribute_Enabled(object sender, CanExecuteRoutedEventArgs e)
