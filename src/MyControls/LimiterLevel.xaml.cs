@@ -181,6 +181,10 @@ namespace 上位机控制程序1.MyControls
             {
                 y = -1;
             }
+            if (double.IsNaN(y))
+            {
+                y = -1;
+            }
             border_peak.Margin = new Thickness(0, 0, 0, (y + 1) * height);
         }
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
@@ -270,6 +274,10 @@ namespace 上位机控制程序1.MyControls
                     y = -1;
                 }
                 y = (y + 1) * height;
+            }
+            if (double.IsNaN(y))
+            {
+                y = 0;
             }
             border_peak.Margin = new Thickness(0, 0, 0, y);
         }
