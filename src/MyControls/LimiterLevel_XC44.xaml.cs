@@ -133,7 +133,10 @@ namespace 上位机控制程序1.MyControls
         }
         private void LoadDisplaydB()
         {
-            tb_value.Visibility = Visibility.Hidden;
+            if (!isOnlyPeak)
+            {
+                tb_value.Visibility = Visibility.Hidden;
+            }
             la_dB.Visibility = Visibility.Visible;
 
 
