@@ -454,8 +454,11 @@ namespace 上位机控制程序1.MyControls1
                         PeakValue = val;
 
                     }
-                    // Writing this text re-enters peak_TextChanged through its TextChanged event.
+                    // Writing this text re-enters peak_TextChanged through its TextChanged event,
+                    // which ignores it while isPLoad_Change is set.
+                    isPLoad_Change = true;
                     RMS_powr_out1.Text = VptoW(value).ToString();
+                    isPLoad_Change = false;
                     break;
                 default:
                     break;
@@ -577,7 +580,9 @@ namespace 上位机控制程序1.MyControls1
                 lastSlider.Text = VptoW(1).ToString();
                 return;
             }
-            double value = double.Parse(lastSlider.Text), cValue = 0;
+            double value, cValue = 0;
+            if (!double.TryParse(lastSlider.Text, out value))
+                return;
             // Typed watts are only applied in this software variant, and only for the RMS box.
             // Other text changes are ignored.
             if (Uesr.IsWELLATRA_Software())
