@@ -185,9 +185,9 @@ namespace 上位机控制程序1.MyControls1
         public MainVolView()
         {
             InitializeComponent();
-            // The control is its own DataContext, so the XAML bindings read this control's
-            // dependency properties and not the host's data.
-            this.DataContext = this;
+            // The inner content takes this control as its DataContext, so the XAML bindings read
+            // this control's dependency properties while the control itself keeps the host's data.
+            ((FrameworkElement)this.Content).DataContext = this;
 
         }
 
@@ -305,9 +305,9 @@ namespace 上位机控制程序1.MyControls1
 
 
             la_gain.Tag = "";
-            // From here on, setGain_SEN returns early, so gain and SEN keep the values computed
-            // below whatever Value becomes.
-            isFixedGain = true;
+            // From here on, setGain_SEN works from fixedMinGain, so gain and SEN start from the
+            // values computed below and follow Value.
+            isFixedGain = false;
             gain = minGain;
             // CPCR 1 and 2 use fixed 37 and 40 references, and 3 to 5 are left to the block below.
             // Any other value, including 0, uses the headroom. For example, gabGain 20 gives SEN =
