@@ -41,6 +41,7 @@ namespace 上位机控制程序1.MyControls2
             this.isLoad = false;
             this.initChItems();
             this.isLoad = true;
+            this.setStereo();
         }
 
         public void initChItems()
