@@ -473,6 +473,7 @@ namespace 上位机控制程序1.MyControls2
         /// </summary>
         private void setPower4V(int index)
         {
+            bool wasSettingPower = isSettingPower;
             isSettingPower = true;
             switch (index)
             {
@@ -480,7 +481,7 @@ namespace 上位机控制程序1.MyControls2
                     // RMS values at or below 0.7 leave both peak and the wattage untouched.
                     if (RMSValue <= 0.7)
                     {
-                        return;
+                        break;
                     }
                     if (!Uesr.IsLF_Software())
                     {
@@ -504,7 +505,7 @@ namespace 上位机控制程序1.MyControls2
                     // Peak values at or below 1 leave both RMS and the wattage untouched.
                     if (PeakValue <= 1)
                     {
-                        return;
+                        break;
                     }
                     if (!Uesr.IsLF_Software())
                     {
@@ -528,7 +529,7 @@ namespace 上位机控制程序1.MyControls2
                     PeakPower = VptoW(PeakValue);
                     break;
             }
-            isSettingPower = false;
+            isSettingPower = wasSettingPower;
         }
 
         /// <summary>
