@@ -141,8 +141,10 @@ namespace 上位机控制程序1.MyControls2
             binding.Mode = BindingMode.OneWay;
             binding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             // This binding is OneWay, so ClassId follows ItemInfo and is never written back. Its
-            // change callback runs ClassIdChange to choose the visible part.
+            // change callback runs ClassIdChange to choose the visible part. Class 0, the default,
+            // raises no change, so ClassIdChange is also run here.
             this.SetBinding(ClassIdProperty, binding);
+            ClassIdChange();
 
             //静音
             Binding binding1 = new Binding("Mute");
