@@ -80,6 +80,8 @@ namespace 上位机控制程序1.MyControls2
 
         private QuanJu quan = new QuanJu();
 
+        private Window hookedWindow;
+
         #endregion
 
 
@@ -126,7 +128,8 @@ namespace 上位机控制程序1.MyControls2
 
             // The handler is added on every load and removed on unload, so the window holds no
             // handler for a removed control.
-            Window.GetWindow(this).PreviewMouseDown += WindowPreviewMouseDown;
+            hookedWindow = Window.GetWindow(this);
+            hookedWindow.PreviewMouseDown += WindowPreviewMouseDown;
             popup_items.Width = sp_outer.ActualWidth;
             nb_V.Width = sp_outer.ActualWidth - 20;
             setMaxMIn();
@@ -139,7 +142,11 @@ namespace 上位机控制程序1.MyControls2
             if (!MainWindow.IsWindowLoad)
                 return;
 
-            Window.GetWindow(this).PreviewMouseDown -= WindowPreviewMouseDown;
+            if (hookedWindow != null)
+            {
+                hookedWindow.PreviewMouseDown -= WindowPreviewMouseDown;
+                hookedWindow = null;
+            }
         }
 
         private void bt_menu_Click(object sender, RoutedEventArgs e)
