@@ -203,6 +203,9 @@ namespace 上位机控制程序1.MyTool
                 {
                     Pen pen2 = new Pen(Brushes.Red, 2);
                     pen2.Freeze();
+                    // Each band keeps its own shelf unwrap reference from one pixel to the next.
+                    double[] lowshelf_refs = new double[duans.Count];
+                    double[] highshelf_refs = new double[duans.Count];
                     for (int i = 0; i < canvas_maxWidth;)
                     {
                         XiangWeiY = 0;
@@ -212,8 +215,12 @@ namespace 上位机控制程序1.MyTool
                             // Each band's phase is wrapped to ±180° before summing. The sum itself
                             // is not wrapped again, so it can reach beyond the range the canvas
                             // height represents.
+                            lowshelf_result = lowshelf_refs[j];
+                            highshelf_result = highshelf_refs[j];
                             XiangWeiY += ReturnXiangWei(YForDegrees(EQ_lvboqi_TYPE_XiangWei(i, duans[j])));
                             XiangWeiY2 += ReturnXiangWei(YForDegrees(EQ_lvboqi_TYPE_XiangWei(i + setployline_Pixels, duans[j])));
+                            lowshelf_refs[j] = lowshelf_result;
+                            highshelf_refs[j] = highshelf_result;
                         }
                         LinePoint_XiangWei.X = (i); LinePoint_XiangWei.Y = XiangWeiY + canvas_halfHeight;
                         LinePoint_XiangWei2.X = (i + setployline_Pixels); LinePoint_XiangWei2.Y = XiangWeiY2 + canvas_halfHeight;
