@@ -121,9 +121,9 @@ namespace 上位机控制程序1.MyWindows {
             Copy_Mode = -1;
             bt_past.IsEnabled = false;
 
-            // Counts 5 to 7 match neither the first nor the second block, so tab and column
-            // visibility stays as it was before.
-            if (i >= 8)
+            // Counts of 5 or more show every tab and column first; the blocks below then collapse
+            // the ones beyond the count.
+            if (i >= 5)
             {
                 ti_outputEQ8.Visibility = Visibility.Visible;
                 ti_outputEQ7.Visibility = Visibility.Visible;
@@ -141,6 +141,21 @@ namespace 上位机控制程序1.MyWindows {
                 gd_Links.ColumnDefinitions[4].Width = new GridLength(30);
                 gd_Links.ColumnDefinitions[3].Width = new GridLength(30);
                 gd_Links.ColumnDefinitions[2].Width = new GridLength(30);
+            }
+            if (i < 8)
+            {
+                ti_outputEQ8.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[8].Width = new GridLength(0);
+            }
+            if (i < 7)
+            {
+                ti_outputEQ7.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[7].Width = new GridLength(0);
+            }
+            if (i < 6)
+            {
+                ti_outputEQ6.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[6].Width = new GridLength(0);
             }
             if (i < 5)
             {
