@@ -24,10 +24,12 @@ namespace 上位机控制程序1.MyWindows
         /// <param name="e"></param>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            // bs and webBs1 are cleared, but webBs2..4 keep their old data. A later web file with
-            // fewer blocks can still send stale trailing segments.
+            // bs and all web buffers are cleared.
             bs = null;
             webBs1 = null;
+            webBs2 = null;
+            webBs3 = null;
+            webBs4 = null;
             file_name.Content = "Null";           
             Bt_update.IsEnabled = false;
             var bt = sender as Button;
@@ -340,8 +342,7 @@ namespace 上位机控制程序1.MyWindows
                         //发送完包后，等待至回复
                         int exceed = 0;
                         // The code waits up to 150 × 20 ms (about 3 s) for the device to
-                        // acknowledge. With no acknowledgement, the segment stops, and the next
-                        // segment still starts.
+                        // acknowledge. With no acknowledgement, sending stops.
                         do
                         {
                             System.Threading.Thread.Sleep(20);
@@ -360,10 +361,15 @@ namespace 上位机控制程序1.MyWindows
                     }));
                         pack_step++;
                     } while (pack_step <= maxCount);
+                    if (!UDP.isSendSuccess)
+                    {
+                        pack_step = 0;
+                        break;
+                    }
                     Console.WriteLine(string.Format("代码长度:{0}   最大包数:{1}   最后一包长度:{2}",datas.Length,maxCount,oddBytes));
                 }
-                // Only the last segment's step and count reach SendTip, so an earlier failed
-                // segment can still be shown as success.
+                // Only the last segment's step and count reach SendTip. A failed segment ends
+                // sending with step 0, so it is shown as failure.
                 Application.Current.Dispatcher.Invoke(new System.Action(() => { SendTip(pack_step, maxCount); }));
             });
             thread.Start();
