@@ -275,7 +275,7 @@ namespace 上位机控制程序1.MyWindows
                 // Level 0 is used for success messages and level 1 for failures.
                 MainWindow.TipMessage(0, str);
             }
-            else if (pack_step >= maxPack_Count)
+            else if (pack_step > maxPack_Count)
             {
                 str = (string)dic["Update_successfully"];
                 la_tip.Content = str;
