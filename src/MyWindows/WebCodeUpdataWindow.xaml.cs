@@ -22,7 +22,7 @@ namespace 上位机控制程序1.MyWindows
         private byte[] bs2=null;
         /// <summary>
         /// Floor counts and remainders of the two blocks. sendWebCode computes its own rounded-up
-        /// counts and reads LastJsPack_lenth and maxJsPack_Count only in its result check.
+        /// counts and does not read these.
         /// </summary>
         private int LastHtmlPack_lenth = 0;
         private int maxHtmlPack_Count = 0;
@@ -243,7 +243,7 @@ namespace 上位机控制程序1.MyWindows
                     do
                     {
                         // On the final packet, lenths becomes the remainder.
-                        if (pack_step == maxCount)
+                        if (pack_step == maxCount && lenth != 0)
                         {
                             lenths = (short)lenth;
                         }
@@ -286,13 +286,13 @@ namespace 上位机控制程序1.MyWindows
                         pack_step++;
                     } while (pack_step <= maxCount);
 
-                    // htmlsendFlag is never reset, so after one complete segment it stays 1.
+                    // htmlsendFlag counts the segments that were sent completely.
                     if (pack_step > maxCount)
-                        htmlsendFlag = 1;
+                        htmlsendFlag++;
                     Console.WriteLine("代码长度:" + bs.Length + "   最大包数:" + maxCount + "   最后一包长度:" + lenth);
-                    // The result is shown only when a complete segment's remainder equals
-                    // LastJsPack_lenth. Until then the window stays disabled.
-                    if (htmlsendFlag == 1 && lenth == LastJsPack_lenth)
+                    // The result is shown after the last segment. Until then the window stays
+                    // disabled.
+                    if (seg == 1)
                     {
                         Application.Current.Dispatcher.Invoke((Action)(() =>
                         {
@@ -305,7 +305,7 @@ namespace 上位机控制程序1.MyWindows
                                 la_tip.Content = str;
                                 MainWindow.TipMessage(0, str);
                             }
-                            else if (pack_step >= maxJsPack_Count)
+                            else if (htmlsendFlag == 2)
                             {
                                 str = (string)dic["Update_successfully"];
                                 la_tip.Content = str;                               
