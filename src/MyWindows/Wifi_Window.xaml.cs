@@ -51,10 +51,10 @@ namespace 上位机控制程序1.MyWindows
             this.sl_Pr.Visibility = Visibility.Visible;
             // The name request goes out before the worker starts, and the reply to it is expected
             // to drive isUpdateSend and retryStep.
+            Udp.UDP.isUpdateSend = false;
+            Udp.UDP.retryStep = 0;
             sendName();
             new System.Threading.Thread(()=>{
-                Udp.UDP.isUpdateSend = false;
-                Udp.UDP.retryStep = 0;
                 int pack_step = 0;
                 int pack_8k_Lenth = 4096;
                 // Packets are 4096 bytes and the count is always one more than the number of full
@@ -66,6 +66,7 @@ namespace 上位机控制程序1.MyWindows
                     this.sl_Pr.Maximum = maxPack_Count;
                 }));
                 int j = 0;
+                bool isComplete = false;
                 while (true)
                 {
                     // The loop gives up after 500 consecutive idle polls of 10 ms, about 5 s with
@@ -116,13 +117,14 @@ namespace 上位机控制程序1.MyWindows
                     pack_step++;
                     if (pack_step == maxPack_Count+1)
                     {
+                        isComplete = true;
                         break;
                     }
                 }
                 System.Windows.Application.Current.Dispatcher.Invoke(
                     new Action(() =>
                     {
-                        MainWindow.TipMessage(0, "发送完成");
+                        MainWindow.TipMessage(isComplete ? 0 : 1, isComplete ? "发送完成" : "发送失败");
                         this.IsEnabled = true;
                         this.sl_Pr.Visibility = Visibility.Hidden;
                     }));
@@ -182,9 +184,21 @@ namespace 上位机控制程序1.MyWindows
 
             // The local end is bound to the UDP interface's IP on port 45456, and the whole file
             // is written in a single stream write.
-            TcpClient client = new TcpClient(new IPEndPoint(IPAddress.Parse(Udp.UDP.getUDPIp()), 45456));     //本地创建一个TCPclient连接
-            client.Connect(iep);    //尝试连接主机的45456端口
-            client.GetStream().Write(bs, 0, bs.Length);     //发送文件字节码
+            try
+            {
+                using (TcpClient client = new TcpClient(new IPEndPoint(IPAddress.Parse(Udp.UDP.getUDPIp()), 45456)))     //本地创建一个TCPclient连接
+                {
+                    client.Connect(iep);    //尝试连接主机的45456端口
+                    using (NetworkStream stream = client.GetStream())
+                    {
+                        stream.Write(bs, 0, bs.Length);     //发送文件字节码
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                MainWindow.TipMessage(1, "发送失败");
+            }
         }
         public void sendLenth(int maxPack_Count, int LastPack_lenth)
         {
