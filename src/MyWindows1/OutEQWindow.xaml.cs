@@ -228,7 +228,7 @@ namespace 上位机控制程序1.MyWindows1
             Copy_Mode = -1;
             bt_past.IsEnabled = false;
 
-            if (num >= 8)
+            if (num >= 5)
             {
                 ti_outputEQ8.Visibility = Visibility.Visible;
                 ti_outputEQ7.Visibility = Visibility.Visible;
@@ -247,6 +247,21 @@ namespace 上位机控制程序1.MyWindows1
                 gd_Links.ColumnDefinitions[3].Width = new GridLength(30);
                 gd_Links.ColumnDefinitions[2].Width = new GridLength(30);
 
+            }
+            if (num < 8)
+            {
+                ti_outputEQ8.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[8].Width = new GridLength(0);
+            }
+            if (num < 7)
+            {
+                ti_outputEQ7.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[7].Width = new GridLength(0);
+            }
+            if (num < 6)
+            {
+                ti_outputEQ6.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[6].Width = new GridLength(0);
             }
             if (num < 5)
             {
@@ -344,6 +359,7 @@ namespace 上位机控制程序1.MyWindows1
             if (!QuanJu.TestFalge)
             {
                 bt_past.IsEnabled = false;
+                Copy_Mode = -1;
                 bool flag = requestEQData();
                 UDP_tool.showTip(0, flag);
                 bt_past.IsEnabled = flag;
@@ -928,6 +944,7 @@ namespace 上位机控制程序1.MyWindows1
                 ck.IsChecked = !ck.IsChecked;
                 this.CheckBox_Click(sender, null);
             }
+            e.Handled = true;
         }
     }
 }
