@@ -82,13 +82,15 @@ namespace 上位机控制程序1.MyWindows2
                 case "bt_Priority1":
                     {
                         // The first slot is saved before it is overwritten, so it can go to the
-                        // last slot.
+                        // last slot. The third is saved too, because writing a slot makes the
+                        // change callback rebuild the third.
                         int temp = getPriorityNum(ch, 0);
+                        int last = getPriorityNum(ch, 2);
                         setPriorityNum(ch, 0, getPriorityNum(ch, 1));
 
                         if (IsHasPriority3)
                         {
-                            setPriorityNum(ch, 1, getPriorityNum(ch, 2));
+                            setPriorityNum(ch, 1, last);
                             setPriorityNum(ch, 2, temp);
                         }
                         else
