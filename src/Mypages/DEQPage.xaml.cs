@@ -131,12 +131,14 @@ namespace 上位机控制程序1.Mypages
         {
             DEQData = data;
             BindDEQdata();
-            // The gains are set after the bindings are made, but the curves are not redrawn here;
-            // they refresh on the next frequency change or resize.
+            // The gains are set after the bindings are made, so the curves are redrawn here.
             gainLow = data.DEQ_Band1.P4Value - 21;
             gainMid1 = data.DEQ_Band2.P4Value - 21;
             gainMid2 = data.DEQ_Band3.P4Value - 21;
             gainHigh = data.DEQ_Band4.P4Value - 21;
+            setPloyLine(1);
+            setPloyLine(2);
+            setPloyLine(3);
         }
         int td;
         /// <summary>
