@@ -719,7 +719,7 @@ namespace 上位机控制程序1.Mypages
         {
             PointCollection pointCollection = new PointCollection();
             pointCollection.Add(new System.Windows.Point(-1, ImpulseToY(0)));
-            for (int i = 1; i < fir.Length; i++)
+            for (int i = 0; i < fir.Length; i++)
             {
                 pointCollection.Add(new System.Windows.Point(ImpulseXToX(i), ImpulseToY(fir[i])));
             }
