@@ -171,7 +171,8 @@ namespace 上位机控制程序1.Mypages
         private void FindAMP(Device_Info di)
         {
             if (di == null) { return; }
-            if (di.Online && di.IpMode == 0)
+            IPAddress ip;
+            if (di.Online && di.IpMode == 0 && IPAddress.TryParse(di.IP, out ip))
             {
                 // Each press toggles the light. The device is sent 1 for on and 0 for off on UDP
                 // port 45455.
@@ -179,7 +180,7 @@ namespace 上位机控制程序1.Mypages
                 byte state = 0;
                 if (di.Location == true) state = 1;
 
-                UDP.sendSpecifyIP(Struct_test.Gongneng.CONNECTIONLOCATION, Struct_test.Responsed.READ, 1, Struct_test.in_out_flag.OUT, state, new IPEndPoint(IPAddress.Parse(di.IP), 45455));
+                UDP.sendSpecifyIP(Struct_test.Gongneng.CONNECTIONLOCATION, Struct_test.Responsed.READ, 1, Struct_test.in_out_flag.OUT, state, new IPEndPoint(ip, 45455));
             }
         }
 
