@@ -115,9 +115,8 @@ namespace 上位机控制程序1.Mypages
         }
         public void AddItem(ItemData ite)//添加项目
         {
-            // The ID is taken from Count. After a DeleteItem this can repeat an ID still held by
-            // another item.
-            ite.ID = ItemData_s.Count;
+            // The ID is one past the highest ID in use, so it stays unique after a DeleteItem.
+            ite.ID = ItemData_s.Count == 0 ? 0 : ItemData_s.Max(x => x.ID) + 1;
             ItemData_s.Add(ite);
             AddToFilter(Brand_s, ite.Brand, 1);
             AddToFilter(Family_s, ite.Family, 2);
