@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using 上位机控制程序1.FileTools;
 using 上位机控制程序1.Udp;
 namespace 上位机控制程序1.Mypages
@@ -27,8 +28,13 @@ namespace 上位机控制程序1.Mypages
         private void preDataDG_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
         {
             PreSpeakerInfo info =e.Row.DataContext as PreSpeakerInfo;
-            if (info == null) return;
+            if (info == null || e.EditAction == DataGridEditAction.Cancel) return;
             int col = e.Column.DisplayIndex;
+            // The edited value reaches the row object only when the row commits, so once this
+            // cell commit has run the row is committed too, and the packet is built after that.
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+            preDataDG.CommitEdit(DataGridEditingUnit.Row, true);
             SpeakerPreNameStru1 stru1 = new SpeakerPreNameStru1();
             stru1.flag = (byte)info.Flag;
             stru1.name=Clipboard.getBytes4Str(info.Name, 16);
@@ -38,6 +44,7 @@ namespace 上位机控制程序1.Mypages
             // preset 0; a Number of 0 would wrap to 255 in the byte cast.
             byte preIndex = (byte)(info.Number - 1);
             SenPreSpeakerData(PreSpeakerState.Save_Speaker_NamesX, preIndex, preIndex, stru1);
+            }), DispatcherPriority.Background);
         }
 
         //初始化名列表
