@@ -279,6 +279,8 @@ namespace 上位机控制程序1.Mypages
             x_10k.Margin = new Thickness(HzToX(10000) - 20, 0, 0, 0);
             x_20k.Margin = new Thickness(HzToX(20000) - 20, 0, 0, 0);
             #endregion
+            if (IsLoaded)
+                setPloyLine();
         }
         //拖动thump
         private void thump_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
