@@ -295,6 +295,10 @@ if (QuanJu.Basic1.QType == 1)
                 q = q >= 20 ? 20 : q;
                 q = q <= 0.01 ? 0.01 : q;
             }
+            if (n.number != q)
+            {
+                n.number = q;
+            }
             #endregion        
 
         }
