@@ -120,11 +120,11 @@ namespace 上位机控制程序1.Page
                         // active.
                         if (i == 0)
                         {
-                            duans[i].bypass.IsChecked = true;
+                            duans[i].bypass.SetCurrentValue(ToggleButton.IsCheckedProperty, true);
                         }
                         else if (i == duannum - 1)
                         {
-                            duans[i].bypass.IsChecked = true;
+                            duans[i].bypass.SetCurrentValue(ToggleButton.IsCheckedProperty, true);
                         }
                     }
                 }
@@ -407,10 +407,11 @@ namespace 上位机控制程序1.Page
             {
                 duans[i].Boost.number = inputstruct.input[i].f_boost.boost_datas;
                 duans[i].Fre.number = inputstruct.input[i].f_freq.freq_datas;
+                // A negative stored type means bypassed, with the type index written as -(index + 1)
+                // by GetInputDataStruct. The type is set before Q, whose limit depends on it.
+                duans[i].EQ_Type.SelectedIndex = inputstruct.input[i].f_Type.type_datas < 0 ? -inputstruct.input[i].f_Type.type_datas - 1 : inputstruct.input[i].f_Type.type_datas;
                 duans[i].Q.number = inputstruct.input[i].f_Q.Q_datas;
-                // Only the sign of the stored type is read here: any negative value means
-                // bypassed. This matches the -(index + 1) encoding written in GetInputDataStruct.
-                duans[i].bypass.IsChecked = inputstruct.input[i].f_Type.type_datas < 0 ? true : false;
+                duans[i].bypass.SetCurrentValue(ToggleButton.IsCheckedProperty, inputstruct.input[i].f_Type.type_datas < 0 ? true : false);
 
             }
             eqmath.setPloyLine_one(duans[0]);
@@ -470,12 +471,12 @@ namespace 上位机控制程序1.Page
                 drawingCanvas.Children.Add(line);
             }
             drawingCanvas.IsEnabled = false;
-            // A resize puts every thumb back at its default evenly spaced, 0 dB position, whatever
-            // values the bands currently hold.
+            // A resize places every thumb at the position given by the frequency and gain its
+            // band currently holds.
             for (int i = 0; i < duannum; i++)
             {
-                Canvas.SetTop(duans[i].thumb, thumbCanvas.ActualHeight / 2 - duans[i].thumb.Height / 2);
-                Canvas.SetLeft(duans[i].thumb, i * thumbCanvas.ActualWidth / (duannum - 1) - duans[i].thumb.Width / 2);
+                Canvas.SetTop(duans[i].thumb, eqmath.dBForY(duans[i].Boost.number) + thumbCanvas.ActualHeight / 2 - duans[i].thumb.Height / 2);
+                Canvas.SetLeft(duans[i].thumb, eqmath.HzForX(duans[i].Fre.number) - duans[i].thumb.Width / 2);
             }
             eqmath.setPloyLine_ALL(duans);
             eqmath.setPloyLine_one(duans[this_duan]);
