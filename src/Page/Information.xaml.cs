@@ -18,7 +18,7 @@ namespace 上位机控制程序1.Page
         /// Fits the panel to the device's output count (quanju.Basic.OutTDNum). The checks below
         /// run in order, so a small count passes through every larger block and MinWidth ends at
         /// the value of the last matching block. For example, 3 outputs hit the &lt;=7, &lt;=6,
-        /// &lt;=4 and &lt;=3 blocks and end at 550.
+        /// &lt;=5, &lt;=4 and &lt;=3 blocks and end at 550.
         /// </summary>
         public void TongDaoShow()
         {
@@ -55,8 +55,15 @@ namespace 上位机控制程序1.Page
                 this.grid_row1.MinWidth = 750;
             }
 
+            // With 5 outputs only CH6 goes. gain56 stays and is narrowed to cover CH5 alone.
+            if (TDNO <= 5)
+            {
+                grid_row1.Children.Remove(CH6);
+                Grid.SetColumnSpan(gain56, 1);
+            }
+
             // With 4 or fewer outputs the 5/6 pair goes in the same way as the 7/8 pair. A count
-            // of 5 only reaches the block above, so CH5 and CH6 both stay.
+            // of 5 only reaches the blocks above, so CH5 stays.
             if (TDNO <= 4)
             {
                 grid_row1.Children.Remove(gain56);
