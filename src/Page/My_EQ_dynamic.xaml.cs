@@ -266,7 +266,8 @@ namespace 上位机控制程序1.Page
         {
             TextBox textBox = sender as TextBox;
             textBox.Focus();//转移焦点进行更新系数
-            double data = double.Parse(textBox.Text);
+            double data;
+            if (!double.TryParse(textBox.Text, out data)) return;
             // Each 120-unit wheel notch changes the gain by 0.1 dB. For example, one notch up from
             // 3.0 gives 3.1.
             data += e.Delta/120*0.1;
@@ -278,7 +279,8 @@ namespace 上位机控制程序1.Page
         {
             TextBox textBox = sender as TextBox;
             textBox.Focus();//转移焦点进行更新系数
-            double data = double.Parse(textBox.Text);
+            double data;
+            if (!double.TryParse(textBox.Text, out data)) return;
             // The step grows with frequency: 1 Hz below 100, 10 Hz below 1000, and 100 Hz above
             // that. One notch up from 950 gives 960, and from 1000 it gives 1100.
             if (data < 100)
@@ -298,7 +300,8 @@ namespace 上位机控制程序1.Page
         {
             TextBox textBox = sender as TextBox;
             textBox.Focus();//转移焦点进行更新系数
-            double data = double.Parse(textBox.Text);
+            double data;
+            if (!double.TryParse(textBox.Text, out data)) return;
             // The Q step per notch grows with Q: 0.01 below 1, 0.1 below 3, 0.2 below 5, 0.3 below
             // 10, and 1 above that. The clamping below uses the same limits as typed entry, except
             // that high and low pass stop at 0.25 instead of 0.01.
