@@ -38,6 +38,7 @@ namespace 上位机控制程序1.Page
         public List<Thumb> thumbs = new List<Thumb>();//局部变量EQ的节点
 
         private List<Line> EQxLines = new List<Line> { };
+        private List<Line> EQyLines = new List<Line> { };
 
         public Setter testsetter = null;
 
@@ -276,6 +277,11 @@ namespace 上位机控制程序1.Page
             if (QuanJu.Q_flag == 0)
             {
                 int index = Convert.ToInt32(t.Tag);
+                double Q_num;
+                if (!double.TryParse(eq_math.My_EQs[index].Q.Text, out Q_num))
+                {
+                    return;
+                }
                 // The slider is bound to the Q text only for the duration of this update; the
                 // binding is cleared again after the value is written.
                 Binding binding1 = new Binding
@@ -286,7 +292,6 @@ namespace 上位机控制程序1.Page
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
                 };
                 eq_math.My_EQs[index].slider_Q.SetBinding(Slider.ValueProperty, binding1);
-                double Q_num = double.Parse(eq_math.My_EQs[index].Q.Text);
                 if (Q_num < 1)
                 {
                     // e.Delta / 120 is integer division, so a wheel delta under 120 adds nothing.
@@ -814,6 +819,11 @@ namespace 上位机控制程序1.Page
             LP.Boost.Visibility = Visibility.Collapsed;
             LP.Q.Visibility = Visibility.Collapsed;
             // 画横线
+            for (int i = 0; i < EQyLines.Count; i++)
+            {
+                canvas1.Children.Remove(EQyLines[i]);
+            }
+            EQyLines.Clear();
             for (int i = 0; i < 9; i++)
             {
                 Line line = new Line();
@@ -823,9 +833,8 @@ namespace 上位机控制程序1.Page
                 line.X2 = canvas1.ActualWidth;
                 line.Y2 = canvas1.ActualHeight / 8 * i;
 
-                // Each Line here is a new object, so Remove finds nothing and every resize adds
-                // nine more lines.
-                canvas1.Children.Remove(line);
+                // Lines from an earlier resize are removed above, so each resize keeps nine lines.
+                EQyLines.Add(line);
                 canvas1.Children.Add(line);
             }
 
@@ -1424,9 +1433,13 @@ namespace 上位机控制程序1.Page
             TextBox tbFre = (TextBox)sender;
             DependencyObject parentObject = System.Windows.Media.VisualTreeHelper.GetParent(tbFre as DependencyObject);
             ComboBox combox = eq_math.GetChildObject<ComboBox>(parentObject, "EQ_Type");
-            // Unlike the other handlers, this parse does not use TryParse, so text that is not a
-            // number throws.
-            float x = (float)Convert.ToDouble(tbFre.Text);
+            // Text that is not a number is ignored.
+            double fx;
+            if (!double.TryParse(tbFre.Text, out fx))
+            {
+                return;
+            }
+            float x = (float)fx;
 
             int EQflag = Convert.ToInt32(combox.Tag);
             eq_math.EQ_duan_list[EQflag].EQduan_Hz = (int)(eq_math.HzForX(x));
