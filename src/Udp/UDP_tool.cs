@@ -999,13 +999,14 @@ namespace 上位机控制程序1.Udp
                 if (masks[i] < 255)
                 {
                     byte masknum = (byte)(~masks[i]);
-                    if (ips[i]>= masknum)
+                    int hostnum = ips[i] & masknum;
+                    if (hostnum >= masknum)
                     {
                         if (i == 3)
                         {
                             return false;
                         }
-                        else if (ips[i] > masknum) {
+                        else if (hostnum > masknum) {
                             return false;
                         }
                     }
