@@ -22,6 +22,7 @@ namespace 上位机控制程序1.Udp
         public static void init()
         {
             VALLALOR_Receive_Thread = new Thread(ReceiveData);
+            VALLALOR_Receive_Thread.IsBackground = true;
             VALLALOR_Receive_Thread.Start();
         }
 
