@@ -208,10 +208,6 @@ namespace 上位机控制程序1
         //根据级别判断密码是否正确
         public static bool judgeRankPwd(int rank, string pwd)
         {
-            if (PWD_ranks.Equals(pwd))
-            {
-                return true;
-            }
             switch (rank)
             {
                 case 1:
