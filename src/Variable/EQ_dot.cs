@@ -852,12 +852,10 @@ namespace 上位机控制程序1.Variable
             double A = Math.Pow(10, Gain / 40);
             double w2 = Math.Pow(w, 2);
             double sqrtA = Math.Sqrt(A);
-            // S is found by solving the shelf-slope relation 1/Q = √((A + 1/A)(1/S - 1) + 2) for
-            // the slope, using Q where the slope would normally go. Small Q or large gain can make
-            // the sum under the root negative and give NaN.
-            double S = 1 / Math.Sqrt((A + 1 / A) * (1 / Q - 1) + 2);
-            double molecule = A * sqrtA / S * w;
-            double denominator = sqrtA / S * w;
+            // Q is used as EQ_lowShelf and EQ_highShelf use it, so phase and magnitude describe
+            // one filter.
+            double molecule = A * sqrtA / Q * w;
+            double denominator = sqrtA / Q * w;
 
             return Math.Atan2(molecule, A * (A - w2)) - Math.Atan2(denominator, 1 - A * w2);
         }
@@ -867,9 +865,8 @@ namespace 上位机控制程序1.Variable
             double A = Math.Pow(10, Gain / 40);
             double w2 = Math.Pow(w, 2);
             double sqrtA = Math.Sqrt(A);
-            double S = 1 / Math.Sqrt((A + 1 / A) * (1 / Q - 1) + 2);
-            double molecule = A * sqrtA / S * w;
-            double denominator = sqrtA / S * w;
+            double molecule = A * sqrtA / Q * w;
+            double denominator = sqrtA / Q * w;
 
             return Math.Atan2(molecule, A * (1 - A * w2)) - Math.Atan2(denominator, A - w2);
         }
