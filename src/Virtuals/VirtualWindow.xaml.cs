@@ -221,7 +221,7 @@ namespace 上位机控制程序1.Virtuals
             {
                 this.comb_td.Visibility = Visibility.Hidden;
                 Model_dict[0].Add(new AddVD_Info("MDP-2300", "B", 44, 2, 0));
-                Model_dict[0].Add(new AddVD_Info(" MDP-4200", "B", 42, 2, 0));
+                Model_dict[0].Add(new AddVD_Info("MDP-4200", "B", 42, 2, 0));
             }
             else
             {
