@@ -422,7 +422,8 @@ namespace 上位机控制程序1.Page
         {
             TextBox t = sender as TextBox;
             t.Focus();
-            double value = double.Parse(t.Text);
+            double value;
+            if (!double.TryParse(t.Text, out value)) return;
             value += e.Delta / 120 * 0.1;
             value = value >= 24 ? 24 : value;
             value = value <= -24 ? -24 : value;
@@ -438,9 +439,10 @@ namespace 上位机控制程序1.Page
         {
             TextBox t = sender as TextBox;
             t.Focus();
-            // Throws if the text is empty or not a number. This is the same for all three wheel
-            // handlers.
-            double value = double.Parse(t.Text);
+            // Text that is empty or not a number is left as it is. This is the same for all three
+            // wheel handlers.
+            double value;
+            if (!double.TryParse(t.Text, out value)) return;
 
             if (value < 100)
             {
@@ -473,6 +475,9 @@ namespace 上位机控制程序1.Page
         /// </summary>
         private void Q_MouseWheel(object sender, MouseWheelEventArgs e)
         {
+            TextBox t = sender as TextBox;
+            double value;
+            if (!double.TryParse(t.Text, out value)) return;
 
             Binding bind = new Binding("Text");
             bind.Source = Q;
@@ -480,9 +485,7 @@ namespace 上位机控制程序1.Page
             bind.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
             slider_Q.SetBinding(Slider.ValueProperty, bind);
 
-            TextBox t = sender as TextBox;
             t.Focus();
-            double value = double.Parse(t.Text);
 
             // The step grows with the value: 0.01 below 1, then 0.1, 0.2, 0.3, and 1 from 10
             // upward. For example, 2.00 plus one notch gives 2.10, and 12 plus one notch gives 13.
