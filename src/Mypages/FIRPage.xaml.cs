@@ -209,7 +209,8 @@ namespace 上位机控制程序1.Mypages
             setCanvas_ImpulseBg();
             setCanvas_FrequencyBg();
             setCanvas_PhaseBg();
-
+            if (IsLoaded)
+                setFIR_Datas();
         }
 
 

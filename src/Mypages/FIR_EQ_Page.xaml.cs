@@ -550,6 +550,8 @@ namespace 上位机控制程序1.Mypages
             x_5k.Margin = new Thickness(HzToX(5000) - 20, 0, 0, 0);
             x_10k.Margin = new Thickness(HzToX(10000) - 20, 0, 0, 0);
             x_20k.Margin = new Thickness(HzToX(20000) - 20, 0, 0, 0);
+            if (IsLoaded)
+                SetAll_line();
         }
 
         /// <summary>
