@@ -38,6 +38,10 @@ namespace 上位机控制程序1.MyWindows
         private void ButtonOpen_Click(object sender, RoutedEventArgs e)
         {
             this.bs = null;
+            this.bs1 = null;
+            this.bs2 = null;
+            this.bs3 = null;
+            this.bs4 = null;
             this.tx_Webflile_name.Text = "";
             openFile();
         }
@@ -61,7 +65,7 @@ namespace 上位机控制程序1.MyWindows
                         return;
                     }
                     // With no "{" or "}" the Substring or Remove throws and the catch only logs,
-                    // so bs1 to bs4 keep whatever they held before.
+                    // so only the blocks read before that are set.
                     string webcode = content.Substring(content.IndexOf("{") + 1, (content.IndexOf("}") - content.IndexOf("{") - 1));
                     content = content.Remove(content.IndexOf("{"), webcode.Length + 2);
                     bs1 = ExtractBytes(webcode);
@@ -218,7 +222,8 @@ namespace 上位机控制程序1.MyWindows
                     iosD.sum_packets_count = (short)maxCount;
                     Int16 pack_step = 1;
 
-                    // Every packet but the last carries 2048 bytes; the last carries lastLenth.
+                    // Every packet but the last carries 2048 bytes; the last carries lastLenth
+                    // when the length is not a multiple of 2048.
                     int lastcount = 2048;
                     this.Dispatcher.Invoke(new Action(
                         () =>
@@ -230,7 +235,7 @@ namespace 上位机控制程序1.MyWindows
                         ));
                     do
                     {
-                        if (pack_step == maxCount)
+                        if (pack_step == maxCount && lastLenth != 0)
                         {
                             lastcount = lastLenth;
                         }
@@ -274,12 +279,13 @@ namespace 上位机控制程序1.MyWindows
                         }
                         pack_step++;
                     } while (pack_step <= maxCount);
-                    // The flag is set only when every packet of this segment was acknowledged; it
-                    // is reset at the start of each segment, so it reflects the last segment sent.
-                    if (pack_step > maxCount)
+                    // The flag is set only when every packet of this segment was acknowledged; a
+                    // segment that is not ends the upload with the flag at 0.
+                    if (pack_step <= maxCount)
                     {
-                        htmlsendFlag = 1;
+                        break;
                     }
+                    htmlsendFlag = 1;
                     Console.WriteLine("代码长度:" + bs.Length + "   最大包数:" + maxCount + "   最后一包长度:" + lastLenth);
                 }
                 System.Windows.Application.Current.Dispatcher.Invoke(
