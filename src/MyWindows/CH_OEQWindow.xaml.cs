@@ -228,6 +228,7 @@ namespace 上位机控制程序1.MyWindows {
             if (!QuanJu.TestFalge)
             {
                 this.bt_past.IsEnabled = false;
+                Copy_Mode = -1;
                 bool isOk = requestEQData();
                 UDP_tool.showTip(0, isOk);
                 
@@ -508,6 +509,7 @@ namespace 上位机控制程序1.MyWindows {
                 ck.IsChecked = !ck.IsChecked;
                 this.CheckBox_Click(sender, null);
             }
+            e.Handled = true;
         }
     }
 }

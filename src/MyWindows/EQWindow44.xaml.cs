@@ -124,7 +124,7 @@ namespace 上位机控制程序1.MyWindows
             // The steps run from the largest count downward; each smaller count hides one more tab
             // and shrinks its link column to width 0. For example 3 channels hide tabs 5–8 and 4,
             // leaving 1–3 and three link columns.
-            if (TD_num >= 8)
+            if (TD_num >= 5)
             {
                 ti_inputEQ8.Visibility = Visibility.Visible;
                 ti_inputEQ7.Visibility = Visibility.Visible;
@@ -140,6 +140,21 @@ namespace 上位机控制程序1.MyWindows
                 gd_Links.ColumnDefinitions[4].Width = new GridLength(30);
                 gd_Links.ColumnDefinitions[3].Width = new GridLength(30);
                 gd_Links.ColumnDefinitions[2].Width = new GridLength(30);
+            }
+            if (TD_num < 8)
+            {
+                ti_inputEQ8.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[8].Width = new GridLength(0);
+            }
+            if (TD_num < 7)
+            {
+                ti_inputEQ7.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[7].Width = new GridLength(0);
+            }
+            if (TD_num < 6)
+            {
+                ti_inputEQ6.Visibility = Visibility.Collapsed;
+                gd_Links.ColumnDefinitions[6].Width = new GridLength(0);
             }
             if (TD_num < 5)
             {
@@ -755,6 +770,7 @@ namespace 上位机控制程序1.MyWindows
                 cb.IsChecked = !cb.IsChecked;
                 CheckBox_Click(sender, null);
             }
+            e.Handled = true;
         }
     }
 }
