@@ -1049,7 +1049,7 @@ namespace 上位机控制程序1
         {
 
             TextBox tb = e.EditingElement as TextBox;
-            if (tb != null)
+            if (tb != null && e.EditAction == DataGridEditAction.Commit)
             {
                 // An unchanged name sends nothing, though read-only and broadcast are still not
                 // restored on this path.
