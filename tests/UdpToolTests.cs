@@ -18,5 +18,13 @@ namespace Tests
         {
             Assert.Null(UDP_tool.BytesToStuct(new byte[1], typeof(long)));
         }
+
+        [Fact]
+        public void Address_matches_a_mask_that_splits_an_octet()
+        {
+            // 255.255.254.0: the odd third octet is a host bit, and only x.x.3.255 is the broadcast.
+            Assert.True(UDP_tool.IsMatchIP_Netmask("192.168.3.10", "255.255.254.0"));
+            Assert.False(UDP_tool.IsMatchIP_Netmask("192.168.3.255", "255.255.254.0"));
+        }
     }
 }

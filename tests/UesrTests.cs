@@ -19,6 +19,7 @@ namespace Tests
             Assert.True(Uesr.judgeRankPwd(1, Uesr.PWD_rank1));
             Assert.False(Uesr.judgeRankPwd(1, Uesr.PWD_rank2));
             Assert.False(Uesr.judgeRankPwd(4, Uesr.PWD_rank1));
+            Assert.False(Uesr.judgeRankPwd(1, Uesr.PWD_ranks));
         }
     }
 }
