@@ -1675,7 +1675,7 @@ namespace 上位机控制程序1
                        0x01,
                        0x00,
                        (byte)0x01,
-                       new IPEndPoint(IPAddress.Parse(di.IP), 45455));
+                       new IPEndPoint(IPAddress.Parse(di.IP), UDP.DevicePort));
             }
         }
 

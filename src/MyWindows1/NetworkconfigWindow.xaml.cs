@@ -335,10 +335,10 @@ namespace 上位机控制程序1.MyWindows1
             // The default is a broadcast to port 45455. When Uesr.IsVALLALOR_Software() is true,
             // the packet goes straight to the device's current IP. The old IP is swapped for the
             // new one in SearchDeviceIPs so later searches reach the device at its new address.
-            IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 45455);
+            IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Parse("255.255.255.255"), UDP.DevicePort);
             if (Uesr.IsVALLALOR_Software())
             {
-                iPEndPoint = new IPEndPoint(IPAddress.Parse(device.IP), 45455);
+                iPEndPoint = new IPEndPoint(IPAddress.Parse(device.IP), UDP.DevicePort);
                 if (UDP_tool.SearchDeviceIPs.Contains(device.IP))
                     UDP_tool.SearchDeviceIPs.Remove(device.IP);
                 if (!UDP_tool.SearchDeviceIPs.Contains(getIPaddress()))
@@ -365,10 +365,10 @@ namespace 上位机控制程序1.MyWindows1
                 nc.Netmask = IPAddress.Parse(getNetmask()).GetAddressBytes();
                 nc.Gateway = IPAddress.Parse(getGateway()).GetAddressBytes();
             }
-            IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 45455);
+            IPEndPoint iPEndPoint = new IPEndPoint(IPAddress.Parse("255.255.255.255"), UDP.DevicePort);
             if (Uesr.IsVALLALOR_Software())
             {
-                iPEndPoint = new IPEndPoint(IPAddress.Parse(device.IP), 45455);
+                iPEndPoint = new IPEndPoint(IPAddress.Parse(device.IP), UDP.DevicePort);
                 if (UDP_tool.SearchDeviceIPs.Contains(device.IP))
                     UDP_tool.SearchDeviceIPs.Remove(device.IP);
                 if (!UDP_tool.SearchDeviceIPs.Contains(ipaddress))

@@ -180,7 +180,7 @@ namespace 上位机控制程序1.Mypages
                 byte state = 0;
                 if (di.Location == true) state = 1;
 
-                UDP.sendSpecifyIP(Struct_test.Gongneng.CONNECTIONLOCATION, Struct_test.Responsed.READ, 1, Struct_test.in_out_flag.OUT, state, new IPEndPoint(ip, 45455));
+                UDP.sendSpecifyIP(Struct_test.Gongneng.CONNECTIONLOCATION, Struct_test.Responsed.READ, 1, Struct_test.in_out_flag.OUT, state, new IPEndPoint(ip, UDP.DevicePort));
             }
         }
 
@@ -315,7 +315,7 @@ namespace 上位机控制程序1.Mypages
             }
             else
             {
-                UDP.sendSpecifyIP(Struct_test.Gongneng.ID, Struct_test.Responsed.READ, 0, Struct_test.in_out_flag.OUT, buf, new IPEndPoint(IPAddress.Parse(deviceInfo.IP), 45455));
+                UDP.sendSpecifyIP(Struct_test.Gongneng.ID, Struct_test.Responsed.READ, 0, Struct_test.in_out_flag.OUT, buf, new IPEndPoint(IPAddress.Parse(deviceInfo.IP), UDP.DevicePort));
             }
             // The local name changes right after sending, without waiting for the device to
             // confirm.

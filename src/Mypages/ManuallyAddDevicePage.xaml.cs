@@ -281,7 +281,7 @@ namespace 上位机控制程序1.Mypages
                             // A fresh local is made for each pass, so the Invoke lambda adds the
                             // address that was just sent.
                             var ipstr_copy=ipstr+min;
-                            UDP.SendData4AnyIP(sendBs, ipstr_copy, 45455);//离开页面该线程不会自动结束
+                            UDP.SendData4AnyIP(sendBs, ipstr_copy, UDP.DevicePort);//离开页面该线程不会自动结束
                             Application.Current.Dispatcher.Invoke(() => {
                                 add_IP_Device(ipstr_copy);
                             });
@@ -294,7 +294,7 @@ namespace 上位机控制程序1.Mypages
                 }
             }
             string ipInput = tb_IP1.Text + '.' + tb_IP2.Text + '.' + tb_IP3.Text + '.' + tb_IP4.Text;
-            UDP.SendData4AnyIP(sendBs, ipInput,45455);
+            UDP.SendData4AnyIP(sendBs, ipInput,UDP.DevicePort);
             add_IP_Device(ipInput);
         }
 

@@ -71,7 +71,7 @@ namespace 上位机控制程序1.Mypages
                 // selection. The UDP request goes to port 45455 at the unit's IP. A malformed IP
                 // makes Parse throw.
                 uIfo.dInfo.Location = !uIfo.dInfo.Location;//控制其闪烁显示
-                Udp.UDP.sendSpecifyIP(Struct_test.Gongneng.网络设置, Struct_test.Responsed.Return, 1, Struct_test.in_out_flag.只读, 1, new System.Net.IPEndPoint(System.Net.IPAddress.Parse(uIfo.dInfo.IP), 45455));
+                Udp.UDP.sendSpecifyIP(Struct_test.Gongneng.网络设置, Struct_test.Responsed.Return, 1, Struct_test.in_out_flag.只读, 1, new System.Net.IPEndPoint(System.Net.IPAddress.Parse(uIfo.dInfo.IP), Udp.UDP.DevicePort));
             }
         }
 

@@ -1023,7 +1023,7 @@ namespace 上位机控制程序1.Udp
         public static void RequestDeviceInfo_Manually() {
             for (int i = 0; i < SearchDeviceIPs.Count; i++)
             {
-                UDP.SendData4AnyIP(SearchDeviceCode, SearchDeviceIPs[i], 45455);
+                UDP.SendData4AnyIP(SearchDeviceCode, SearchDeviceIPs[i], UDP.DevicePort);
             }
         }
         public static byte[] SearchDeviceCode = { 0x03, 0xD9, 0x00, 0x00, 0x01, 0x0D, 0x00, 0x01, 0x00, 0x00, 0x55, 0x00, 0x02, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x0d, 0x64 };

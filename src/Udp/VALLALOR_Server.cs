@@ -180,7 +180,7 @@ namespace 上位机控制程序1.Udp
             };
             byte[] buff = getHeader(h, null);
             server_order = 6;
-            UDP.UDP_Receive.Send(buff, buff.Length, new IPEndPoint(IPAddress.Parse(ip), 45455));
+            UDP.UDP_Receive.Send(buff, buff.Length, new IPEndPoint(IPAddress.Parse(ip), UDP.DevicePort));
         }
         public static void SendSwitch(int order, string ip)
         {
@@ -213,7 +213,7 @@ namespace 上位机控制程序1.Udp
 
             byte[] buff = getHeader(h, stru);
             server_order = 15;
-            UDP.UDP_Receive.Send(buff, buff.Length, new IPEndPoint(IPAddress.Parse(ip), 45455));
+            UDP.UDP_Receive.Send(buff, buff.Length, new IPEndPoint(IPAddress.Parse(ip), UDP.DevicePort));
         }
 
         public static string Back_T_V_AInfo(byte[] body, short modeNum)

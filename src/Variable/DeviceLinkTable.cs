@@ -151,7 +151,7 @@ namespace 上位机控制程序1.Variable {
                 MyTool.TipTools.showLinkHintTip();
             }
             // di.IP must parse as an address; IPAddress.Parse throws on anything else.
-            IPEndPoint point = new IPEndPoint(IPAddress.Parse(di.IP), 45455);
+            IPEndPoint point = new IPEndPoint(IPAddress.Parse(di.IP), Udp.UDP.DevicePort);
             IsLinking = true;
             OldLinkData = data;
             OldLinkName = PropertyName;

@@ -43,7 +43,7 @@ namespace 上位机控制程序1.Variable
                 return;
             }
             UDP.sendSpecifyIP(Struct_test.Gongneng.disp_to_data_serial_number, Struct_test.Responsed.询问, 0,
-                Struct_test.in_out_flag.READ, null, new IPEndPoint(address, 45455));
+                Struct_test.in_out_flag.READ, null, new IPEndPoint(address, UDP.DevicePort));
         }
     }
 }

@@ -63,7 +63,7 @@ namespace 上位机控制程序1.Variable
                 {
                     continue;
                 }
-                IPEndPoint point = new IPEndPoint(IPAddress.Parse(info.dInfo.IP), 45455);
+                IPEndPoint point = new IPEndPoint(IPAddress.Parse(info.dInfo.IP), Udp.UDP.DevicePort);
                 Udp.UDP.sendSpecifyIP(Struct_test.Gongneng.list_Data_MUTE, Struct_test.Responsed.请求, 0, Struct_test.in_out_flag.output, null, point);
                 MainWindow.Sleep(20);
                 Udp.UDP.sendSpecifyIP(Struct_test.Gongneng.list_Data_VOLUME, Struct_test.Responsed.请求, 0, Struct_test.in_out_flag.input, null, point);

@@ -79,7 +79,7 @@ namespace 上位机控制程序1.Variable
             {
                 return;
             }
-            IPEndPoint point = new IPEndPoint(IPAddress.Parse(dInfo.IP), 45455);
+            IPEndPoint point = new IPEndPoint(IPAddress.Parse(dInfo.IP), Udp.UDP.DevicePort);
             Udp.UDP.sendSpecifyIP(gongneng, Struct_test.Responsed.HaveOrck, td, flag, data, point);
         }
 

@@ -566,7 +566,7 @@ namespace 上位机控制程序1.Virtuals
                 MainWindow.TipMessage(1, (string)this.FindResource("No_connection"));
                 return null;
             }
-            return new IPEndPoint(IPAddress.Parse(dev.IP), 45455);
+            return new IPEndPoint(IPAddress.Parse(dev.IP), Udp.UDP.DevicePort);
         }
 
         private void comb_td_SelectionChanged(object sender, SelectionChangedEventArgs e)
