@@ -18,7 +18,7 @@ namespace 上位机控制程序1.MyWindows
     public partial class UpdateWindow_User : Window
     {
         // Button_Click_1, Button_Click_4, sendUpdate, sendName, init(Device_Info) and the WEB upload
-        // stand in UpdateWindow_User.2.xaml.cs.
+        // stand in UpdateWindow_User.Upload.cs.
         /// <summary>
         /// Raw bytes of the chosen .bin file. It is null until a file has been read, and sendUpdate
         /// does nothing while it is null.
