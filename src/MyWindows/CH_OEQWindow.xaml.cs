@@ -230,7 +230,7 @@ namespace 上位机控制程序1.MyWindows {
                 this.bt_past.IsEnabled = false;
                 Copy_Mode = -1;
                 bool isOk = requestEQData();
-                UDP_tool.showTip(0, isOk);
+                UDP_tool.showTip(TipIndex.copy, isOk);
                 
                 this.bt_past.IsEnabled = isOk;
                 if (isOk)
@@ -245,7 +245,7 @@ namespace 上位机控制程序1.MyWindows {
                 // In test mode demo data stands in for the device reply and Copy_Mode is not set,
                 // so switching tabs never re-evaluates paste.
                 QuanJu.outEQ_Copydata = DemoData.getOutput_eq(tabcontrol.SelectedIndex);
-                UDP_tool.showTip(0, true);
+                UDP_tool.showTip(TipIndex.copy, true);
                 this.bt_past.IsEnabled = true ;
             }
         }
@@ -255,12 +255,12 @@ namespace 上位机控制程序1.MyWindows {
             if (!QuanJu.TestFalge)
             {
                 bool isOK = sendEQData(QuanJu.outEQ_Copydata);
-                UDP_tool.showTip(1, isOK);
+                UDP_tool.showTip(TipIndex.paste, isOK);
             }
             else
             {
                 RD_All.Output_eq(QuanJu.outEQ_Copydata, (byte)tabcontrol.SelectedIndex);
-                UDP_tool.showTip(1, true);
+                UDP_tool.showTip(TipIndex.paste, true);
             }
             
         }
@@ -292,12 +292,12 @@ namespace 上位机控制程序1.MyWindows {
                 isOk = Clipboard.Savedata_Stream(data, "eq5", "(*.eq5)|*.eq5");
                 if (isOk)
                 {
-                    UDP_tool.showTip(4, isOk);
+                    UDP_tool.showTip(TipIndex.tip, isOk);
                 }
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
             }
         }
 
@@ -323,11 +323,11 @@ namespace 上位机控制程序1.MyWindows {
                 {
                     RD_All.Output_eq(my_Data, (byte)tabcontrol.SelectedIndex);
                 }
-                UDP_tool.showTip(4, isOK);
+                UDP_tool.showTip(TipIndex.tip, isOK);
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
             }
         }
         //请求输出EQ

@@ -275,7 +275,7 @@ namespace 上位机控制程序1.MyWindows
             {
                 bt_past.IsEnabled = false;
                 bool s1 = requestEQData();
-                UDP_tool.showTip(0, s1);
+                UDP_tool.showTip(TipIndex.copy, s1);
                 bt_past.IsEnabled = s1;
                 if (s1)
                 {
@@ -291,7 +291,7 @@ namespace 上位机控制程序1.MyWindows
                     QuanJu.inEQ_Copydata = DemoData.getOutput_EQ_YW(tabcontrol.SelectedIndex);
                 else
                     QuanJu.inEQ_Copydata = DemoData.getInput_eq(tabcontrol.SelectedIndex);
-                UDP_tool.showTip(0, true);
+                UDP_tool.showTip(TipIndex.copy, true);
                 bt_past.IsEnabled = true;
             }
         }
@@ -301,7 +301,7 @@ namespace 上位机控制程序1.MyWindows
             {
                 // Paste sends to the channel selected now, which may differ from the one copied.
                 bool s1 = sendEQData(QuanJu.inEQ_Copydata);
-                UDP_tool.showTip(1, s1);
+                UDP_tool.showTip(TipIndex.paste, s1);
             }
             else
             {
@@ -309,7 +309,7 @@ namespace 上位机控制程序1.MyWindows
                     RD_All.Output23_eq(QuanJu.inEQ_Copydata, (byte)tabcontrol.SelectedIndex);
                 else
                     RD_All.Input_eq(QuanJu.inEQ_Copydata, (byte)tabcontrol.SelectedIndex);
-                UDP_tool.showTip(1, true);
+                UDP_tool.showTip(TipIndex.paste, true);
             }
         }
         private void bt_save_Click(object sender, RoutedEventArgs e)
@@ -341,12 +341,12 @@ namespace 上位机控制程序1.MyWindows
                 s1 = Clipboard.Savedata_Stream(bytes, "eq8", "(*.eq8)|*.eq8");
                 if (s1)
                 {
-                    UDP_tool.showTip(4, s1);
+                    UDP_tool.showTip(TipIndex.tip, s1);
                 }
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
             }
         }
         private void bt_import_Click(object sender, RoutedEventArgs e)
@@ -379,12 +379,12 @@ namespace 上位机控制程序1.MyWindows
                     else
                         RD_All.Input_eq(g, (byte)tabcontrol.SelectedIndex);
                 }
-                UDP_tool.showTip(4, s1);
+                UDP_tool.showTip(TipIndex.tip, s1);
                 tongdao_select.IsEnabled = true;
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
                 tongdao_select.IsEnabled = true;
             }
         }

@@ -179,7 +179,7 @@ namespace 上位机控制程序1.MyWindows
                 } while (pack_step <= maxPack_Count);
                 Dispatcher.Invoke(() =>
                 {
-                    UDP_tool.showTip(4, pack_step > maxPack_Count);
+                    UDP_tool.showTip(TipIndex.tip, pack_step > maxPack_Count);
                     Mir_SP_sli.Visibility = Visibility.Collapsed;
                     this.IsEnabled = true;
                     UDP.isRefresh = true;
@@ -230,11 +230,11 @@ namespace 上位机控制程序1.MyWindows
                     {
                         byte[] head = SoftwareTool.IsOnlySameModelData() ? DeviceVN : Mirror_model_bs;
                         if (Clipboard.Savedata_Stream(UDP_tool.byteMerger(head, QuanJu.IOS_Data), "sm", "(*.sm)|*.sm"))
-                            UDP_tool.showTip(4, true);
+                            UDP_tool.showTip(TipIndex.tip, true);
                     }
                     else if (!flag)
                     {
-                        UDP_tool.showTip(4, false);
+                        UDP_tool.showTip(TipIndex.tip, false);
                     }
                     this.IsEnabled = true;
                     UDP.isRefresh = true;

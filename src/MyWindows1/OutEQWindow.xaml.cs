@@ -361,7 +361,7 @@ namespace 上位机控制程序1.MyWindows1
                 bt_past.IsEnabled = false;
                 Copy_Mode = -1;
                 bool flag = requestEQData();
-                UDP_tool.showTip(0, flag);
+                UDP_tool.showTip(TipIndex.copy, flag);
                 bt_past.IsEnabled = flag;
                 if (flag)
                 {
@@ -373,7 +373,7 @@ namespace 上位机控制程序1.MyWindows1
             else
             {
                 QuanJu.inEQ_Copydata = DemoData.getOutput10_eq(tabcontrol.SelectedIndex);
-                UDP_tool.showTip(0, true);
+                UDP_tool.showTip(TipIndex.copy, true);
                 bt_past.IsEnabled = true;
             }
 
@@ -386,12 +386,12 @@ namespace 上位机控制程序1.MyWindows1
                 // A paste goes to the selected channel together with the link number of its EQ
                 // link group.
                 bool flag = sendEQData(QuanJu.inEQ_Copydata);
-                UDP_tool.showTip(1, flag);
+                UDP_tool.showTip(TipIndex.paste, flag);
             }
             else
             {
                 ReceiveDatas.RD_All.Output10_eq(QuanJu.inEQ_Copydata, (byte)tabcontrol.SelectedIndex);
-                UDP_tool.showTip(1, true);
+                UDP_tool.showTip(TipIndex.paste, true);
             }
         }
 
@@ -420,12 +420,12 @@ namespace 上位机控制程序1.MyWindows1
                 flag = Clipboard.Savedata_Stream(byteDatas, "eq8", "(*.eq8)|*.eq8");
                 if (flag)
                 {
-                    UDP_tool.showTip(4, flag);
+                    UDP_tool.showTip(TipIndex.tip, flag);
                 }
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
             }
         }
 
@@ -455,13 +455,13 @@ namespace 上位机控制程序1.MyWindows1
                 {
                     ReceiveDatas.RD_All.Output10_eq(eq8D, (byte)tabcontrol.SelectedIndex);
                 }
-                UDP_tool.showTip(4, flag);
+                UDP_tool.showTip(TipIndex.tip, flag);
                 out_tongdao_select.IsEnabled = true;
 
             }
             else
             {
-                UDP_tool.showTip(4, false);
+                UDP_tool.showTip(TipIndex.tip, false);
                 out_tongdao_select.IsEnabled = true;
             }
         }

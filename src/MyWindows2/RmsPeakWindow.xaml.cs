@@ -379,7 +379,7 @@ namespace 上位机控制程序1.MyWindows2
             {
                 UDP.SendStruct(Struct_test.Gongneng.Limiter, Struct_test.Responsed.Response, n, Struct_test.in_out_flag.输出, 0, QuanJu.Limiter_ConpyData);
                 UDP_tool.waitSendSuccess(2);
-                UDP_tool.showTip(1, UDP.isSendSuccess);
+                UDP_tool.showTip(TipIndex.paste, UDP.isSendSuccess);
                 return;
             }
             RD_All.setLimiterData(n, QuanJu.Limiter_ConpyData);

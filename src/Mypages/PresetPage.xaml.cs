@@ -283,7 +283,7 @@ namespace 上位机控制程序1.Mypages
                     // Success only when the loop got past the last packet; a break leaves
                     // pack_step at or below maxPack_Count.
                     bool flag_send = pack_step > maxPack_Count;
-                    UDP_tool.showTip(4, flag_send);
+                    UDP_tool.showTip(TipIndex.tip, flag_send);
                     Mir_SP_sli.Visibility = Visibility.Collapsed;
                     this.IsEnabled = true;
                     UDP.sendSync();
@@ -365,12 +365,12 @@ namespace 上位机控制程序1.Mypages
                             }
                             if (Clipboard.Savedata_Stream(bs, "sm", "(*.sm)|*.sm"))
                             {
-                                UDP_tool.showTip(4, true);
+                                UDP_tool.showTip(TipIndex.tip, true);
                             }
                         }
                     }
                     else
-                        UDP_tool.showTip(4, flag);
+                        UDP_tool.showTip(TipIndex.tip, flag);
 
                     this.IsEnabled = true;
                     UDP.isRefresh = true;
@@ -556,7 +556,7 @@ namespace 上位机控制程序1.Mypages
                 UDP.SendStruct(Struct_test.Gongneng.Save_or_Recall_function, Struct_test.Responsed.请求, 0, 0, 0, recallD);
 
                 UDP_tool.waitResponse(5);
-                UDP_tool.showTip(4, UDP.IsResponse);
+                UDP_tool.showTip(TipIndex.tip, UDP.IsResponse);
                 // The local name changes only after the device confirms, so a timeout leaves the
                 // old name.
                 if (UDP.IsResponse)
@@ -803,7 +803,7 @@ namespace 上位机控制程序1.Mypages
                 UDP.SendStruct(Struct_test.Gongneng.Save_or_Recall_function, Struct_test.Responsed.请求, 0, 0, 0, recallD);
 
                 UDP_tool.waitResponse(5);
-                UDP_tool.showTip(4, UDP.IsResponse);
+                UDP_tool.showTip(TipIndex.tip, UDP.IsResponse);
                 if (UDP.IsResponse)
                 {
                     quan.saveNames.preSpeakerNameLs[td] = stm;

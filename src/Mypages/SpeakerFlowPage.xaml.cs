@@ -235,11 +235,11 @@ namespace 上位机控制程序1.Mypages
                 // later request.
                 QuanJu.SpeakerFlowCopydata = new byte[QuanJu.ChOut_Copydata.Length];
                 QuanJu.ChOut_Copydata.CopyTo(QuanJu.SpeakerFlowCopydata, 0);
-                Udp.UDP_tool.showTip(0, true);
+                Udp.UDP_tool.showTip(Udp.TipIndex.copy, true);
             }
             else
             {
-                Udp.UDP_tool.showTip(0, false);
+                Udp.UDP_tool.showTip(Udp.TipIndex.copy, false);
             }
         }
 
@@ -276,7 +276,7 @@ namespace 上位机控制程序1.Mypages
             // the write and its tip are shown.
             MainWindow.Sleep(1000);
 
-            Udp.UDP_tool.showTip(1, isSucceed);
+            Udp.UDP_tool.showTip(Udp.TipIndex.paste, isSucceed);
 
             MainWindow.Sleep(1000);
             this.IsEnabled = true;

@@ -345,7 +345,7 @@ namespace 上位机控制程序1.UserControls
                             sw.WriteLine(s);
                         }
                         sw.Close();
-                        UDP_tool.showTip(3, true);
+                        UDP_tool.showTip(TipIndex.export, true);
                     }
                 }
             }
