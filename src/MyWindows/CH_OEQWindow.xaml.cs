@@ -335,7 +335,7 @@ namespace 上位机控制程序1.MyWindows {
         {
             var head = new structHeader();
             head.chx = (byte)tabcontrol.SelectedIndex;
-            head.Function_code = 0x34;
+            head.Function_code = (byte)UDP_CommunitionId.EQData;
             head.Status_code = 0x02;
             head.in_out_flag = 1;
             UDP.send(head, null);
@@ -365,7 +365,7 @@ namespace 上位机控制程序1.MyWindows {
             var head = new structHeader();
             head.chx = (byte)tabcontrol.SelectedIndex;
             head.Status_code = 0x0;
-            head.Function_code = 0x34;
+            head.Function_code = (byte)UDP_CommunitionId.EQData;
             // The link number makes the device apply the data to every channel linked with the
             // selected one.
             head.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_OutEQ, tabcontrol.SelectedIndex);

@@ -396,7 +396,7 @@ namespace 上位机控制程序1.MyWindows
         {
             Struct_test.structHeader head = new Struct_test.structHeader();
             head.chx = (byte)tabcontrol.SelectedIndex;// 当前输入通道
-            head.Function_code = 52;
+            head.Function_code = (byte)UDP_CommunitionId.EQData;
             head.Status_code = 2;// 获取模式
             if (isInput)
                 head.in_out_flag = 0;
@@ -429,7 +429,7 @@ namespace 上位机控制程序1.MyWindows
             head.chx = (byte)tabcontrol.SelectedIndex;// 当前输入通道
             // Status code 0 writes the given data, unlike the read request.
             head.Status_code = 0;
-            head.Function_code = 52;
+            head.Function_code = (byte)UDP_CommunitionId.EQData;
             // The link number goes with the header so linked channels can receive the same EQ.
             head.Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_InEQ, tabcontrol.SelectedIndex);
             if (isInput)

@@ -144,7 +144,7 @@ namespace 上位机控制程序1.MyWindows
             {
                 Struct_test.structHeader s_header = new Struct_test.structHeader();
                 s_header.Status_code = 0x03;
-                s_header.Function_code = 0x44;
+                s_header.Function_code = (byte)UDP_CommunitionId.Mirror;
                 UDP.send(s_header, null);
                 Thread.Sleep(50);
                 s_header.Status_code = 1;
@@ -195,7 +195,7 @@ namespace 上位机控制程序1.MyWindows
         {
             Struct_test.structHeader s_header = new Struct_test.structHeader();
             s_header.Status_code = 0x02;
-            s_header.Function_code = 0x44;
+            s_header.Function_code = (byte)UDP_CommunitionId.Mirror;
             this.IsEnabled = false;
             UDP.isRefresh = false;
             UDP.send(s_header, null);

@@ -183,7 +183,7 @@ namespace 上位机控制程序1.MyWindows
             byte[] bufName = Clipboard.getBytes4Str(name, 32);
             Struct_test.structHeader sh = new Struct_test.structHeader();
             sh.Status_code = 1;
-            sh.Function_code = 28;
+            sh.Function_code = (byte)UDP_CommunitionId.UpdateName;
             UDP.send(sh, bufName);
         }
         public void init(Variable.Device_Info di)
@@ -281,7 +281,7 @@ namespace 上位机控制程序1.MyWindows
                 return;
             Struct_test.structHeader sh = new Struct_test.structHeader();
             Struct_test.WebCode_send_data ios_data=new Struct_test.WebCode_send_data();
-            sh.Function_code = 89;
+            sh.Function_code = (byte)UDP_CommunitionId.WEBCODE;
             sh.Status_code = 1;
             la_tip.Visibility = Visibility.Hidden;
             gd_update.RowDefinitions[2].Height = new GridLength(2, GridUnitType.Star);

@@ -119,7 +119,7 @@ namespace 上位机控制程序1.MyWindows
             zhenma.re_zhenma_max_length = (short)maxPack_Count;
             Struct_test.structHeader head = new Struct_test.structHeader();
             head.Status_code = (byte)0x1;
-            head.Function_code = (byte)0x1D;
+            head.Function_code = (byte)UDP_CommunitionId.UpdateLength;
             UDP.send(head, zhenma);
         }
         private bool sendOldName()

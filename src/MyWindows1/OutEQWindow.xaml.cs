@@ -475,7 +475,7 @@ namespace 上位机控制程序1.MyWindows1
             Udp.UDP.send(new structHeader()
             {
                 chx = (byte)tabcontrol.SelectedIndex,
-                Function_code = 52,
+                Function_code = (byte)UDP_CommunitionId.EQData,
                 Status_code = 2,
                 in_out_flag = 1
             }, null);
@@ -508,7 +508,7 @@ namespace 上位机控制程序1.MyWindows1
             {
                 chx = (byte)tabcontrol.SelectedIndex,
                 Status_code = 0,
-                Function_code = 52,
+                Function_code = (byte)UDP_CommunitionId.EQData,
 
                 Link = LinkFunction.getLinkNum(LinkFunction.LinkName.link_OutEQ, tabcontrol.SelectedIndex),
                 in_out_flag = 1

@@ -226,7 +226,7 @@ namespace 上位机控制程序1.Mypages
             {
                 Struct_test.structHeader s_header = new Struct_test.structHeader();
                 s_header.Status_code = 0x03;
-                s_header.Function_code = 0x44;
+                s_header.Function_code = (byte)UDP_CommunitionId.Mirror;
                 s_header.packet = 0;
                 s_header.data_count = 0;
                 UDP.send(s_header, null);
@@ -298,7 +298,7 @@ namespace 上位机控制程序1.Mypages
         {
             Struct_test.structHeader s_header = new Struct_test.structHeader();
             s_header.Status_code = 0x02;
-            s_header.Function_code = 0x44;
+            s_header.Function_code = (byte)UDP_CommunitionId.Mirror;
             s_header.packet = 0;
             s_header.data_count = 0;
             this.IsEnabled = false;

@@ -1,9 +1,9 @@
 namespace 上位机控制程序1.Udp
 {
     /// <summary>
-    /// Function codes of the transfer commands that the windows write into structHeader by
-    /// number: 0x1C/0x1D (update name and length), 52 (channel EQ), 0x44 (mirror image) and 89
-    /// (web page code) are fixed by those windows; the others only differ from every other code.
+    /// Function codes of the transfer commands: 0x1C/0x1D (update name and length), 52 (channel
+    /// EQ), 0x44 (mirror image) and 89 (web page code) are the codes the devices take; the others
+    /// only differ from every other code.
     /// </summary>
     public enum UDP_CommunitionId
     {

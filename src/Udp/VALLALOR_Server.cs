@@ -175,7 +175,7 @@ namespace 上位机控制程序1.Udp
             {
                 Head = 85,
                 Link = -1,
-                Function_code = 6,
+                Function_code = (byte)ProtocolFramework_.Request_,
                 Status_code = (byte)2
             };
             byte[] buff = getHeader(h, null);
@@ -192,7 +192,7 @@ namespace 上位机控制程序1.Udp
             Struct_test.structHeader h = new Struct_test.structHeader();
             {
                 h.Head = 85;
-                h.Function_code = 15;
+                h.Function_code = (byte)Struct_test.Gongneng.STANDBY;
                 h.Link = -1;
             };
             Struct_test.Standby_data stru = new Struct_test.Standby_data { Standby = 0 };
