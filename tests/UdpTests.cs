@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Xunit;
 using 上位机控制程序1.Udp;
+using 上位机控制程序1.Variable;
 
 namespace Tests
 {
@@ -51,9 +52,9 @@ namespace Tests
                 device.Client.ReceiveTimeout = 2000;
                 UDP.open();
                 UDP.setSendIP("127.0.0.1");
-                // As Channels sends an AES (2) gain match of input 1; RD_All.setSource_Delay_Gain
+                // As Channels sends an AES gain match of input 1; RD_All.setSource_Delay_Gain
                 // reads the source from Segment and takes only in_out_flag 0.
-                UDP.SendStruct(Struct_test.Gongneng.Gain_matching, 1, (byte)2, new Struct_test.gain_matching_data());
+                UDP.SendStruct(Struct_test.Gongneng.Gain_matching, 1, Channels.AESSource, new Struct_test.gain_matching_data());
                 IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
                 byte[] bs = device.Receive(ref from);
 

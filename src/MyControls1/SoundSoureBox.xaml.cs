@@ -86,9 +86,9 @@ namespace 上位机控制程序1.MyControls1
         {
             isShowing = true;
             tb_name.Text = CustomName;
-            Ra_Analog.IsChecked = SignalType == 0;
-            Ra_Dante.IsChecked = SignalType == 1;
-            Ra_AES.IsChecked = SignalType == 2;
+            Ra_Analog.IsChecked = SignalType == Variable.Channels.AnalogSource;
+            Ra_Dante.IsChecked = SignalType == Variable.Channels.DigitalSource;
+            Ra_AES.IsChecked = SignalType == Variable.Channels.AESSource;
             Ra_auto.IsChecked = SignalType == 3;
             cb_Ana.SelectedIndex = AnalogType < cb_Ana.Items.Count ? AnalogType : -1;
             cb_mute.IsChecked = Mute;
