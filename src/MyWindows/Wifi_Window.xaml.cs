@@ -189,10 +189,7 @@ namespace 上位机控制程序1.MyWindows
                 using (TcpClient client = new TcpClient(new IPEndPoint(IPAddress.Parse(Udp.UDP.getUDPIp()), 45456)))     //本地创建一个TCPclient连接
                 {
                     client.Connect(iep);    //尝试连接主机的45456端口
-                    using (NetworkStream stream = client.GetStream())
-                    {
-                        stream.Write(bs, 0, bs.Length);     //发送文件字节码
-                    }
+                    client.GetStream().Write(bs, 0, bs.Length);     //发送文件字节码
                 }
             }
             catch (Exception)
