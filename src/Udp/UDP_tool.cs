@@ -1006,9 +1006,6 @@ namespace 上位机控制程序1.Udp
                         {
                             return false;
                         }
-                        else if (hostnum > masknum) {
-                            return false;
-                        }
                     }
                 }
             }
