@@ -338,13 +338,14 @@ namespace 上位机控制程序1.MyWindows {
             head.Function_code = (byte)UDP_CommunitionId.EQData;
             head.Status_code = 0x02;
             head.in_out_flag = 1;
+            // 110 is written as a marker before the request goes out; the reply is detected only
+            // when something else overwrites this field, so a reply that itself carries 110 reads
+            // as a failure.
+            QuanJu.outEQ_Copydata.f_CH_bypass.bypass_datas = 110;
             UDP.send(head, null);
             // The window is disabled while polling so the user cannot start a second request or
             // switch tabs mid-wait.
             this.IsEnabled = false;
-            // 110 is written as a marker before waiting; the reply is detected only when something
-            // else overwrites this field, so a reply that itself carries 110 reads as a failure.
-            QuanJu.outEQ_Copydata.f_CH_bypass.bypass_datas = 110;
             // Polls up to 100 times at 20 ms, so the window waits at most about 2 seconds for the
             // device reply.
             for (int i = 0; i < 100; i++)

@@ -403,14 +403,14 @@ namespace 上位机控制程序1.MyWindows
             else
                 head.in_out_flag = 1;
 
+            // 110 is a sentinel put into the shared copy buffer before the request goes out; the
+            // request counts as answered only once something else overwrites this field, so the
+            // sentinel must be set before a reply can arrive.
+            QuanJu.inEQ_Copydata.f_CH_bypass.bypass_datas = 110;
             // Status code 2 asks the device to send back the current EQ of the selected channel
             // rather than set it.
             UDP.send(head, null);//发送参数 
             this.IsEnabled = false;
-            // 110 is a sentinel put into the shared copy buffer before waiting; the request counts
-            // as answered only once something else overwrites this field, so the sentinel must be
-            // set before polling starts.
-            QuanJu.inEQ_Copydata.f_CH_bypass.bypass_datas = 110;
  
             int i = 0;
             do

@@ -472,6 +472,9 @@ namespace 上位机控制程序1.MyWindows1
         /// <returns> 是否成功</returns>
         private bool requestEQData()
         {
+            // 110 is written into the bypass field as a "no reply yet" marker before the request
+            // goes out. The wait below ends as soon as that field holds anything else.
+            QuanJu.inEQ_Copydata.f_CH_bypass.bypass_datas = 110;
             Udp.UDP.send(new structHeader()
             {
                 chx = (byte)tabcontrol.SelectedIndex,
@@ -480,9 +483,6 @@ namespace 上位机控制程序1.MyWindows1
                 in_out_flag = 1
             }, null);
             this.IsEnabled = false;
-            // 110 is written into the bypass field as a "no reply yet" marker. The wait below ends
-            // as soon as that field holds anything else.
-            QuanJu.inEQ_Copydata.f_CH_bypass.bypass_datas = 110;
             // Poll every 20 ms for at most 100 rounds, so the wait is about 2 s. The window is
             // disabled for that time so the user cannot start a second request.
             int i = 0;
