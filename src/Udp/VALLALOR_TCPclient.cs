@@ -21,6 +21,7 @@ namespace 上位机控制程序1.Udp
         public static float intervalTime = 10;
         /// <summary>
         /// 内网监控设备可连通通讯的字符串（Nware）
+        /// Adding or deleting replaces the list, so the report and monitor threads can iterate it.
         /// </summary>
         public static List<Nware_IP> Nware_IPs = new List<Nware_IP>();
         public const int Link = 0;
@@ -176,14 +177,13 @@ namespace 上位机控制程序1.Udp
                     if (!isConnect) break;
                     Byte[] pRaw = new Byte[1024];
                     int catch_num = TcpStream.Read(pRaw, 0, 1024);
-                    // A read of two bytes or fewer ends the loop, which includes the zero-byte
-                    // read when the server closes. The reconnect loop then starts a new receive
-                    // thread once it connects again.
-                    if (catch_num <= 2) break;
+                    // A zero-byte read, when the server closes, ends the loop. The reconnect loop
+                    // then starts a new receive thread once it connects again.
+                    if (catch_num == 0) break;
                     // Only a read that ends exactly in CR LF is handled; the CR LF is cut off
                     // before decoding. A read that ends anywhere else is dropped whole, and one
                     // read holding several commands is passed on as one string.
-                    if (pRaw[catch_num - 1] == '\n' && pRaw[catch_num - 2] == '\r')
+                    if (catch_num >= 2 && pRaw[catch_num - 1] == '\n' && pRaw[catch_num - 2] == '\r')
                     {
                         string str = System.Text.Encoding.Default.GetString(pRaw, 0, catch_num - 2).TrimEnd('\0');
                         setReceiveData(str);//根据接收的指令设置本系统的参数
@@ -240,14 +240,14 @@ namespace 上位机控制程序1.Udp
             while (true)
             {
                 Thread.Sleep(1000);
-                // Runs about every second. IsOnline is called first, so tcpClient must have been
-                // created by setConnect before this thread starts.
+                // Runs about every second. tcpClient is null, or already closed, when setConnect
+                // could not create or bind a new client; IsOnline then reports offline.
                 if (!IsOnline(tcpClient) || !isConnect)//检查连接状态
                 {
                     // A count of 0 means the last connect succeeded, so a stream exists to close.
                     // After a failed attempt TcpStream may be stale or null.
                     if (connect_Count == 0) TcpStream.Close();
-                    tcpClient.Close();//关闭连接
+                    tcpClient?.Close();//关闭连接
                     setConnect();//重新建立连接
                 }
             }
@@ -259,11 +259,11 @@ namespace 上位机控制程序1.Udp
             {
                 // Devices whose Link is not 1 are skipped. Each reported device gets link, fault,
                 // power and outTD channel lines in one write, with 10 ms between devices.
-                for (int i = 0; i < Nware_IPs.Count; i++)
+                foreach (Nware_IP ni in Nware_IPs)
                 {
-                    if (Nware_IPs[i].Link == 1)
+                    if (ni.Link == 1)
                     {
-                        send(Nware_IPs[i].getAllStr());
+                        send(ni.getAllStr());
                         Thread.Sleep(10);
                     }
                 }
@@ -294,10 +294,10 @@ namespace 上位机控制程序1.Udp
         }
         public static void setTcp_IP(string str)
         {
-            // Server_ip is the out target, so a failed parse leaves it null. That can break the
-            // next connect and WriteConfig.
-            if (IPAddress.TryParse(str, out Server_ip))
+            // A text that is no address leaves Server_ip as it was.
+            if (IPAddress.TryParse(str, out IPAddress ip))
             {
+                Server_ip = ip;
                 isConnect = false;
             }
         }
@@ -327,7 +327,7 @@ namespace 上位机控制程序1.Udp
             {
                 Nware_IP ni = new Nware_IP();
                 ni.IP = str;
-                Nware_IPs.Add(ni);
+                Nware_IPs = new List<Nware_IP>(Nware_IPs) { ni };
                 // If the device is known and online, only its link line is sent. Link stays 0, so
                 // the periodic report skips it until a monitor update sets Link to 1.
                 foreach (Device_Info dif in MainWindow.main_Table.Main_DeivesData)
@@ -357,7 +357,7 @@ namespace 上位机控制程序1.Udp
             {
                 Nware_IP ni = new Nware_IP();
                 ni.IP = str;
-                Nware_IPs.Add(ni);
+                Nware_IPs = new List<Nware_IP>(Nware_IPs) { ni };
             }
         }
         private static void Delete_deviceIP(string str)
@@ -368,9 +368,9 @@ namespace 上位机控制程序1.Udp
                 {
                     if (ni.IP.Equals(str))
                     {
-                        // Removing inside foreach is allowed here only because the method returns
-                        // at once, before the enumerator moves on.
-                        Nware_IPs.Remove(ni);
+                        // The list is replaced, not changed, so a thread iterating the old list
+                        // is not disturbed.
+                        Nware_IPs = Nware_IPs.Where(item => item != ni).ToList();
                         send("Delete \"" + str + "\" true");
                         return;
                     }
@@ -599,8 +599,9 @@ namespace 上位机控制程序1.Udp
         {
             // Counts as offline when Poll reports readable but no bytes are available, which is
             // how a peer's graceful close shows up, or when the socket no longer reports
-            // Connected. The 1000 is microseconds, so this blocks at most one millisecond.
-            return !(tcpC.Client.Poll(1000, SelectMode.SelectRead) && (tcpC.Client.Available == 0)) && tcpC.Client.Connected;
+            // Connected. A missing or closed client is offline. The 1000 is microseconds, so this
+            // blocks at most one millisecond.
+            return tcpC?.Client != null && !(tcpC.Client.Poll(1000, SelectMode.SelectRead) && (tcpC.Client.Available == 0)) && tcpC.Client.Connected;
         }
         /// <summary>
         /// 判断端口是否被占用
