@@ -51,6 +51,8 @@ namespace 上位机控制程序1.MyWindows
         private void ButtonOpen_Click(object sender, RoutedEventArgs e)
         {
             bs = null;
+            bs1 = null;
+            bs2 = null;
             tx_Webflile_name.Text = "";
             openFile();
           
@@ -67,7 +69,7 @@ namespace 上位机控制程序1.MyWindows
                     tx_Webflile_name.Text = openFiles.FileName;
                     string content = File.ReadAllText(path);
                      // Both markers must be present. Otherwise the method returns and bs1 and bs2
-                     // keep their earlier values.
+                     // stay cleared, so nothing is uploaded.
                      int Assignment_Js=content.IndexOf("J10000000");
                     int Assignment_html = content.IndexOf("H128");
                     Console.WriteLine("我来了哦0"+ Assignment_Js+"      "+ Assignment_html);
