@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using Xunit;
 using 上位机控制程序1.Udp;
 
@@ -30,10 +31,10 @@ namespace Tests
                     stream.ReadTimeout = 3000;
                     StreamReader reader = new StreamReader(stream, Encoding.Default);
                     stream.Write(new byte[] { 13, 10 }, 0, 2);
-                    System.Threading.Thread.Sleep(200);
+                    Thread.Sleep(200);
                     byte[] command = Encoding.Default.GetBytes("ServerIPSet:none\r\n");
                     stream.Write(command, 0, command.Length);
-                    System.Threading.Thread.Sleep(200);
+                    Thread.Sleep(200);
                     command = Encoding.Default.GetBytes("IntervalTimeSet:5\r\n");
                     stream.Write(command, 0, command.Length);
 
